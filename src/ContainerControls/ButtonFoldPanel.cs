@@ -269,13 +269,13 @@ namespace PrineLin.ContainerControls
                 {
                     Rectangle rect = new Rectangle(InvalidateRect.X, InvalidateRect.Y, InvalidateRect.Width, InvalidateRect.Height + _radius);
                     //填充额外矩形区域
-                    GraphicsHelper.FillRoundRectangle(G, brush, rect, _radius);
-                    GraphicsHelper.FillRoundRectangle(G, brush, rect, _radius);
+                    G.FillRoundRect(rect, brush, _radius);
+                    G.FillRoundRect(rect, brush, _radius);
                 }
                 else
                 {
-                    GraphicsHelper.FillRoundRectangle(G, brush, InvalidateRect, _radius);
-                    GraphicsHelper.FillRoundRectangle(G, brush, InvalidateRect, _radius);
+                    G.FillRoundRect(InvalidateRect, brush, _radius);
+                    G.FillRoundRect(InvalidateRect, brush, _radius);
                 }
             }
             //绘制指示图标

@@ -586,8 +586,7 @@ namespace PrineLin.ContainerControls
             SolidBrush SB = new SolidBrush(_textColor);
             if (_useTextBorder)
             {
-                GraphicsHelper.DrawTextBorder(
-                G,
+                G.DrawTextBorder(
                 _title,
                 Font,
                 _textColor,
@@ -687,7 +686,7 @@ namespace PrineLin.ContainerControls
     /// <summary>
     /// Designer that lets the inner panel accept dropped controls under the name "panel".
     /// </summary>
-    internal class JalbetorFoldPanelDesigner : ControlDesigner
+    internal class JalbetorFoldPanelDesigner : System.Windows.Forms.Design.ControlDesigner
     {
         private JalbetorFoldPanel container;
         public override void Initialize(IComponent component)

@@ -284,13 +284,13 @@ namespace PrineLin.ContainerControls
             Rectangle titleRectShadow = new Rectangle(titleRect.X + 3, titleRect.Y + 3, titleRect.Width - 3, titleRect.Height - 3);
             //绘制矩形框
             SolidBrush panelBrush = new SolidBrush(_panelFillColor);
-            GraphicsHelper.FillRoundRectangle(G, panelBrush, panelRect, this._panelRadius);
+            G.FillRoundRect(panelRect, panelBrush, this._panelRadius);
             panelBrush.Dispose();
             //绘制边框
             if (this._usePanelBorder)
             {
                 Pen panelPen = new Pen(this._titleFillColor, 2f);
-                GraphicsHelper.DrawRoundRectangle(G, panelPen, panelRect, this._panelRadius);
+                G.DrawRoundRect(panelRect, panelPen, this._panelRadius);
                 panelPen.Dispose();
             }
             // Alpha starts at 0, so the shadow rings get 0, 28 and 56 alpha from the outermost
@@ -302,20 +302,20 @@ namespace PrineLin.ContainerControls
                 for (int i = 0; i < 3; i++)
                 {
                     pen1.Color = Color.FromArgb(28 * i, shadowColor);
-                    GraphicsHelper.DrawRoundRectangle(G, pen1, new Rectangle(titleRect.X + i + 1, titleRect.Y + i + 1, titleRect.Width - 2 * i - 1 + 2, titleRect.Height - 2 * i - 1 + 2), _tileRadius + 2);
+                    G.DrawRoundRect(new Rectangle(titleRect.X + i + 1, titleRect.Y + i + 1, titleRect.Width - 2 * i - 1 + 2, titleRect.Height - 2 * i - 1 + 2), pen1, _tileRadius + 2);
                 }
                 pen1.Dispose();
             }
             else if (this._titleBorderStyle == TitleBorderStyles.Line)
             {
                 Pen boamDropTitleBorderLindPen = new Pen(_titleShadowColor, 2f);
-                GraphicsHelper.DrawRoundRectangle(G, boamDropTitleBorderLindPen, titleRectShadow, _tileRadius);
+                G.DrawRoundRect(titleRectShadow, boamDropTitleBorderLindPen, _tileRadius);
                 boamDropTitleBorderLindPen.Dispose();
             }
             if (!this._useGradient)
             {
                 SolidBrush titleBrush = new SolidBrush(_titleFillColor);
-                GraphicsHelper.FillRoundRectangle(G, titleBrush, titleRectShadow, _tileRadius);
+                G.FillRoundRect(titleRectShadow, titleBrush, _tileRadius);
                 titleBrush.Dispose();
             }
             else
@@ -324,7 +324,7 @@ namespace PrineLin.ContainerControls
                     new PointF(titleRect.X, titleRect.Y),
                     new PointF(titleRect.X, titleRect.Height),
                     ControlPaint.Light(_titleFillColor, 0.9f), _titleFillColor);
-                GraphicsHelper.FillRoundRectangle(G, titleNewBrush, titleRectShadow, _tileRadius);
+                G.FillRoundRect(titleRectShadow, titleNewBrush, _tileRadius);
                 titleNewBrush.Dispose();
             }
             SolidBrush font = new SolidBrush(ForeColor);
@@ -341,7 +341,7 @@ namespace PrineLin.ContainerControls
     /// <summary>
     /// Designer that lets the group's inner panel accept dropped controls.
     /// </summary>
-    internal class JalbetorGroupPanelDesigner : ControlDesigner
+    internal class JalbetorGroupPanelDesigner : System.Windows.Forms.Design.ControlDesigner
     {
         private JalbetorGroupPanel container;
         public override void Initialize(IComponent component)

@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using PrineLin.ConfigClass;
-using PrineLin.ConfigClass.Enums;
+using static PrineLin.ConfigClass.Enums;
 
 namespace PrineLin.ContainerControls
 {

@@ -7,7 +7,6 @@ using System.Drawing;
 using PrineLin.GeneralControls;
 using PrineLin.ContainerControls;
 using PrineLin.SimpleForm;
-using PrineLin.ListViewTable;
 
 namespace PrineLin.ControlDesigner
 {

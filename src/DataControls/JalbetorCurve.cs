@@ -91,7 +91,7 @@ namespace PrineLin.DataControls
         /// 曲线
         /// </summary>
 
-        List<Curve> _curves;
+        List<Curve> _curves = new List<Curve>();
 
         /// <summary>
         /// 控件的风格
@@ -484,7 +484,7 @@ namespace PrineLin.DataControls
                 }
                 else
                 {
-                    PrineLin.ConfigClass.GraphicsHelper.DrawTextBorder(G, _style.Title, _style.TitleFont, _style.TitleColor, Color.Black, _style.TitleOffset);
+                    PrineLin.ConfigClass.GraphicsExtensions.DrawTextBorder(G, _style.Title, _style.TitleFont, _style.TitleColor, Color.Black, _style.TitleOffset);
                 }
             }
         }
@@ -777,13 +777,11 @@ namespace PrineLin.DataControls
             }
         }
         /// <summary>
-        /// The curve list is replaced here, so curves added before the control loads are discarded.
         /// The axis values at load time become the double-click reset target and the tick-count
         /// basis.
         /// </summary>
         protected override void OnLoad(EventArgs e)
         {
-            _curves = new List<Curve>();
             base.OnLoad(e);
             _oldXStart = _axisX.StartValue;
             _oldXEnd = _axisX.EndValue;

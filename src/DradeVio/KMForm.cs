@@ -655,8 +655,8 @@ namespace PrineLin.DradeVio
                         // corner.
                         if (e.Button == MouseButtons.Left && e.Button == MouseButtons.Left)
                         {
-                            FormStyleAPI.ReleaseCapture();
-                            FormStyleAPI.SendMessage(Handle, 0x112, 0xF000 | 0x8, 0);
+                            APIHelper.ReleaseCapture();
+                            APIHelper.SendMessage(Handle, 0x112, 0xF000 | 0x8, 0);
                         }
                     }
                     else

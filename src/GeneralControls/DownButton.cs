@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using PrineLin.ConfigClass;
-using PrineLin.ConfigClass.Enums;
+using static PrineLin.ConfigClass.Enums;
 using PrineLin.RectListControl;
 using PrineLin.SkinForm;
 using PrineLin.ListView;

@@ -268,7 +268,7 @@ namespace PrineLin.GeneralControls
                     G.DrawString(_title, _titleFont, brush, new Point(_offset + (_icon==null?0:IconRect.Width), this.Height - _titleFont.Height));
                     if (_titleBorder)
                     {
-                        GraphicsHelper.DrawTextBorder(G, _title, _titleFont, _titleColor, _titleBorderColor, new Point(_offset + (_icon == null ? 0 : IconRect.Width), this.Height - _titleFont.Height));
+                        G.DrawTextBorder(_title, _titleFont, _titleColor, _titleBorderColor, new Point(_offset + (_icon == null ? 0 : IconRect.Width), this.Height - _titleFont.Height));
                     }
                     // The description starts where the measured title ends, so both strings share
                     // one line. It is aligned to the bottom using this.Font rather than the title
@@ -277,7 +277,7 @@ namespace PrineLin.GeneralControls
                     brush.Color = _descriptionColor;
                     G.DrawString(_description, this.Font, brush, new PointF(_offset + (_icon == null ? 0 : IconRect.Width) + size.Width, this.Height - this.Font.Height));
                     if(_descriptionBoder){
-                    GraphicsHelper.DrawTextBorder(G, _description, this.Font, _descriptionColor, _descriptionBorderColor, new PointF(_offset + (_icon == null ? 0 : IconRect.Width) + size.Width, this.Height - this.Font.Height));
+                    G.DrawTextBorder(_description, this.Font, _descriptionColor, _descriptionBorderColor, new PointF(_offset + (_icon == null ? 0 : IconRect.Width) + size.Width, this.Height - this.Font.Height));
                     }
                 }
 

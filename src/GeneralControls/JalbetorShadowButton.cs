@@ -272,7 +272,7 @@ public class JalbetorShadowButton : JalbetorControlBase
         BK4?.Dispose();
         // The shadow path is inset by 4*radius on each axis. For example, an 80x42 control with
         // radius 3 gives a 68x30 path, which each Create call turns into a shadowed bitmap.
-        using (var g = GraphicsHelper.GetRoundRectangle(new Rectangle(0, 0, Width - 4 * _radius, Height - 4 * _radius), _radius))
+        using (var g = GraphicsExtensions.GetRoundRect(new Rectangle(0, 0, Width - 4 * _radius, Height - 4 * _radius), _radius))
         {
             BK1 = GraphicsHelper.Create(g, _shadowColor, _radius);
             BK2 = GraphicsHelper.Create(g, _shadowColor, _radius);
@@ -291,7 +291,7 @@ public class JalbetorShadowButton : JalbetorControlBase
         {
             using (var solidBrush = new SolidBrush(_fillColor))
             {
-                GraphicsHelper.FillRoundRectangle(graphics, solidBrush, rect2, _radius);
+                graphics.FillRoundRect(rect2, solidBrush, _radius);
             }
         }
         else
@@ -300,7 +300,7 @@ public class JalbetorShadowButton : JalbetorControlBase
             // bottom. Both points use rect2.Y as their X, so only the Y direction matters.
             using (var linearGradientBrush = new LinearGradientBrush(new Point(rect2.Y, rect2.Y - 1), new PointF(rect2.Y, rect2.Height + rect2.Y + 1), ControlPaint.Light(_fillColor), _fillColor))
             {
-                GraphicsHelper.FillRoundRectangle(graphics, linearGradientBrush, rect2, _radius);
+                graphics.FillRoundRect(rect2, linearGradientBrush, _radius);
             }
         }
 
@@ -346,14 +346,14 @@ public class JalbetorShadowButton : JalbetorControlBase
             // The hover look is a 30% lighter tint of FillColor.
             using (var solidBrush3 = new SolidBrush(ControlPaint.Light(_fillColor, 0.3f)))
             {
-                GraphicsHelper.FillRoundRectangle(graphics, solidBrush3, rect2, _radius);
+                graphics.FillRoundRect(rect2, solidBrush3, _radius);
             }
         }
         else
         {
             using (var linearGradientBrush2 = new LinearGradientBrush(new Point(rect2.Y, rect2.Y - 1), new PointF(rect2.Y, rect2.Height + rect2.Y + 1), ControlPaint.Light(ControlPaint.Light(_fillColor, 0.1f)), ControlPaint.Light(_fillColor, 0.2f)))
             {
-                GraphicsHelper.FillRoundRectangle(graphics, linearGradientBrush2, rect2, _radius);
+                graphics.FillRoundRect(rect2, linearGradientBrush2, _radius);
             }
         }
 
@@ -389,14 +389,14 @@ public class JalbetorShadowButton : JalbetorControlBase
             // The pressed look is only slightly darkened (by 1%).
             using (var solidBrush4 = new SolidBrush(ControlPaint.Dark(_fillColor, 0.01f)))
             {
-                GraphicsHelper.FillRoundRectangle(graphics, solidBrush4, rect2, _radius);
+                graphics.FillRoundRect(rect2, solidBrush4, _radius);
             }
         }
         else
         {
             using (var linearGradientBrush3 = new LinearGradientBrush(new Point(rect2.Y, rect2.Y - 1), new PointF(rect2.Y, rect2.Height + rect2.Y + 1), ControlPaint.Light(ControlPaint.Dark(_fillColor, 0.01f)), ControlPaint.Dark(_fillColor, 0.01f)))
             {
-                GraphicsHelper.FillRoundRectangle(graphics, linearGradientBrush3, rect2, _radius);
+                graphics.FillRoundRect(rect2, linearGradientBrush3, _radius);
             }
         }
 
@@ -431,14 +431,14 @@ public class JalbetorShadowButton : JalbetorControlBase
         {
             using (var solidBrush5 = new SolidBrush(_fillColor))
             {
-                GraphicsHelper.FillRoundRectangle(graphics, solidBrush5, rect2, _radius);
+                graphics.FillRoundRect(rect2, solidBrush5, _radius);
             }
         }
         else
         {
             using (var linearGradientBrush5 = new LinearGradientBrush(new Point(rect2.Y, rect2.Y - 1), new PointF(rect2.Y, rect2.Height + rect2.Y + 1), ControlPaint.Light(_fillColor), _fillColor))
             {
-                GraphicsHelper.FillRoundRectangle(graphics, linearGradientBrush5, rect2, _radius);
+                graphics.FillRoundRect(rect2, linearGradientBrush5, _radius);
             }
         }
 
@@ -470,7 +470,7 @@ public class JalbetorShadowButton : JalbetorControlBase
         // The disabled look is the normal look with a mostly opaque gray layer laid over it.
         using (var solidBrush6 = new SolidBrush(Color.FromArgb(180, Color.Gray)))
         {
-            GraphicsHelper.FillRoundRectangle(graphics, solidBrush6, rect2, _radius);
+            graphics.FillRoundRect(rect2, solidBrush6, _radius);
         }
 
         graphics.Dispose();

@@ -269,7 +269,7 @@ internal class JalbetorShadowSwitch : JalbetorControlBase
         using (var graphics = Graphics.FromImage(BkImage[0]))
         {
             graphics.SmoothingMode = SmoothingMode.HighQuality;
-            using (var path = GraphicsHelper.GetRoundRectangle(new Rectangle(lyShadowWidth + 1, lyShadowWidth + 1, Width - 2 * lyShadowWidth - 1 - 2, Height - 2 * lyShadowWidth - 1 - 2), lyRadius))
+            using (var path = GraphicsExtensions.GetRoundRect(new Rectangle(lyShadowWidth + 1, lyShadowWidth + 1, Width - 2 * lyShadowWidth - 1 - 2, Height - 2 * lyShadowWidth - 1 - 2), lyRadius))
             {
                 using (var brush = new SolidBrush(lyBKColor))
                 {
@@ -295,7 +295,7 @@ internal class JalbetorShadowSwitch : JalbetorControlBase
             using (var brush2 = new LinearGradientBrush(new Point(0, 0), new Point(0, Height - 1), lySwitchCloseColor, _useGradient ? ControlPaint.Dark(lySwitchCloseColor) : lySwitchCloseColor))
             {
                 // The Close knob fills the left half, from the shadow edge to the midline.
-                using (var path2 = GraphicsHelper.GetRoundRectangle(new Rectangle(lyShadowWidth, lyShadowWidth, (Width - 1) / 2 - lyShadowWidth, Height - 2 * lyShadowWidth - 1), lyRadius))
+                using (var path2 = GraphicsExtensions.GetRoundRect(new Rectangle(lyShadowWidth, lyShadowWidth, (Width - 1) / 2 - lyShadowWidth, Height - 2 * lyShadowWidth - 1), lyRadius))
                 {
                     graphics.FillPath(brush2, path2);
                     // This Pen is created without being disposed.
@@ -307,7 +307,7 @@ internal class JalbetorShadowSwitch : JalbetorControlBase
         using (var graphics2 = Graphics.FromImage(BkImage[1]))
         {
             graphics2.SmoothingMode = SmoothingMode.HighQuality;
-            using (var path3 = GraphicsHelper.GetRoundRectangle(new Rectangle(lyShadowWidth + 2, lyShadowWidth + 2, Width - 1 - 4 * lyShadowWidth, Height - 2 * lyShadowWidth - 4), lyRadius))
+            using (var path3 = GraphicsExtensions.GetRoundRect(new Rectangle(lyShadowWidth + 2, lyShadowWidth + 2, Width - 1 - 4 * lyShadowWidth, Height - 2 * lyShadowWidth - 4), lyRadius))
             {
                 using (var brush3 = new SolidBrush(lyBKColor))
                 {
@@ -319,7 +319,7 @@ internal class JalbetorShadowSwitch : JalbetorControlBase
             using (var brush4 = new LinearGradientBrush(new Point(0, 0), new Point(0, Height - 1), lySwitchOpenColor, _useGradient ? ControlPaint.Dark(lySwitchOpenColor) : lySwitchOpenColor))
             {
                 // The Open knob starts at the midline and fills the right half.
-                using (var path4 = GraphicsHelper.GetRoundRectangle(new Rectangle((Width - 1) / 2, lyShadowWidth, (Width - 1) / 2 - lyShadowWidth, Height - 2 * lyShadowWidth - 1), lyRadius))
+                using (var path4 = GraphicsExtensions.GetRoundRect(new Rectangle((Width - 1) / 2, lyShadowWidth, (Width - 1) / 2 - lyShadowWidth, Height - 2 * lyShadowWidth - 1), lyRadius))
                 {
                     graphics2.FillPath(brush4, path4);
                     graphics2.DrawPath(new Pen(lyShadowColor_Open, 2f), path4);
@@ -352,7 +352,7 @@ internal class JalbetorShadowSwitch : JalbetorControlBase
 
     private void DrawRoundRectangle(Graphics g, Pen pen, Rectangle rect, int cornerRadius)
     {
-        using (var path = GraphicsHelper.GetRoundRectangle(rect, cornerRadius))
+        using (var path = GraphicsExtensions.GetRoundRect(rect, cornerRadius))
         {
             g.DrawPath(pen, path);
         }

@@ -96,10 +96,10 @@ namespace PrineLin.GeneralControls
         {
             G.SmoothingMode = SmoothingMode.HighQuality;
             using (SolidBrush backbrush = new SolidBrush(_bKColor))
-                G.FillRoundRectangle(backbrush, new Rectangle(3, 3, Width - 7, Height - 7), Height / 2 - 4);
+                G.FillRoundRect(new Rectangle(3, 3, Width - 7, Height - 7), backbrush, Height / 2 - 4);
             if (_useGroove)
                 using (SolidBrush gb = new SolidBrush(Color.Black))
-                    G.FillRoundRectangle(gb, new Rectangle(Height / 2, Height / 2 - 3, Width - Height, 6), 3);
+                    G.FillRoundRect(new Rectangle(Height / 2, Height / 2 - 3, Width - Height, 6), gb, 3);
             if (_isOpen == false)
                 G.FillEllipse(Brushes.White, new RectangleF(6, 6, Height - 12, Height - 13));
             else
@@ -119,7 +119,7 @@ namespace PrineLin.GeneralControls
                         // The four rings step alpha 0, 14, 28, 42 from the outer edge inwards,
                         // giving a soft glow.
                         p.Color = Color.FromArgb(14 * i, color);
-                        G.DrawRoundRectangle(p, new Rectangle(i, i, Width - 2 * i - 1, Height - 2 * i - 1), Height / 2 - 5);
+                        G.DrawRoundRect(new Rectangle(i, i, Width - 2 * i - 1, Height - 2 * i - 1), p, Height / 2 - 5);
                     }
             }
             if (Enabled == false)
@@ -127,7 +127,7 @@ namespace PrineLin.GeneralControls
                 // The grey overlay covers exactly the track area so a disabled switch looks
                 // dimmed.
                 using (SolidBrush s = new SolidBrush(Color.FromArgb(150, Color.DimGray)))
-                    G.FillRoundRectangle(s, new Rectangle(3, 3, Width - 7, Height - 7), Height / 2 - 4);
+                    G.FillRoundRect(new Rectangle(3, 3, Width - 7, Height - 7), s, Height / 2 - 4);
             }
         }
         #endregion

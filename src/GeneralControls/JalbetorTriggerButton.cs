@@ -235,7 +235,7 @@ namespace PrineLin.GeneralControls
             var rec = new Rectangle(0, 0, Width-1, Height-1);
 
             // Paint ractangle area,draw it.
-            using (var path = rec.GetRoundRectangle(_radius))
+            using (var path = rec.GetRoundRect(_radius))
             {
                 // Vertical gradient from the state colour at the top to the base colour (no style)
                 // or a darker state colour (other styles) at the bottom.
@@ -271,7 +271,7 @@ namespace PrineLin.GeneralControls
                 {
                     // Inset one pixel so the highlight sits just inside the outer border drawn
                     // next.
-                    using (var BorderPath = new Rectangle(1, 1, Width - 3, Height - 3).GetRoundRectangle(_radius))
+                    using (var BorderPath = new Rectangle(1, 1, Width - 3, Height - 3).GetRoundRect(_radius))
                     {
                         using (var BorderBrush = new LinearGradientBrush(new Point(0, 0), new Point(0, Height),
                     ControlPaint.LightLight(_bKColor), _bKColor))

@@ -270,7 +270,7 @@ namespace PrineLin.GeneralControls
                 {
                     // The bordered path always outlines in black and does not fill through
                     // DrawString.
-                    GraphicsHelper.DrawTextBorder(G, _description, this._lableFont, _labelColor, Color.Black, new PointF(_icon == null ? 0 : _lableFont.Height + 2, this.Height / 2 - (this._textSize.Height / 2.0f)));
+                    G.DrawTextBorder(_description, this._lableFont, _labelColor, Color.Black, new PointF(_icon == null ? 0 : _lableFont.Height + 2, this.Height / 2 - (this._textSize.Height / 2.0f)));
                 }
                 using (Pen pen = new Pen(focused ? this._focusedBorderColor : this._borderColor))
                 {

@@ -80,7 +80,7 @@ namespace PrineLin.ListControls
                 using (SolidBrush filedBrush = new SolidBrush((Items[Items.IndexOf(gItem)].Enabled ? ((MouseMoveKey == Items.IndexOf(gItem)) ? ControlPaint.Light(gItem.BackColor, 0.5f) : gItem.BackColor) : gItem.BackColor)))
                 {
                     filledColor = filedBrush.Color;
-                    GraphicsHelper.FillRoundRectangle(G, filedBrush, gItem.Rect, _radius);
+                    G.FillRoundRect(gItem.Rect, filedBrush, _radius);
                 }
                 if (UseGradientFill)
                 {
@@ -89,7 +89,7 @@ namespace PrineLin.ListControls
                         // A bell shape peaking at the middle of the height, drawn over the flat
                         // fill.
                         fillingBrush.SetSigmaBellShape(0.5f, 1f);
-                        GraphicsHelper.FillRoundRectangle(G, fillingBrush, gItem.Rect, _radius);
+                        G.FillRoundRect(gItem.Rect, fillingBrush, _radius);
                     }
                 }
 
@@ -101,7 +101,7 @@ namespace PrineLin.ListControls
                     if (MouseDownKey == Items.IndexOf(gItem) && Items[Items.IndexOf(gItem)].Enabled)
                     {
                         filledColor = enableBrush.Color;
-                        GraphicsHelper.FillRoundRectangle(G, enableBrush, gItem.Rect, _radius);
+                        G.FillRoundRect(gItem.Rect, enableBrush, _radius);
                     }
                 }
 
@@ -110,14 +110,14 @@ namespace PrineLin.ListControls
                     using (LinearGradientBrush fillingBrush = new LinearGradientBrush(new PointF(0, 0), new PointF(0, this.Height), filledColor, ControlPaint.Dark(filledColor, 0.5f)))
                     {
                         fillingBrush.SetSigmaBellShape(0.5f, 1f);
-                        GraphicsHelper.FillRoundRectangle(G, fillingBrush, gItem.Rect, _radius);
+                        G.FillRoundRect(gItem.Rect, fillingBrush, _radius);
                     }
                 }
 
 
                 using (Pen outLinePen = new Pen(BorderColor))
                 {
-                    GraphicsHelper.DrawRoundRectangle(G, outLinePen, gItem.Rect, _radius);
+                    G.DrawRoundRect(gItem.Rect, outLinePen, _radius);
                 }
 
 
@@ -130,7 +130,7 @@ namespace PrineLin.ListControls
                     {
                         using (Pen outLinePen = new Pen(outLineBrush))
                         {
-                            GraphicsHelper.DrawRoundRectangle(G, outLinePen, new Rectangle(gItem.Rect.X + 1, gItem.Rect.Y + 1, gItem.Rect.Width - 2, gItem.Rect.Height - 2), _radius);
+                            G.DrawRoundRect(new Rectangle(gItem.Rect.X + 1, gItem.Rect.Y + 1, gItem.Rect.Width - 2, gItem.Rect.Height - 2), outLinePen, _radius);
                         }
                     }
                 }
@@ -152,11 +152,11 @@ namespace PrineLin.ListControls
                             {
                                 if (!(MouseMoveKey == textKey && MouseDownKey != textKey && Items[textKey].Enabled))
                                 {
-                                    GraphicsHelper.DrawTextBorder(G, gItem.Text, gItem.Font, gItem.TextColor, gItem.TextBorderColor, gItem.Rect, textFormat);
+                                    G.DrawTextBorder(gItem.Text, gItem.Font, gItem.TextColor, gItem.TextBorderColor, gItem.Rect, textFormat);
                                 }
                                 else
                                 {
-                                    GraphicsHelper.DrawTextBorder(G, gItem.Text, gItem.Font, gItem.TextColor, gItem.TextBorderColor, textRect, textFormat);
+                                    G.DrawTextBorder(gItem.Text, gItem.Font, gItem.TextColor, gItem.TextBorderColor, textRect, textFormat);
                                 }
                             }
                             else
@@ -185,12 +185,12 @@ namespace PrineLin.ListControls
                                     // The text starts after the icon column; the width removes
                                     // Height and half of TextSpace so the text stays inside the
                                     // item.
-                                    GraphicsHelper.DrawTextBorder(G, gItem.Text, gItem.Font, gItem.TextColor, gItem.TextBorderColor, new Rectangle(_textSpace / 2 + Height + gItem.Rect.X, gItem.Rect.Y, gItem.Rect.Width - Height - _textSpace / 2, gItem.Rect.Height), textFormat);
+                                    G.DrawTextBorder(gItem.Text, gItem.Font, gItem.TextColor, gItem.TextBorderColor, new Rectangle(_textSpace / 2 + Height + gItem.Rect.X, gItem.Rect.Y, gItem.Rect.Width - Height - _textSpace / 2, gItem.Rect.Height), textFormat);
                                 }
                                 else
                                 {
 
-                                    GraphicsHelper.DrawTextBorder(G, gItem.Text, gItem.Font, gItem.TextColor, gItem.TextBorderColor, new Rectangle(_textSpace / 2 + Height + gItem.Rect.X, gItem.Rect.Y, gItem.Rect.Width - Height - _textSpace / 2, gItem.Rect.Height - 2), textFormat);
+                                    G.DrawTextBorder(gItem.Text, gItem.Font, gItem.TextColor, gItem.TextBorderColor, new Rectangle(_textSpace / 2 + Height + gItem.Rect.X, gItem.Rect.Y, gItem.Rect.Width - Height - _textSpace / 2, gItem.Rect.Height - 2), textFormat);
                                 }
                             }
                             else
@@ -212,7 +212,7 @@ namespace PrineLin.ListControls
                             // at alpha 150 dims the whole item while it is disabled.
                             using (SolidBrush enableBrush = new SolidBrush(Color.FromArgb(150, gItem.BackColor)))
                             {
-                                GraphicsHelper.FillRoundRectangle(G, enableBrush, new Rectangle(gItem.Rect.X + 1, gItem.Rect.Y + 1, gItem.Rect.Width - 1, gItem.Rect.Height - 1), _radius);
+                                G.FillRoundRect(new Rectangle(gItem.Rect.X + 1, gItem.Rect.Y + 1, gItem.Rect.Width - 1, gItem.Rect.Height - 1), enableBrush, _radius);
                             }
                         }
                     }

@@ -360,7 +360,7 @@ namespace PrineLin.ListControls
                             {
                                 // Room beside the icon is the tab width minus Height and the full
                                 // Space.
-                                GraphicsHelper.DrawTextBorder(G, iItem.Text, this.Font, iItem.TextFocusColor, Color.Black, new Rectangle(_space / 2 + Height + iItem.Rect.X, iItem.Rect.Y, iItem.Rect.Width - Height - _space, iItem.Rect.Height), textFormat);
+                                G.DrawTextBorder(iItem.Text, this.Font, iItem.TextFocusColor, Color.Black, new Rectangle(_space / 2 + Height + iItem.Rect.X, iItem.Rect.Y, iItem.Rect.Width - Height - _space, iItem.Rect.Height), textFormat);
                             }
                             else
                             {
@@ -374,7 +374,7 @@ namespace PrineLin.ListControls
                         {
                             if (_textBorder)
                             {
-                                GraphicsHelper.DrawTextBorder(G, iItem.Text, this.Font, iItem.TextColor, Color.Black, new Rectangle(_space / 2 + Height + iItem.Rect.X, iItem.Rect.Y, iItem.Rect.Width - Height - _space, iItem.Rect.Height), textFormat);
+                                G.DrawTextBorder(iItem.Text, this.Font, iItem.TextColor, Color.Black, new Rectangle(_space / 2 + Height + iItem.Rect.X, iItem.Rect.Y, iItem.Rect.Width - Height - _space, iItem.Rect.Height), textFormat);
                             }
                             else
                             {
@@ -391,7 +391,7 @@ namespace PrineLin.ListControls
                         {
                             if (_textBorder)
                             {
-                                GraphicsHelper.DrawTextBorder(G, iItem.Text, this.Font, iItem.TextFocusColor, Color.Black, iItem.Rect, textFormat);
+                                G.DrawTextBorder(iItem.Text, this.Font, iItem.TextFocusColor, Color.Black, iItem.Rect, textFormat);
                             }
                             else
                             {
@@ -405,7 +405,7 @@ namespace PrineLin.ListControls
                         {
                             if (_textBorder)
                             {
-                                GraphicsHelper.DrawTextBorder(G, iItem.Text, this.Font, iItem.TextColor, Color.Black, iItem.Rect, textFormat);
+                                G.DrawTextBorder(iItem.Text, this.Font, iItem.TextColor, Color.Black, iItem.Rect, textFormat);
                             }
                             else
                             {

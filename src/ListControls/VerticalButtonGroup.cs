@@ -137,7 +137,7 @@ namespace PrineLin.ListControls
                         {
                             if (UseTextBorder)
                             {
-                                GraphicsHelper.DrawTextBorder(G, item.Text, item.Font, item.TextColor, item.TextBorderColor, item.Rect, f);
+                                G.DrawTextBorder(item.Text, item.Font, item.TextColor, item.TextBorderColor, item.Rect, f);
                             }
                             else
                             {
@@ -154,7 +154,7 @@ namespace PrineLin.ListControls
                             {
                                 // The text area starts one button height to the right, which
                                 // leaves a square slot for the icon.
-                                GraphicsHelper.DrawTextBorder(G, item.Text, item.Font, item.TextColor, item.TextBorderColor, new Rectangle(_buttonHeight + item.Rect.X, item.Rect.Y, item.Rect.Width - _buttonHeight, item.Rect.Height), f);
+                                G.DrawTextBorder(item.Text, item.Font, item.TextColor, item.TextBorderColor, new Rectangle(_buttonHeight + item.Rect.X, item.Rect.Y, item.Rect.Width - _buttonHeight, item.Rect.Height), f);
                             }
                             else
                             {

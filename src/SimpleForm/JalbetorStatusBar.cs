@@ -147,10 +147,10 @@ namespace PrineLin.SimpleForm
                         {
                             if (e.Button == MouseButtons.Left)
                             {
-                                FormStyleAPI.ReleaseCapture();
+                                APIHelper.ReleaseCapture();
                                 // Sends SC_SIZE with the bottom-right code to the parent form, so
                                 // dragging the grip resizes the whole window.
-                                FormStyleAPI.SendMessage(mainDialog.Handle, 0x112, 0xF008, 0);
+                                APIHelper.SendMessage(mainDialog.Handle, 0x112, 0xF008, 0);
                             }
                         }
 

@@ -384,11 +384,11 @@ namespace PrineLin.SingleSkinForm
                     {
                         // The capture is released first so the system can take over the mouse for
                         // the resize loop.
-                        FormStyleAPI.ReleaseCapture();
+                        APIHelper.ReleaseCapture();
                         // WM_SYSCOMMAND with SC_SIZE plus an edge code starts a native resize: 1
                         // left, 2 right, 3 top, 4 top-left, 5 top-right, 6 bottom, 7 bottom-left,
                         // 8 bottom-right.
-                        FormStyleAPI.SendMessage(Handle, 0x112, 0xF001, 0);
+                        APIHelper.SendMessage(Handle, 0x112, 0xF001, 0);
                     }
                 }
                 //rightbottom
@@ -397,8 +397,8 @@ namespace PrineLin.SingleSkinForm
                     Cursor = Cursors.SizeNWSE;
                     if (e.Button == MouseButtons.Left)
                     {
-                        FormStyleAPI.ReleaseCapture();
-                        FormStyleAPI.SendMessage(Handle, 0x112, 0xF008, 0);
+                        APIHelper.ReleaseCapture();
+                        APIHelper.SendMessage(Handle, 0x112, 0xF008, 0);
                     }
                 }
                 //right
@@ -407,8 +407,8 @@ namespace PrineLin.SingleSkinForm
                     Cursor = Cursors.SizeWE;
                     if (e.Button == MouseButtons.Left)
                     {
-                        FormStyleAPI.ReleaseCapture();
-                        FormStyleAPI.SendMessage(Handle, 0x112, 0xF002, 0);
+                        APIHelper.ReleaseCapture();
+                        APIHelper.SendMessage(Handle, 0x112, 0xF002, 0);
                     }
 
                 }
@@ -418,8 +418,8 @@ namespace PrineLin.SingleSkinForm
                     Cursor = Cursors.SizeNS;
                     if (e.Button == MouseButtons.Left)
                     {
-                        FormStyleAPI.ReleaseCapture();
-                        FormStyleAPI.SendMessage(Handle, 0x112, 0xF003, 0);
+                        APIHelper.ReleaseCapture();
+                        APIHelper.SendMessage(Handle, 0x112, 0xF003, 0);
                     }
                 }
                 //bottom
@@ -428,8 +428,8 @@ namespace PrineLin.SingleSkinForm
                     Cursor = Cursors.SizeNS;
                     if (e.Button == MouseButtons.Left)
                     {
-                        FormStyleAPI.ReleaseCapture();
-                        FormStyleAPI.SendMessage(Handle, 0x112, 0xF006, 0);
+                        APIHelper.ReleaseCapture();
+                        APIHelper.SendMessage(Handle, 0x112, 0xF006, 0);
                     }
                 }
 
@@ -439,8 +439,8 @@ namespace PrineLin.SingleSkinForm
                     Cursor = Cursors.SizeNWSE;
                     if (e.Button == MouseButtons.Left)
                     {
-                        FormStyleAPI.ReleaseCapture();
-                        FormStyleAPI.SendMessage(Handle, 0x112, 0xF004, 0);
+                        APIHelper.ReleaseCapture();
+                        APIHelper.SendMessage(Handle, 0x112, 0xF004, 0);
                     }
                 }
                 //leftbottom
@@ -449,8 +449,8 @@ namespace PrineLin.SingleSkinForm
                     Cursor = Cursors.SizeNESW;
                     if (e.Button == MouseButtons.Left)
                     {
-                        FormStyleAPI.ReleaseCapture();
-                        FormStyleAPI.SendMessage(Handle, 0x112, 0xF007, 0);
+                        APIHelper.ReleaseCapture();
+                        APIHelper.SendMessage(Handle, 0x112, 0xF007, 0);
                     }
                 }
                 //righttop
@@ -459,8 +459,8 @@ namespace PrineLin.SingleSkinForm
                     Cursor = Cursors.SizeNESW;
                     if (e.Button == MouseButtons.Left)
                     {
-                        FormStyleAPI.ReleaseCapture();
-                        FormStyleAPI.SendMessage(Handle, 0x112, 0xF005, 0);
+                        APIHelper.ReleaseCapture();
+                        APIHelper.SendMessage(Handle, 0x112, 0xF005, 0);
                     }
                 }
                 else

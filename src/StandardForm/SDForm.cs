@@ -608,13 +608,13 @@ namespace PrineLin.StandardForm
                             {
                                 if (e.Button == MouseButtons.Left)
                                 {
-                                    PrineLin.SkinForm.FormStyleAPI.ReleaseCapture();
+                                    APIHelper.ReleaseCapture();
 
                                     // Sends WM_SYSCOMMAND (0x112) with SC_SIZE plus the
                                     // bottom-right direction (0xF008). ReleaseCapture must come
                                     // first, otherwise the form keeps the mouse capture and
                                     // Windows cannot start its sizing loop.
-                                    PrineLin.SkinForm.FormStyleAPI.SendMessage(Handle, 0x112, 0xF008, 0);
+                                    APIHelper.SendMessage(Handle, 0x112, 0xF008, 0);
                                 }
 
                                 // The return skips the cursor reset below so the SizeNWSE cursor
