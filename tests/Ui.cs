@@ -34,21 +34,25 @@ namespace PrineLin.Tests
 
         public static MouseEventArgs At(int x, int y, MouseButtons b = MouseButtons.Left) => new MouseEventArgs(b, 1, x, y, 0);
 
-        public static void Move(Control c, int x, int y) => Call(c, "OnMouseMove", At(x, y, MouseButtons.None));
+        /// <summary>Hands the control a window message, as the system does for real input.</summary>
+        public static void Send(Control c, int msg, int wParam, int x, int y)
+        {
+            var m = Message.Create(c.Handle, msg, (IntPtr)wParam, (IntPtr)((y << 16) | (x & 0xFFFF)));
+            typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(c, new object[] { m });
+        }
 
-        public static void Down(Control c, int x, int y) => Call(c, "OnMouseDown", At(x, y));
+        public static void Move(Control c, int x, int y, bool held = false) => Send(c, 0x200, held ? 1 : 0, x, y);
 
-        public static void Up(Control c, int x, int y) => Call(c, "OnMouseUp", At(x, y));
+        public static void Down(Control c, int x, int y) => Send(c, 0x201, 1, x, y);
 
-        /// <summary>Enter, move, press, release and click at one point.</summary>
+        public static void Up(Control c, int x, int y) => Send(c, 0x202, 0, x, y);
+
+        /// <summary>Move to a point, press and release there.</summary>
         public static void Click(Control c, int x, int y)
         {
-            Call(c, "OnMouseEnter", EventArgs.Empty);
             Move(c, x, y);
             Down(c, x, y);
             Up(c, x, y);
-            Call(c, "OnClick", EventArgs.Empty);
-            Call(c, "OnMouseClick", At(x, y));
             Pump();
         }
 

@@ -200,9 +200,8 @@ namespace PrineLin.GeneralControls
         public Icon Icon
         {
             get { return _icon; }
-            // Only the icon area is repainted. The hover and pressed bitmaps are built in OnLoad,
-            // so an icon set after load keeps the old bitmaps.
-            set { _icon = value; this.Invalidate(InitRect); }
+            // Only the icon area is repainted; the hover and pressed bitmaps are rebuilt for it.
+            set { _icon = value; BuildIconBitmaps(); this.Invalidate(InitRect); }
         }
         /// <summary>
         /// Repaint area for the icon. It stays empty until the first OnResize.
@@ -291,6 +290,11 @@ namespace PrineLin.GeneralControls
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            BuildIconBitmaps();
+        }
+
+        private void BuildIconBitmaps()
+        {
             if (hoverBitmap != null) hoverBitmap.Dispose();
             if (downBitmap != null) downBitmap.Dispose();
             if (_icon != null)

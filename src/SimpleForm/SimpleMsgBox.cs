@@ -51,15 +51,11 @@ namespace PrineLin.SimpleForm
             }
         }
 
-        /// <summary>
-        /// The owner argument is accepted but never passed to the dialog, so it has no effect on
-        /// where the dialog appears.
-        /// </summary>
         public static DialogResult Show(string text, string title, IWin32Window owner, SimpleMsgBoxBase.MsgBoxButtons buttons = SimpleMsgBoxBase.MsgBoxButtons.Ok, SimpleMsgBoxBase.MsgBoxStyles style = SimpleMsgBoxBase.MsgBoxStyles.Normal)
         {
             using (SimpleMsgBoxBase msg = new SimpleMsgBoxBase())
             {
-                msg.Show(text, title, buttons, style);
+                msg.Show(text, title, owner, buttons, style);
                 return msg.DialogResult;
             }
         }
@@ -67,7 +63,7 @@ namespace PrineLin.SimpleForm
         {
             using (SimpleMsgBoxBase msg = new SimpleMsgBoxBase())
             {
-                msg.Show(text, "", buttons, style);
+                msg.Show(text, "", owner, buttons, style);
                 return msg.DialogResult;
             }
         }
