@@ -145,7 +145,7 @@ namespace PrineLin.DradeVio.DeviceViewPlus
         /// </summary>
         [Description("间隔距离")]
         [Category("View Properties")]
-        public int ItemSplit { get { return _itemSplit; } set { if (value >= 0) { _itemSplit = value; Invalidate(); } else { throw new Exception("too small"); } } }
+        public int ItemSplit { get { return _itemSplit; } set { if (value >= 0) { _itemSplit = value; ShowOrHideBar(); Invalidate(); } else { throw new Exception("too small"); } } }
 
         /// <summary>
         /// 是否允许多选
@@ -403,6 +403,7 @@ namespace PrineLin.DradeVio.DeviceViewPlus
             if (GetCanShowColumns() > _items.Count)
             {
                 _hsBar.Hide();
+                _hsBar.Value = _hsBar.Minimum;
             }
 
             // With the vertical bar shown, both ranges grow by one bar thickness so the last row
