@@ -67,7 +67,7 @@ namespace PrineLin.ListControls
         protected override void DrawControl(Graphics G)
         {
             G.SmoothingMode = SmoothingMode.HighQuality;
-            Color filledColor = Items[0].BackColor;
+            Color filledColor = Color.Empty;
             G.TextRenderingHint = TextRenderingHint.SystemDefault;
             foreach (ButtonGroupItem gItem in Items)
             {
