@@ -14,7 +14,7 @@ namespace PrineLin.ContainerControls
     /// <summary>
     /// Edge-docked container that can be collapsed/expanded and resized by dragging its split bar.
     /// </summary>
-    [Designer(typeof(ParentControlDesigner))]
+    [Designer(typeof(PrineLin.ControlDesigner.LayoutPanelDesigner))]
     [DesignerCategory("JalbetorPanel")]
     public class EdgeLayout : UserControl
     {
@@ -136,6 +136,10 @@ namespace PrineLin.ContainerControls
 
 
         #region > EdgeLayout.Props.Status
+
+        /// <summary>Width of the split bar that holds the toggle button.</summary>
+        [Browsable(false)]
+        public int ButtonSize => 7;
 
         /// <summary>Get or set the open/close state.</summary>
         public Status State

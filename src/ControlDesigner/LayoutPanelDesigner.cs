@@ -12,7 +12,7 @@ namespace PrineLin.ControlDesigner
             get
             {
                 // A closed panel shows no handles and cannot be resized or selected.
-                if ((Control as LayoutPanel).State == LayoutPanel.States.Close)
+                if ((Control as EdgeLayout).State == EdgeLayout.Status.Close)
                     return SelectionRules.None;
                 return SelectionRules.AllSizeable;//可以改变大小
             }
@@ -25,13 +25,13 @@ namespace PrineLin.ControlDesigner
 
         protected override bool GetHitTest(Point point)
         {
-            LayoutPanel con = Control as LayoutPanel;
+            EdgeLayout con = Control as EdgeLayout;
             Point tPoint = con.PointToClient(point);
             // Default toggle area: a ButtonSize square at the right edge, centred vertically.
             Rectangle rec = new Rectangle(con.Width - con.ButtonSize, con.Height / 2 - con.ButtonSize / 2, con.ButtonSize - 1, con.ButtonSize - 1);
             if (con.Dock == DockStyle.Left)
             {
-                if (con.State == LayoutPanel.States.Open)
+                if (con.State == EdgeLayout.Status.Open)
                 {
                     rec = new Rectangle(con.Width - con.ButtonSize, con.Height / 2 - con.ButtonSize / 2, con.ButtonSize - 1, con.ButtonSize - 1);
                 }
@@ -43,7 +43,7 @@ namespace PrineLin.ControlDesigner
             }
             else if (con.Dock == DockStyle.Right)
             {
-                if (con.State == LayoutPanel.States.Open)
+                if (con.State == EdgeLayout.Status.Open)
                 {
                     rec = new Rectangle(0, con.Height / 2 - con.ButtonSize / 2, con.ButtonSize - 1, con.ButtonSize - 1);
                 }
@@ -59,7 +59,7 @@ namespace PrineLin.ControlDesigner
                 {
                     // The toggle fires only on the first hit test after a button release inside
                     // the square, so each release switches the panel once.
-                    con.State = con.State == LayoutPanel.States.Close ? LayoutPanel.States.Open : LayoutPanel.States.Close;
+                    con.State = con.State == EdgeLayout.Status.Close ? EdgeLayout.Status.Open : EdgeLayout.Status.Close;
                     isMouseDown = false;
                 }
             }
