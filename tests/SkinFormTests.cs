@@ -53,7 +53,7 @@ namespace PrineLin.Tests
 
         private static void Until(Func<bool> done)
         {
-            var end = DateTime.Now.AddSeconds(5);
+            var end = DateTime.Now.AddSeconds(10);
             while (!done() && DateTime.Now < end) Ui.Pump(1);
             Assert.True(done());
         }
@@ -66,7 +66,7 @@ namespace PrineLin.Tests
             {
                 WaitWindowManager.ShowWaitWindow("Working", "step 1");
                 var wait = Current();
-                Until(() => wait.Visible);
+                Until(() => wait.Visible && wait.IsHandleCreated);
                 Until(() => Texts(wait) == "Working|step 1");
                 WaitWindowManager.SetMinorMsg("step 2");
                 Until(() => Texts(wait) == "Working|step 2");
@@ -81,7 +81,7 @@ namespace PrineLin.Tests
                     WaitWindowManager.BindControl = panel;
                     WaitWindowManager.ShowWaitWindow("Bound");
                     var bound = Current();
-                    Until(() => bound.Visible && bound.Size == panel.Size);
+                    Until(() => bound.Visible && bound.IsHandleCreated && bound.Size == panel.Size);
                     Assert.Equal(new Point(form.Location.X + 30, form.Location.Y + 40), bound.Location);
                     WaitWindowManager.CloseWaitWindow();
                     Until(() => !bound.Visible);

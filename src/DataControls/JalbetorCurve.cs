@@ -181,8 +181,8 @@ namespace PrineLin.DataControls
 
 
         /// <summary>
-        /// Each settings change only invalidates the control. Geometry is rebuilt in OnResize, not
-        /// here.
+        /// Each settings change invalidates the control; an offset change also rebuilds the
+        /// geometry.
         /// </summary>
         void _axisY_eventAxisChanged()
         {
@@ -201,6 +201,7 @@ namespace PrineLin.DataControls
 
         void _userRegionOffset_eventUserRegionChanged()
         {
+            UpdateRects();
             this.Invalidate();
         }
 
@@ -520,7 +521,7 @@ namespace PrineLin.DataControls
                     {
                         G.DrawLine(pen, _userBorderRect.X - 9, (float)XPix, _userBorderRect.X - 1, (float)XPix);
                     }
-                    using (Pen pen = new Pen(_style.SplitLineY_Color))
+                    using (Pen pen = new Pen(_style.SplitLineX_Color))
                     {
                         if (_style.SplitLineXVisible == true)
                         {
@@ -562,7 +563,7 @@ namespace PrineLin.DataControls
                     {
                         G.DrawLine(pen, (float)XPix, (_userBorderRect.Y + _userBorderRect.Height) + 1, (float)XPix, (_userBorderRect.Y + _userBorderRect.Height) + 9);
                     }
-                    using (Pen pen = new Pen(_style.SplitLineX_Color))
+                    using (Pen pen = new Pen(_style.SplitLineY_Color))
                     {
                         if (_style.SplitLineYVisible == true)
                         {
@@ -646,8 +647,8 @@ namespace PrineLin.DataControls
             // Example: axis 0 to 100, width 400, area left at 80; X = 25 gives 400/100*25 + 80 =
             // 180. Width is int and the span is decimal, so the division is done in decimal.
             x = (int)((_userRect.Width / Math.Abs(_axisX.EndValue - _axisX.StartValue)) * ((decimal)p.X - _axisX.StartValue) + _userRect.X);
-            // Y is flipped against the control height so larger values appear higher on screen.
-            y = Height - (int)(((decimal)_userRect.Height / Math.Abs(_axisY.EndValue - _axisY.StartValue)) * ((decimal)p.Y - _axisY.StartValue) + _userRect.Y);
+            // Y is measured up from the plot's bottom edge so larger values appear higher on screen.
+            y = _userRect.Y + _userRect.Height - (int)(((decimal)_userRect.Height / Math.Abs(_axisY.EndValue - _axisY.StartValue)) * ((decimal)p.Y - _axisY.StartValue));
             // A result of exactly (0,0) is reported as failure, and callers then skip that point.
             if (x == 0 && y == 0)
                 return false;
@@ -752,8 +753,8 @@ namespace PrineLin.DataControls
                 {
                     _axisX.StartValue += 0.1m * (_axisX.StartValue + _axisX.EndValue) / 2;
                     _axisX.EndValue += 0.1m * (_axisX.StartValue + _axisX.EndValue) / 2;
-                    _axisY.StartValue += 0.1m * (_axisX.StartValue + _axisX.EndValue) / 2;
-                    _axisY.EndValue += 0.1m * (_axisX.StartValue + _axisX.EndValue) / 2;
+                    _axisY.StartValue += 0.1m * (_axisY.StartValue + _axisY.EndValue) / 2;
+                    _axisY.EndValue += 0.1m * (_axisY.StartValue + _axisY.EndValue) / 2;
                     _axisX.StartValue = _axisX.StartValue * 0.9m;
                     _axisX.EndValue = _axisX.EndValue * 0.9m;
                     _axisY.StartValue = _axisY.StartValue * 0.9m;
@@ -771,8 +772,8 @@ namespace PrineLin.DataControls
                     _axisY.Delta *= 1.1m;
                     _axisX.StartValue = _axisX.StartValue - 0.1m * (_axisX.StartValue + _axisX.EndValue) / 2;
                     _axisX.EndValue = _axisX.EndValue - 0.1m * (_axisX.StartValue + _axisX.EndValue) / 2;
-                    _axisY.StartValue = _axisY.StartValue - 0.1m * (_axisX.StartValue + _axisX.EndValue) / 2;
-                    _axisY.EndValue = _axisY.EndValue - 0.1m * (_axisX.StartValue + _axisX.EndValue) / 2;
+                    _axisY.StartValue = _axisY.StartValue - 0.1m * (_axisY.StartValue + _axisY.EndValue) / 2;
+                    _axisY.EndValue = _axisY.EndValue - 0.1m * (_axisY.StartValue + _axisY.EndValue) / 2;
                 }
             }
         }
@@ -828,12 +829,16 @@ namespace PrineLin.DataControls
         }
 
         /// <summary>
-        /// Rebuilds all geometry from the current size and offsets. Offset changes alone only
-        /// repaint and do not move the area until the next resize.
+        /// Rebuilds all geometry from the current size and offsets.
         /// </summary>
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
+            UpdateRects();
+        }
+
+        private void UpdateRects()
+        {
             _userRect = new Rectangle(_userRegionOffset.Left, _userRegionOffset.Top, this.Width - _userRegionOffset.Right - _userRegionOffset.Left, this.Height - _userRegionOffset.Bottom - _userRegionOffset.Top);
             _controlRect = new Rectangle(0, 0, this.Width - 1, this.Height - 1);
             _userBorderRect = new Rectangle(_userRect.X - 1, _userRect.Y - 1, _userRect.Width + 2, _userRect.Height + 2);

@@ -106,7 +106,7 @@ namespace PrineLin.GeneralControls
             // Screen position is read on the UI thread before the task starts, because the glow
             // window is placed in screen coordinates.
             var rect = this.RectangleToScreen(new Rectangle(0, 0, this.Width, this.Height));
-            ResponseColor = FlashColor;
+            ResponseColor = _flashTimes == 0 ? _actionColor : FlashColor;
             new Task(new Action(() =>
             {
                 var frm = new TransparentForm();

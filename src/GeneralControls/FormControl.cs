@@ -106,13 +106,12 @@ namespace PrineLin.GeneralControls
             var form = FindForm();
             if (form == null) return;
 
-            // Hover alone decides the action: a click acts on whichever button the pointer is
-            // over, without checking which button the press started on.
-            if (_mouseMoveKey == 0 && _mouseMoveKey == 0)
+            // A click acts only when the press started on the button the pointer is over.
+            if (_mouseMoveKey == 0 && _mouseDownKey == 0)
             {
                 form.WindowState = FormWindowState.Minimized;
             }
-            else if (_mouseMoveKey == 1 && _mouseMoveKey == 1)
+            else if (_mouseMoveKey == 1 && _mouseDownKey == 1)
             {
                 if (form.WindowState == FormWindowState.Maximized)
                 {
@@ -124,7 +123,7 @@ namespace PrineLin.GeneralControls
                 }
 
             }
-            else if (_mouseMoveKey == 2 && _mouseMoveKey == 2)
+            else if (_mouseMoveKey == 2 && _mouseDownKey == 2)
             {
                 // Subscribers to the event run first. With any handler attached, the form is left
                 // open, so closing becomes the handler's job.
@@ -180,8 +179,7 @@ namespace PrineLin.GeneralControls
 
             if (e.X > 0 && e.X < len && e.Y > 0 && e.Y < len)
             {
-                // The pressed key is recorded here but is not read anywhere in this class; clicks
-                // depend only on the hover key.
+                // The pressed key is compared with the hover key when the click comes.
                 if (_mouseDownKey != 0) MouseDownKey = 0;
 
             }

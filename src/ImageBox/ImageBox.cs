@@ -220,9 +220,9 @@ namespace PrineLin.ImageBox
                 // Check if all conditions are set
                 if (_sourceImage != null && Created)
                 {
-                    // Zooms around the mouse, converted to form coordinates; this setter runs only
-                    // once the control is created and an image is loaded.
-                    this.Zoom(value, this.FindForm().PointToClient(Cursor.Position));
+                    // Zooms around the mouse, converted to this control's coordinates; this setter
+                    // runs only once the control is created and an image is loaded.
+                    this.Zoom(value, this.PointToClient(Cursor.Position));
                 }
                 this._zoomPercentage = value;
             }

@@ -26,7 +26,7 @@ namespace PrineLin.DradeVio.Menu
         int _mouseMoveKey = -1;
         int _mouseDownKey = -1;
         Color _hoverColor = Color.White;
-        MiracleList<NegotiateItem> _items;
+        MiracleList<NegotiateItem> _items = new MiracleList<NegotiateItem>();
         SelectedStyles _selectedStyle = SelectedStyles.Parallelogram;
         Color _selectedBorderColor = Color.DodgerBlue;
         /// <summary>
@@ -71,9 +71,8 @@ namespace PrineLin.DradeVio.Menu
         public NegotiateMenu()
         {
             // Every add, remove or clear re-lays out all items, since each item's X depends on its
-            // position.
-            _items=new MiracleList<NegotiateItem>();
-
+            // position. The list is made with the field, as the base constructor's size change
+            // already lays the items out.
             _items.eventItemAdd+=(x) =>
             {
                 // Adoption gives the item its parent so its own setters can trigger a repaint.
@@ -328,6 +327,7 @@ new Point(rect.X,rect.Y+rect.Height-1)
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
+            CalculateItemRect();
             Invalidate();
         }
 

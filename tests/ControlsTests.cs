@@ -1,0 +1,239 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using PrineLin.ConfigClass;
+using PrineLin.ContainerControls;
+using PrineLin.DradeVio.Menu;
+using PrineLin.GeneralControls;
+using PrineLin.ListControls;
+using PrineLin.SkinForm;
+using Xunit;
+
+namespace PrineLin.Tests
+{
+    public class ControlsTests
+    {
+        [Fact]
+        public void ToggleControlsFlipOnClick()
+        {
+            var che = new CheBox { Size = new Size(100, 24) };
+            var sw = new JalbetorSwitch { Location = new Point(0, 30) };
+            var check = new JalbetorCheckBox { Location = new Point(0, 70), Size = new Size(100, 24) };
+            var st = new STButton { Location = new Point(0, 100) };
+            using (Ui.Show(che, sw, check, st))
+            {
+                bool? cheSeen = null, swSeen = null, checkSeen = null;
+                che.eventStateChanged += (s, c) => cheSeen = c;
+                sw.eventSwitchStateChanged += (s, o) => swSeen = o;
+                check.eventCheckedStateChanged += (s, c) => checkSeen = c;
+                bool was = check.Checked;
+                Ui.Click(check, 5, 12);
+                Ui.Click(che, 5, 12);
+                Ui.Click(sw, 10, 10);
+                var state = st.State;
+                Ui.Click(st, 10, 10);
+                Assert.True(che.Checked);
+                Assert.True(cheSeen);
+                Assert.True(sw.IsOpen);
+                Assert.True(swSeen);
+                Assert.Equal(!was, check.Checked);
+                Assert.Equal(!was, checkSeen);
+                Assert.NotEqual(state, st.State);
+            }
+        }
+
+        [Fact]
+        public void CloseButtonRaisesOnClick()
+        {
+            var close = new CloseButton { Size = new Size(30, 30) };
+            using (Ui.Show(close))
+            {
+                int raised = 0;
+                close.eventCloseButtonDown += s => raised++;
+                Ui.Click(close, 15, 15);
+                Assert.Equal(1, raised);
+            }
+        }
+
+        [Fact]
+        public void TriggerButtonRepeatsWhileHeld()
+        {
+            var trigger = new JalbetorTriggerButton { Interval = 20 };
+            using (Ui.Show(trigger))
+            {
+                int n = 0;
+                trigger.eventTrigger += (s, t) => n++;
+                Ui.Down(trigger, 10, 10);
+                var end = DateTime.Now.AddMilliseconds(300);
+                while (DateTime.Now < end) Ui.Pump(1);
+                Ui.Up(trigger, 10, 10);
+                int held = n;
+                Assert.True(held >= 2);
+                Ui.Pump(20);
+                Assert.Equal(held, n);
+            }
+        }
+
+        [Fact]
+        public void LabelTextBoxReportsTextAndEnter()
+        {
+            var box = new LabelTextBox();
+            using (Ui.Show(box))
+            {
+                int changed = 0, enter = 0;
+                box.eventTextChanged += () => changed++;
+                box.eventEnterDown += () => enter++;
+                var inner = box.Controls.OfType<TextBox>().Single();
+                inner.Text = "abc";
+                Ui.Call(inner, "OnKeyDown", new KeyEventArgs(Keys.Enter));
+                Assert.Equal("abc", box.Text);
+                Assert.True(changed > 0);
+                Assert.Equal(1, enter);
+            }
+        }
+
+        [Fact]
+        public void FoldPanelsFoldAndOpen()
+        {
+            var fold = new JalbetorFoldPanel { Size = new Size(200, 150), ShowArrowIcon = true };
+            var buttonFold = new ButtonFoldPanel { Location = new Point(250, 0), Size = new Size(200, 150) };
+            using (Ui.Show(fold, buttonFold))
+            {
+                var states = new List<JalbetorFoldPanel.States>();
+                fold.eventStateChanged += s => states.Add(s);
+                Ui.Click(fold, fold.Width - 10, 10);
+                Assert.Equal(JalbetorFoldPanel.States.Close, fold.State);
+                Assert.Equal(30, fold.Height);
+                Ui.Click(fold, fold.Width - 10, 10);
+                Assert.Equal(150, fold.Height);
+                Assert.True(states.SequenceEqual(new[] { JalbetorFoldPanel.States.Close, JalbetorFoldPanel.States.Open }));
+
+                int open = buttonFold.Height;
+                Ui.Click(buttonFold, 5, 10);
+                Assert.Equal(ButtonFoldPanel.States.Close, buttonFold.State);
+                Assert.True(buttonFold.Height < open);
+                Ui.Click(buttonFold, 5, 10);
+                Assert.Equal(open, buttonFold.Height);
+            }
+        }
+
+        [Fact]
+        public void EdgeLayoutClosesToItsBarAndOpens()
+        {
+            var edge = new EdgeLayout { Dock = DockStyle.Left, Width = 150 };
+            using (Ui.Show(edge))
+            {
+                int y = edge.Height / 2;
+                Ui.Click(edge, edge.Width - 3, y);
+                Assert.Equal(EdgeLayout.Status.Close, edge.State);
+                Assert.Equal(edge.ButtonSize, edge.Width);
+                Ui.Click(edge, 3, y);
+                Assert.Equal(EdgeLayout.Status.Open, edge.State);
+                Assert.Equal(150, edge.Width);
+            }
+        }
+
+        [Fact]
+        public void MultipleTabSelectsClickedTab()
+        {
+            var tab = new MultipleTab { Size = new Size(400, 30) };
+            tab.Items.Add(new MultipleTabItem("one"));
+            tab.Items.Add(new MultipleTabItem("two"));
+            using (Ui.Show(tab))
+            {
+                using (Ui.Shot(tab)) { }
+                int page = -1;
+                tab.eventSelectedPageChanged += (s, i) => page = i;
+                var r = tab.Items[1].Rect;
+                Ui.Click(tab, r.X + r.Width / 2, 15);
+                Assert.Equal(1, tab.SelectedPage);
+                Assert.Equal(1, page);
+            }
+        }
+
+        [Fact]
+        public void NegotiateMenuClicksSelectsAndFollowsResize()
+        {
+            var menu = new NegotiateMenu();
+            menu.Items.Add(new NegotiateItem("a"));
+            menu.Items.Add(new NegotiateItem("b"));
+            menu.Size = new Size(300, 44);
+            using (Ui.Show(menu))
+            {
+                Assert.Equal(44, menu.Items[1].Rect.Height);
+                int clicked = -1, selected = -1;
+                menu.eventItemClicked += (item, i) => clicked = i;
+                menu.eventSelectedItemChanged += (item, i) => selected = i;
+                Ui.Click(menu, 150, 20);
+                Assert.Equal(1, clicked);
+                Assert.Equal(1, selected);
+            }
+        }
+
+        [Fact]
+        public void FormControlActsOnlyWhenPressAndReleaseShareAGlyph()
+        {
+            var buttons = new FormControl { Size = new Size(90, 30) };
+            using (var form = Ui.Show(buttons))
+            {
+                int closed = 0;
+                buttons.eventCloseButtonDown += s => closed++;
+                Ui.Down(buttons, 15, 15);               // minimise
+                Ui.Move(buttons, 75, 15, true);         // released over close
+                Ui.Up(buttons, 75, 15);
+                Assert.Equal(0, closed);
+                Ui.Click(buttons, 75, 15);
+                Assert.Equal(1, closed);
+            }
+        }
+
+        [Fact]
+        public void HeaderIconSetAfterLoadCanBeHovered()
+        {
+            var header = new HeaderControl { Size = new Size(300, 50), useIconClickEvent = true };
+            using (Ui.Show(header))
+            {
+                header.Icon = SystemIcons.Warning;
+                Ui.Move(header, 20, 20);
+                using (Ui.Shot(header)) { }
+            }
+        }
+
+        [Fact]
+        public void FlashLampGlowsAndReturnsToLampColour()
+        {
+            var lamp = new FlashLamp { Location = new Point(50, 50), FlashTimes = 1, Interval = 100, FlashColor = Color.Lime, LampColor = Color.FromArgb(50, 50, 50) };
+            using (Ui.Show(lamp))
+            {
+                Func<Color> bar = () => ((Bitmap)lamp.BackgroundImage).GetPixel(lamp.Width / 2, lamp.Height / 2);
+                lamp.Action();
+                Assert.Equal(Color.Lime.ToArgb(), bar().ToArgb());
+                var end = DateTime.Now.AddSeconds(2);
+                while (bar().ToArgb() != lamp.LampColor.ToArgb() && DateTime.Now < end) Ui.Pump(1);
+                Assert.Equal(lamp.LampColor.ToArgb(), bar().ToArgb());
+                lamp.FlashTimes = 0;
+                lamp.ActionColor = Color.Red;
+                lamp.Action();
+                Assert.Equal(Color.Red.ToArgb(), bar().ToArgb());
+                Ui.Pump(40);
+            }
+        }
+
+        [Fact]
+        public void MiracleListRaisesItsEvents()
+        {
+            var list = new MiracleList<string>();
+            var seen = new List<string>();
+            list.eventItemAdd += s => seen.Add("add " + s);
+            list.eventItemRemove += () => seen.Add("remove");
+            list.eventItemsClear += () => seen.Add("clear");
+            list.Add("a");
+            list.Add("b");
+            list.RemoveAt(0);
+            list.Clear();
+            Assert.Equal(new[] { "add a", "add b", "remove", "clear" }, seen);
+        }
+    }
+}

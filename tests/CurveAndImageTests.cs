@@ -1,0 +1,98 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using PrineLin.DataControls;
+using PrineLin.ImageBox;
+using Xunit;
+
+namespace PrineLin.Tests
+{
+    public class CurveAndImageTests
+    {
+        private static JalbetorCurve Chart(params float[] ys)
+        {
+            var chart = new JalbetorCurve { Size = new Size(500, 300) };
+            var curve = new Curve { LineColor = Color.Red, VertexType = Curve.VertexTypes.None };
+            for (int i = 0; i < ys.Length; i++) curve.Points.Add(new PointF(10 + 80 * i / (ys.Length - 1), ys[i]));
+            chart.Curves.Add(curve);                    // before the form loads
+            return chart;
+        }
+
+        private static bool RedAt(Bitmap b, int x, int y) { var c = b.GetPixel(x, y); return c.R > 200 && c.G < 60 && c.B < 60; }
+
+        [Fact]
+        public void CurveIsDrawnAtItsYValueWithUnequalMargins()
+        {
+            var chart = Chart(50, 50);
+            chart.UserRegionOffset.Top = 20;
+            chart.UserRegionOffset.Bottom = 60;     // plot 220 high, from y 20 to 240
+            using (Ui.Show(chart))
+            using (var img = chart.ExportImage())
+            {
+                Assert.True(RedAt(img, 250, 240 - 110));
+                Assert.False(RedAt(img, 250, 300 - 110 - 20));
+                chart.UserRegionOffset.Left = 120;      // the plot moves at once
+                using (var moved = chart.ExportImage())
+                    Assert.False(RedAt(moved, 110, 130));
+            }
+        }
+
+        [Fact]
+        public void GridLinesTakeTheirOwnColours()
+        {
+            var chart = Chart(50, 50);
+            chart.Style.SplitLineX_Color = Color.Lime;    // horizontal lines
+            chart.Style.SplitLineY_Color = Color.Blue;    // vertical lines
+            using (Ui.Show(chart))
+            using (var img = chart.ExportImage())
+            {
+                Color h = img.GetPixel(300, 40 + 22), v = img.GetPixel(80 + 34, 100);
+                Assert.Equal(Color.Lime.ToArgb(), h.ToArgb());
+                Assert.Equal(Color.Blue.ToArgb(), v.ToArgb());
+            }
+        }
+
+        [Fact]
+        public void WheelZoomsYAboutItsOwnCentre()
+        {
+            var chart = Chart(50, 50);
+            chart.Style.UseScaleAndTranslation = true;
+            chart.AxisX.StartValue = 1000;
+            chart.AxisX.EndValue = 2000;
+            using (Ui.Show(chart))
+            {
+                Ui.Call(chart, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 200, 150, 120));
+                Assert.InRange(chart.AxisY.StartValue, 0m, 10m);
+                Assert.InRange(chart.AxisY.EndValue, 90m, 105m);
+            }
+        }
+
+        [Fact]
+        public void ImageBoxShowsZoomsAboutTheCursorAndPans()
+        {
+            var box = new PrineLin.ImageBox.ImageBox { Location = new Point(100, 80), Size = new Size(300, 200) };
+            var bmp = new Bitmap(400, 300);
+            using (var g = Graphics.FromImage(bmp)) g.Clear(Color.Red);
+            using (Ui.Show(box))
+            {
+                box.Image = bmp;
+                Ui.Pump();
+                using (var shot = Ui.Shot(box)) Assert.True(RedAt(shot, 150, 100));
+                var client = new Point(150, 100);
+                Cursor.Position = box.PointToScreen(client);
+                Ui.Pump();
+                client = box.PointToClient(Cursor.Position);
+                var before = box.PointToFullImage(client);
+                box.ZoomPercentage = box.ZoomPercentage * 2;
+                var after = box.PointToFullImage(client);
+                Assert.InRange(after.X - before.X, -3, 3);
+                Assert.InRange(after.Y - before.Y, -3, 3);
+                var at = box.DrawnImageLocation;
+                Ui.Down(box, 150, 100);
+                Ui.Move(box, 170, 110, true);
+                Ui.Up(box, 170, 110);
+                Assert.Equal(new Point(at.X + 20, at.Y + 10), box.DrawnImageLocation);
+            }
+        }
+    }
+}
