@@ -19,9 +19,9 @@ namespace PrineLin.Example
             var chart = new JalbetorCurve { Location = new Point(12, 60), Size = new Size(496, 288) };
             var curve = new Curve();
             for (int x = 0; x < 10; x++)
-                curve.Points.Add(new PointF(x, (float)(50 + 40 * Math.Sin(x / 2.0))));
+                curve.Points.Add(new PointF(x * 10, (float)(50 + 40 * Math.Sin(x / 2.0))));
             chart.Curves.Add(curve);
-            button.Click += (s, e) => { curve.Points.Add(new PointF(curve.Points.Count, 50)); chart.Invalidate(); };
+            button.Click += (s, e) => { curve.Points.Add(new PointF(curve.Points.Count * 10, 50)); chart.Invalidate(); };
             toggle.eventSwitchStateChanged += (s, open) => form.Text = open ? "Switch on" : "Switch off";
             form.Controls.AddRange(new Control[] { button, toggle, chart });
             Application.Run(form);

@@ -90,6 +90,20 @@ namespace PrineLin.Tests
         }
 
         [Fact]
+        public void DeviceViewPlusItemSplitRecomputesTheBars()
+        {
+            var view = new DeviceViewPlus { Size = new Size(500, 400), ItemWidth = 100, ItemHeight = 100 };
+            for (int i = 0; i < 4; i++) view.Items.Add(new DeviceViewItem());
+            using (Ui.Show(view))
+            {
+                var bar = view.Controls[0] as PrineLin.ListView.ScrollBar;
+                Assert.False(bar.Visible);
+                view.ItemSplit = 300;                   // one tile a row, 4 rows of 400
+                Assert.True(bar.Visible);
+            }
+        }
+
+        [Fact]
         public void ScrollBarDragFollowsAndValueIsClamped()
         {
             var bar = new PrineLin.ListView.ScrollBar { Size = new Size(15, 200), Maximum = 20, ViewSize = 10 };
