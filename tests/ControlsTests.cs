@@ -210,6 +210,9 @@ namespace PrineLin.Tests
                 Func<Color> bar = () => ((Bitmap)lamp.BackgroundImage).GetPixel(lamp.Width / 2, lamp.Height / 2);
                 lamp.Action();
                 Assert.Equal(Color.Lime.ToArgb(), bar().ToArgb());
+                var shown = DateTime.Now.AddSeconds(2);
+                while (!Application.OpenForms.OfType<TransparentForm>().Any(f => f.Visible) && DateTime.Now < shown) Ui.Pump(1);
+                Assert.Contains(Application.OpenForms.OfType<TransparentForm>(), f => f.Visible);
                 var end = DateTime.Now.AddSeconds(2);
                 while (bar().ToArgb() != lamp.LampColor.ToArgb() && DateTime.Now < end) Ui.Pump(1);
                 Assert.Equal(lamp.LampColor.ToArgb(), bar().ToArgb());
@@ -218,6 +221,41 @@ namespace PrineLin.Tests
                 lamp.Action();
                 Assert.Equal(Color.Red.ToArgb(), bar().ToArgb());
                 Ui.Pump(40);
+            }
+        }
+
+        [Fact]
+        public void PaintedControlsDrawTheirFaces()
+        {
+            var shadow = new JalbetorShadowButton { Size = new Size(80, 42), FillColor = Color.FromArgb(0, 120, 215), UseGradient = false };
+            var others = new Control[] { new JalbetorButton(), new JalbetorLabel(), new ShadowPanel(), new JalbetorGroupPanel(), new JalbetorControlButton() };
+            for (int i = 0; i < others.Length; i++) others[i].Location = new Point(0, 60 + 70 * i);
+            using (Ui.Show(new Control[] { shadow }.Concat(others).ToArray()))
+            {
+                using (var face = Ui.Shot(shadow))
+                    Assert.Equal(shadow.FillColor.ToArgb(), face.GetPixel(40, 21).ToArgb());
+                foreach (var c in others)
+                    using (Ui.Shot(c)) { }
+            }
+        }
+
+        [Fact]
+        public void SuspendedBallSitsByItsFormAndReportsClicks()
+        {
+            using (var main = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(200, 200), Size = new Size(300, 200) })
+            {
+                main.Show();
+                var ball = new PrineLin.ToolForm.SuspendedBallForm(main);
+                ball.Show();
+                Ui.Pump();
+                Assert.Equal(main.Location.X + ball.OffsetXY.X, ball.Location.X);
+                int clicks = 0;
+                ball.eventBtnClicked += () => clicks++;
+                Ui.Click(ball, 15, 15);
+                Assert.Equal(1, clicks);
+                main.Location = new Point(260, 220);
+                Assert.Equal(main.Location.X + ball.OffsetXY.X, ball.Location.X);
+                ball.Close();
             }
         }
 
