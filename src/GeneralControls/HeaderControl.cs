@@ -283,16 +283,10 @@ namespace PrineLin.GeneralControls
         }
 
         /// <summary>
-        /// The old bitmaps are disposed before new ones are made, so repeated loads do not leak GDI
+        /// The old bitmaps are disposed before new ones are made, so repeated sets do not leak GDI
         /// handles. If there is no icon, the disposed references stay in the fields, and
         /// DrawControl only reads them when _icon is set.
         /// </summary>
-        protected override void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-            BuildIconBitmaps();
-        }
-
         private void BuildIconBitmaps()
         {
             if (hoverBitmap != null) hoverBitmap.Dispose();

@@ -30,7 +30,8 @@ namespace PrineLin.SingleSkinForm
                 if (form != null && form.WindowState == FormWindowState.Maximized)
                 {
                     g.DrawRectangle(p, new Rectangle(Width / 2 - 3, Height / 2 - 6, 8, 8));
-                    g.FillRectangle(new SolidBrush(BackColor), new Rectangle(Width / 2 - 6, Height / 2 - 3, 9, 9));
+                    using (SolidBrush b = new SolidBrush(BackColor))
+                        g.FillRectangle(b, new Rectangle(Width / 2 - 6, Height / 2 - 3, 9, 9));
                     g.DrawRectangle(p, new Rectangle(Width / 2 - 6, Height / 2 - 3, 8, 8));
                 }
                 else

@@ -14,7 +14,7 @@ namespace PrineLin.DradeVio.KoalaView
 
         public KoalaView()
         {
-            _items.eventItemAdd += item => { item.Parent = this; Invalidate(); };
+            _items.eventItemAdd += item => item.Parent = this;
             _items.eventItemAddOrRemove += Invalidate;
             _items.eventItemsClear += Invalidate;
         }
