@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using PrineLin.ConfigClass;
 using PrineLin.ContainerControls;
@@ -91,6 +92,12 @@ namespace PrineLin.Tests
                 Assert.Equal("abc", box.Text);
                 Assert.True(changed > 0);
                 Assert.Equal(1, enter);
+                int x = inner.Left;
+                box.Description = "A much longer label:";
+                Assert.True(inner.Left > x + 40);
+                x = inner.Left;
+                box.DescriptionFont = new Font(box.DescriptionFont.FontFamily, 22);
+                Assert.True(inner.Left > x + 40);
             }
         }
 
@@ -150,6 +157,9 @@ namespace PrineLin.Tests
                 Ui.Click(tab, r.X + r.Width / 2, 15);
                 Assert.Equal(1, tab.SelectedPage);
                 Assert.Equal(1, page);
+                tab.Items.RemoveAt(1);
+                Assert.Equal(0, tab.SelectedPage);
+                using (Ui.Shot(tab)) { }
             }
         }
 
@@ -224,6 +234,74 @@ namespace PrineLin.Tests
             }
         }
 
+        private static Color ScreenAt(Point p)
+        {
+            using (var px = new Bitmap(1, 1))
+            {
+                using (var g = Graphics.FromImage(px)) g.CopyFromScreen(p, Point.Empty, new Size(1, 1));
+                return px.GetPixel(0, 0);
+            }
+        }
+
+        private static void WaitGlow(bool shown)
+        {
+            var end = DateTime.Now.AddSeconds(3);
+            while (Application.OpenForms.OfType<TransparentForm>().Any(f => f.Visible) != shown && DateTime.Now < end) Ui.Pump(1);
+        }
+
+        [Fact]
+        public void GlowWindowShowsItsPictureOnScreen()
+        {
+            var red = new Bitmap(40, 40);
+            using (var g = Graphics.FromImage(red)) g.Clear(Color.Red);
+            var lamp = new FlashLamp { Location = new Point(50, 50), FlashTimes = 1, Interval = 600, CustomFlashImage = red };
+            using (Ui.Show(lamp))
+            {
+                lamp.Action();
+                WaitGlow(true);
+                Ui.Pump(10);
+                var centre = lamp.PointToScreen(new Point(lamp.Width / 2 + lamp.CustomOffset.X, lamp.Height / 2 + lamp.CustomOffset.Y));
+                Assert.Equal(Color.Red.ToArgb(), ScreenAt(centre).ToArgb());
+                WaitGlow(false);
+            }
+        }
+
+        [Fact]
+        public void SecondActionWhileGlowingRaisesNothing()
+        {
+            var lamp = new FlashLamp { Location = new Point(50, 50), FlashTimes = 3, Interval = 400 };
+            Exception seen = null;
+            ThreadExceptionEventHandler h = (s, e) => seen = e.Exception;
+            Application.ThreadException += h;
+            try
+            {
+                using (Ui.Show(lamp))
+                {
+                    lamp.Action();
+                    for (int i = 0; i < 70; i++) Ui.Pump(1);
+                    lamp.Action();
+                    for (int i = 0; i < 500; i++) Ui.Pump(1);
+                }
+            }
+            finally { Application.ThreadException -= h; }
+            Assert.Null(seen);
+        }
+
+        [Fact]
+        public void FlashLightLeavesTheCallersImage()
+        {
+            var red = new Bitmap(40, 40);
+            var button = new JalbetorButton();
+            using (Ui.Show(button))
+            {
+                button.FlashLight(Color.Lime, 1, 50, customImg: red);
+                WaitGlow(true);
+                WaitGlow(false);
+                Ui.Pump(10);
+                Assert.Equal(40, red.Width);
+            }
+        }
+
         [Fact]
         public void PaintedControlsDrawTheirFaces()
         {
@@ -270,8 +348,10 @@ namespace PrineLin.Tests
             list.Add("a");
             list.Add("b");
             list.RemoveAt(0);
+            Assert.True(list.Remove("b"));
+            Assert.False(list.Remove("none"));
             list.Clear();
-            Assert.Equal(new[] { "add a", "add b", "remove", "clear" }, seen);
+            Assert.Equal(new[] { "add a", "add b", "remove", "remove", "clear" }, seen);
         }
     }
 }

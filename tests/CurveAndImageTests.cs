@@ -49,6 +49,14 @@ namespace PrineLin.Tests
                 Color h = img.GetPixel(300, 40 + 22), v = img.GetPixel(80 + 34, 100);
                 Assert.Equal(Color.Lime.ToArgb(), h.ToArgb());
                 Assert.Equal(Color.Blue.ToArgb(), v.ToArgb());
+                chart.AxisY.EndValue = 50;
+                chart.AxisY.Delta = 20;                   // labels 0, 20, 40 from the bottom, 88 px apart
+                chart.UpdateAxis();
+                using (var part = chart.ExportImage())
+                {
+                    Assert.Equal(Color.Lime.ToArgb(), part.GetPixel(300, 260 - 88).ToArgb());
+                    Assert.NotEqual(Color.Lime.ToArgb(), part.GetPixel(300, 40 + 88).ToArgb());
+                }
             }
         }
 
@@ -57,13 +65,23 @@ namespace PrineLin.Tests
         {
             var chart = Chart(50, 50);
             chart.Style.UseScaleAndTranslation = true;
-            chart.AxisX.StartValue = 1000;
-            chart.AxisX.EndValue = 2000;
+            chart.AxisX.StartValue = 2000;
+            chart.AxisX.EndValue = 2020;
+            chart.AxisX.Delta = 2;
             using (Ui.Show(chart))
             {
                 Ui.Call(chart, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 200, 150, 120));
-                Assert.InRange(chart.AxisY.StartValue, 0m, 10m);
-                Assert.InRange(chart.AxisY.EndValue, 90m, 105m);
+                Assert.Equal(new[] { 2001m, 2019m, 1.8m }, new[] { chart.AxisX.StartValue, chart.AxisX.EndValue, chart.AxisX.Delta });
+                Assert.Equal(new[] { 5m, 95m }, new[] { chart.AxisY.StartValue, chart.AxisY.EndValue });
+                Ui.Call(chart, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 200, 150, -120));
+                Assert.Equal(new[] { 2000.1m, 2019.9m }, new[] { chart.AxisX.StartValue, chart.AxisX.EndValue });
+                Ui.Move(chart, 200, 150);
+                Ui.Down(chart, 200, 150);
+                Ui.Move(chart, 240, 170, true);
+                Ui.Up(chart, 240, 170);
+                Assert.Equal(19.8m, Math.Round(chart.AxisX.EndValue - chart.AxisX.StartValue, 20));
+                Assert.Equal(99m, Math.Round(chart.AxisY.EndValue - chart.AxisY.StartValue, 20));
+                Assert.True(chart.AxisX.StartValue < 2000.1m);
             }
         }
 
@@ -87,6 +105,9 @@ namespace PrineLin.Tests
                 var after = box.PointToFullImage(client);
                 Assert.InRange(after.X - before.X, -3, 3);
                 Assert.InRange(after.Y - before.Y, -3, 3);
+                var zoom = box.ZoomPercentage;
+                box.ZoomPercentage = 0;                 // refused by Zoom
+                Assert.Equal(zoom, box.ZoomPercentage);
                 var at = box.DrawnImageLocation;
                 Ui.Down(box, 150, 100);
                 Ui.Move(box, 170, 110, true);

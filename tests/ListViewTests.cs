@@ -152,6 +152,22 @@ namespace PrineLin.Tests
         }
 
         [Fact]
+        public void ScrollViewScrollsOnTheWheel()
+        {
+            var grid = new Grid { Size = new Size(300, 200), ContentSize = new Size(800, 600) };
+            using (Ui.Show(grid))
+            {
+                Wheel(grid, -120);
+                int down = grid.View.Y;
+                Assert.True(down > 0);
+                Wheel(grid, -120);
+                Assert.True(grid.View.Y > down);
+                Wheel(grid, 120);
+                Assert.Equal(down, grid.View.Y);
+            }
+        }
+
+        [Fact]
         public void KoalaViewLaysOutAndRepaintsOnChange()
         {
             var view = new KoalaView { Size = new Size(300, 200) };
@@ -167,6 +183,25 @@ namespace PrineLin.Tests
                 view.Items[0].Title = "renamed";
                 Ui.Pump();
                 Assert.True(paints > 0);
+            }
+        }
+
+        [Fact]
+        public void KoalaViewSelectsTheClickedTile()
+        {
+            var view = new KoalaView { Size = new Size(400, 200) };
+            view.Items.Add(new KoalaInfo { Title = "one" });
+            view.Items.Add(new KoalaInfo { Title = "two" });
+            view.Items.Add(new KoalaInfo { ItemType = KoalaInfo.ItemTypes.Create });
+            using (Ui.Show(view))
+            {
+                using (Ui.Shot(view)) { }
+                Ui.Click(view, view.Items[0].Rect.X + 10, view.Items[0].Rect.Y + 10);
+                Ui.Click(view, view.Items[1].Rect.X + 10, view.Items[1].Rect.Y + 10);
+                Ui.Click(view, view.Items[2].Rect.X + 10, view.Items[2].Rect.Y + 10);
+                Ui.Click(view, 390, 190);
+                Assert.False(view.Items[0].Selected || view.Items[2].Selected);
+                Assert.True(view.Items[1].Selected);
             }
         }
     }

@@ -37,10 +37,13 @@ namespace PrineLin.Tests
         public void SimpleFormShowsAndItsCloseMarkClosesOrRaises()
         {
             var form = new SimpleForm.SimpleForm { Text = "Head", Radius = 8, Size = new Size(300, 200) };
+            var max = new SimpleControlButton { Location = new Point(240, 5) };
+            form.Controls.Add(max);
             form.Show();
             Ui.Pump();
             form.Size = new Size(320, 220);
             Ui.Pump();
+            Assert.Equal(260, max.Left);
             Assert.Equal("Head", form.Text);
             int x = form.Width - form.HeaderHeight / 2, y = form.HeaderHeight / 2;
             SimpleForm.SimpleForm raised = null;

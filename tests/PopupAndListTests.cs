@@ -106,6 +106,8 @@ namespace PrineLin.Tests
                 Assert.Equal(1, Key(group, "MouseMoveKey"));
                 Ui.Call(group, "OnMouseLeave", EventArgs.Empty);
                 Assert.Equal(-1, Key(group, "MouseMoveKey"));
+                group.ButtonHeight = 40;
+                Assert.Equal(new Rectangle(0, 45, group.Width - 1, 40), group[1].Rect);
             }
         }
 

@@ -451,8 +451,9 @@ namespace PrineLin.ConfigClass
                     System.Threading.Thread.Sleep(interval);
                 }
                 lamp.Dispose();
-                // The lamp bitmap is disposed even when the caller passed it in as customImg.
-                lampBmp?.Dispose();
+                // Only the tinted bitmap made here is disposed; a customImg stays the caller's.
+                if (customImg == null)
+                    lampBmp.Dispose();
             }).Start();
         }
 

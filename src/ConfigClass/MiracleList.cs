@@ -11,8 +11,6 @@ namespace PrineLin.ConfigClass
     [Serializable]
     public class MiracleList<Miracle> : CollectionBase, IList<Miracle>
     {
-        int count = 0;
-
         public MiracleList() { }
         public MiracleList(int _capacity)
         {
@@ -158,22 +156,12 @@ namespace PrineLin.ConfigClass
 
         public bool Remove(Miracle item)
         {
-            // The non-generic IList.Remove returns nothing and ignores a missing item, so a drop
-            // in Count is the only sign that something was removed.
-            count = Count;
-            // Through CollectionBase this also runs OnRemoveComplete, which raises the remove
-            // events of its own.
-            List.Remove(item);
-            if (Count < count)
-            {
-                if (eventItemAddOrRemove != null)
-                    eventItemAddOrRemove();
-                if (eventItemRemove != null)
-                    eventItemRemove();
-                return true;
-            }
-            else
+            // The non-generic IList.Remove throws for a missing item; for one in the list it runs
+            // OnRemoveComplete, which raises the remove events.
+            if (!List.Contains(item))
                 return false;
+            List.Remove(item);
+            return true;
         }
 
         /// <summary>

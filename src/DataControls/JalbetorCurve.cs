@@ -508,9 +508,9 @@ namespace PrineLin.DataControls
                 // tick.
                 for (int i = 0; i <= XCount; i++)
                 {
-                    // XPix steps down from the top edge and is used for the tick and gridline.
-                    // YPix is the mirrored position counted up from the bottom, and the label goes
-                    // there.
+                    // XPix steps down from the top edge and gives the label's value. YPix is the
+                    // mirrored position counted up from the bottom, where that value lies; the
+                    // tick, gridline and label go there.
                     decimal XPix = (i * _userRect.Height) / XCount + _userRect.Y;
                     decimal YPix = ((XCount - i) * _userRect.Height) / XCount + _userRect.Y;
                     // The label value is the live axis span scaled by this tick's pixel offset,
@@ -519,13 +519,13 @@ namespace PrineLin.DataControls
 
                     using (Pen pen = new Pen(_style.CalibrationColor))
                     {
-                        G.DrawLine(pen, _userBorderRect.X - 9, (float)XPix, _userBorderRect.X - 1, (float)XPix);
+                        G.DrawLine(pen, _userBorderRect.X - 9, (float)YPix, _userBorderRect.X - 1, (float)YPix);
                     }
                     using (Pen pen = new Pen(_style.SplitLineX_Color))
                     {
                         if (_style.SplitLineXVisible == true)
                         {
-                            G.DrawLine(pen, _userRect.X, (float)XPix, _userRect.X + _userRect.Width, (float)XPix);
+                            G.DrawLine(pen, _userRect.X, (float)YPix, _userRect.X + _userRect.Width, (float)YPix);
                         }
                     }
                     using (SolidBrush brush = new SolidBrush(_axisY.TextColor))
@@ -684,13 +684,15 @@ namespace PrineLin.DataControls
             // scaling is enabled.
             if (_isDragging && _style.UseScaleAndTranslation)
             {
-                // Units per pixel times pixels moved since the last event. Dragging right lowers
-                // the X values, so the data follows the pointer.
-                _axisX.StartValue += (Math.Abs(_axisX.StartValue - _axisX.EndValue) / (decimal)_userRect.Width) * (_mouseMoveX - e.X);
-                _axisX.EndValue += (Math.Abs(_axisX.StartValue - _axisX.EndValue) / (decimal)_userRect.Width) * (_mouseMoveX - e.X);
+                // Units per pixel times pixels moved since the last event, the same for both ends.
+                // Dragging right lowers the X values, so the data follows the pointer.
+                decimal dx = (Math.Abs(_axisX.StartValue - _axisX.EndValue) / (decimal)_userRect.Width) * (_mouseMoveX - e.X);
+                _axisX.StartValue += dx;
+                _axisX.EndValue += dx;
                 // Screen Y grows downward, so the sign is reversed compared with X.
-                _axisY.StartValue += (Math.Abs(_axisY.StartValue - _axisY.EndValue) / (decimal)_userRect.Height) * (e.Y - _mouseMoveY);
-                _axisY.EndValue += (Math.Abs(_axisY.StartValue - _axisY.EndValue) / (decimal)_userRect.Height) * (e.Y - _mouseMoveY);
+                decimal dy = (Math.Abs(_axisY.StartValue - _axisY.EndValue) / (decimal)_userRect.Height) * (e.Y - _mouseMoveY);
+                _axisY.StartValue += dy;
+                _axisY.EndValue += dy;
             }
             // The position is stored after panning so the next move event measures its offset from
             // this one.
@@ -744,37 +746,18 @@ namespace PrineLin.DataControls
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);
-            // Wheel up shrinks the axis values by 0.9 after a shift; wheel down grows them by 1.1
-            // and then shifts. Delta is scaled by the same factor so label spacing tracks the
-            // zoom.
+            // Wheel up scales each axis by 0.9 about its own centre, wheel down by 1.1. Delta is
+            // scaled by the same factor so label spacing tracks the zoom.
             if (_style.UseScaleAndTranslation)
             {
-                if (e.Delta > 0)
-                {
-                    _axisX.StartValue += 0.1m * (_axisX.StartValue + _axisX.EndValue) / 2;
-                    _axisX.EndValue += 0.1m * (_axisX.StartValue + _axisX.EndValue) / 2;
-                    _axisY.StartValue += 0.1m * (_axisY.StartValue + _axisY.EndValue) / 2;
-                    _axisY.EndValue += 0.1m * (_axisY.StartValue + _axisY.EndValue) / 2;
-                    _axisX.StartValue = _axisX.StartValue * 0.9m;
-                    _axisX.EndValue = _axisX.EndValue * 0.9m;
-                    _axisY.StartValue = _axisY.StartValue * 0.9m;
-                    _axisY.EndValue = _axisY.EndValue * 0.9m;
-                    _axisX.Delta *= 0.9m;
-                    _axisY.Delta *= 0.9m;
-                }
-                else
-                {
-                    _axisX.StartValue = _axisX.StartValue * 1.1m;
-                    _axisX.EndValue = _axisX.EndValue * 1.1m;
-                    _axisY.StartValue = _axisY.StartValue * 1.1m;
-                    _axisY.EndValue = _axisY.EndValue * 1.1m;
-                    _axisX.Delta *= 1.1m;
-                    _axisY.Delta *= 1.1m;
-                    _axisX.StartValue = _axisX.StartValue - 0.1m * (_axisX.StartValue + _axisX.EndValue) / 2;
-                    _axisX.EndValue = _axisX.EndValue - 0.1m * (_axisX.StartValue + _axisX.EndValue) / 2;
-                    _axisY.StartValue = _axisY.StartValue - 0.1m * (_axisY.StartValue + _axisY.EndValue) / 2;
-                    _axisY.EndValue = _axisY.EndValue - 0.1m * (_axisY.StartValue + _axisY.EndValue) / 2;
-                }
+                decimal k = e.Delta > 0 ? 0.9m : 1.1m;
+                decimal cx = (_axisX.StartValue + _axisX.EndValue) / 2, cy = (_axisY.StartValue + _axisY.EndValue) / 2;
+                _axisX.StartValue = cx + (_axisX.StartValue - cx) * k;
+                _axisX.EndValue = cx + (_axisX.EndValue - cx) * k;
+                _axisY.StartValue = cy + (_axisY.StartValue - cy) * k;
+                _axisY.EndValue = cy + (_axisY.EndValue - cy) * k;
+                _axisX.Delta *= k;
+                _axisY.Delta *= k;
             }
         }
         /// <summary>

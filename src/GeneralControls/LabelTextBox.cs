@@ -89,6 +89,7 @@ namespace PrineLin.GeneralControls
             set
             {
                 _lableFont = value;
+                InitTextBox();
                 this.Invalidate();
             }
         }
@@ -119,6 +120,7 @@ namespace PrineLin.GeneralControls
             set
             {
                 _description = value;
+                InitTextBox();
                 this.Invalidate();
             }
         }
@@ -215,8 +217,8 @@ namespace PrineLin.GeneralControls
         }
 
         /// <summary>
-        /// Relayout runs on the control's Font change, although the label is measured with
-        /// DescriptionFont. A DescriptionFont change alone only repaints.
+        /// Relayout runs on the control's Font change too, although the label is measured with
+        /// DescriptionFont.
         /// </summary>
         void LabelTextBox_FontChanged(object sender, EventArgs e)
         {

@@ -224,7 +224,11 @@ namespace PrineLin.ImageBox
                     // runs only once the control is created and an image is loaded.
                     this.Zoom(value, this.PointToClient(Cursor.Position));
                 }
-                this._zoomPercentage = value;
+                else
+                {
+                    // Zoom stores the percentage it applies, which may differ from the value.
+                    this._zoomPercentage = value;
+                }
             }
         }
         #endregion

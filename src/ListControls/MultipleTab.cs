@@ -67,6 +67,9 @@ namespace PrineLin.ListControls
 
         private void _items_eventItemAddOrRemove()
         {
+            // A removal may leave the selected page past the last tab.
+            if (_selectedPage >= _items.Count)
+                SelectedPage = _items.Count - 1;
             this.Invalidate();
         }
 

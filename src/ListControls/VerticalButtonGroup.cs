@@ -19,9 +19,8 @@ namespace PrineLin.ListControls
             get { return _buttonHeight; }
             set
             {
-                // Only repaints; the item rectangles are rebuilt in SetItemRegion, so the new
-                // height takes effect when that runs.
                 _buttonHeight = value;
+                SetItemRegion();
                 this.Invalidate();
             }
         }

@@ -11,6 +11,7 @@ namespace PrineLin.ListView
     public abstract class ScrollBase : UserControl
     {
         private const int BarSize = 15;
+        private const int WheelStep = 40;
         private Size _contentSize;
         protected ScrollBar _vScrollBar = new ScrollBar { ScrollOrientation = ScrollOrientation.Vertical, Visible = false };
         protected ScrollBar _hScrollBar = new ScrollBar { ScrollOrientation = ScrollOrientation.Horizontal, Visible = false };
@@ -42,6 +43,16 @@ namespace PrineLin.ListView
         {
             base.OnResize(e);
             LayoutBars();
+        }
+
+        /// <summary>
+        /// Each wheel notch moves the vertical bar one step while it shows; the bar clamps the value.
+        /// </summary>
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            if (_vScrollBar.Visible)
+                _vScrollBar.Value -= Math.Sign(e.Delta) * WheelStep;
         }
 
         private void LayoutBars()

@@ -513,7 +513,7 @@ namespace PrineLin.SimpleForm {
 		public SimpleForm() : base() { 
 			eventHeaderBackColorChanged += SimpleForm_eventHeaderBackColorChanged;
 			HeaderHeight = 35;
-			Padding = new Padding(0, 35, Width, Height);
+			Padding = new Padding(0, 35, 0, 0);
 			MinimumSize = new Size(200, 150);
 			_bar = new JalbetorStatusBar();
 			_bar.SizeChangeBarColor = Color.DimGray;

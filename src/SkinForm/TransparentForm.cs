@@ -21,12 +21,17 @@ namespace PrineLin.SkinForm
         }
 
         /// <summary>
-        /// 显示的图片
+        /// 显示的图片；窗体保存一份副本，调用方可随时释放原图
         /// </summary>
         public Bitmap BackImage
         {
             get { return _backImage; }
-            set { _backImage = value; DrawNow(); }
+            set
+            {
+                _backImage?.Dispose();
+                _backImage = value == null ? null : new Bitmap(value);
+                DrawNow();
+            }
         }
 
         /// <summary>
@@ -43,8 +48,20 @@ namespace PrineLin.SkinForm
         }
 
         /// <summary>
-        /// Callers show and hide the window from a thread that runs no message loop, so the
-        /// picture is drawn at once rather than on a later paint message.
+        /// Callers show and hide the window from a thread that runs no message loop: the window is
+        /// mapped and painted only while that thread's messages are pumped, so showing pumps them
+        /// for a moment.
+        /// </summary>
+        protected override void SetVisibleCore(bool value)
+        {
+            base.SetVisibleCore(value);
+            if (value && !Application.MessageLoop)
+                for (var end = DateTime.Now.AddMilliseconds(100); DateTime.Now < end; System.Threading.Thread.Sleep(5))
+                    Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Draws the picture at once rather than on a later paint message.
         /// </summary>
         private void DrawNow()
         {
@@ -70,6 +87,13 @@ namespace PrineLin.SkinForm
         {
             base.OnVisibleChanged(e);
             DrawNow();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                _backImage?.Dispose();
+            base.Dispose(disposing);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)

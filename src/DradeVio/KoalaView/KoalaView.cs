@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
+using System.Windows.Forms;
 using PrineLin.ConfigClass;
 
 namespace PrineLin.DradeVio.KoalaView
@@ -27,6 +28,23 @@ namespace PrineLin.DradeVio.KoalaView
             int columns = System.Math.Max(1, (Width - Space) / (TileWidth + Space));
             for (int i = 0; i < _items.Count; i++)
                 _items[i].Rect = new Rectangle(Space + i % columns * (TileWidth + Space), Space + i / columns * (TileHeight + Space), TileWidth, TileHeight);
+        }
+
+        /// <summary>
+        /// A left click on a normal tile makes it the only selected tile; the create tile and empty
+        /// space select nothing.
+        /// </summary>
+        protected override void OnMouseClick(MouseEventArgs e)
+        {
+            base.OnMouseClick(e);
+            if (e.Button != MouseButtons.Left) return;
+            KoalaInfo hit = null;
+            foreach (KoalaInfo item in _items)
+                if (item.ItemType == KoalaInfo.ItemTypes.Normal && item.Rect.Contains(e.Location))
+                    hit = item;
+            if (hit != null)
+                foreach (KoalaInfo item in _items)
+                    item.Selected = item == hit;
         }
 
         protected override void DrawControl(Graphics G)
