@@ -220,8 +220,7 @@ namespace PrineLin.Tests
                 Func<Color> bar = () => ((Bitmap)lamp.BackgroundImage).GetPixel(lamp.Width / 2, lamp.Height / 2);
                 lamp.Action();
                 Assert.Equal(Color.Lime.ToArgb(), bar().ToArgb());
-                var shown = DateTime.Now.AddSeconds(2);
-                while (!Application.OpenForms.OfType<TransparentForm>().Any(f => f.Visible) && DateTime.Now < shown) Ui.Pump(1);
+                WaitGlow(true);
                 Assert.Contains(Application.OpenForms.OfType<TransparentForm>(), f => f.Visible);
                 var end = DateTime.Now.AddSeconds(2);
                 while (bar().ToArgb() != lamp.LampColor.ToArgb() && DateTime.Now < end) Ui.Pump(1);
@@ -278,9 +277,9 @@ namespace PrineLin.Tests
                 using (Ui.Show(lamp))
                 {
                     lamp.Action();
-                    for (int i = 0; i < 70; i++) Ui.Pump(1);
+                    Ui.Pump(70);
                     lamp.Action();
-                    for (int i = 0; i < 500; i++) Ui.Pump(1);
+                    Ui.Pump(500);
                 }
             }
             finally { Application.ThreadException -= h; }
