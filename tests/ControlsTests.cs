@@ -123,6 +123,13 @@ namespace PrineLin.Tests
                 Assert.True(buttonFold.Height < open);
                 Ui.Click(buttonFold, 5, 10);
                 Assert.Equal(open, buttonFold.Height);
+
+                var follower = new JalbetorFoldPanel { AnchorOther = fold };
+                var buttonFollower = new ButtonFoldPanel { AnchorOther = buttonFold };
+                follower.AnchorOther = null;
+                buttonFollower.AnchorOther = null;
+                fold.State = JalbetorFoldPanel.States.Close;  // followers no longer listen
+                buttonFold.State = ButtonFoldPanel.States.Close;
             }
         }
 
@@ -305,7 +312,8 @@ namespace PrineLin.Tests
         public void PaintedControlsDrawTheirFaces()
         {
             var shadow = new JalbetorShadowButton { Size = new Size(80, 42), FillColor = Color.FromArgb(0, 120, 215), UseGradient = false };
-            var others = new Control[] { new JalbetorButton(), new JalbetorLabel(), new ShadowPanel(), new JalbetorGroupPanel(), new JalbetorControlButton() };
+            var panel = new ShadowPanel();
+            var others = new Control[] { new JalbetorButton(), new JalbetorLabel(), panel, new JalbetorGroupPanel(), new JalbetorControlButton() };
             for (int i = 0; i < others.Length; i++) others[i].Location = new Point(0, 60 + 70 * i);
             using (Ui.Show(new Control[] { shadow }.Concat(others).ToArray()))
             {
@@ -313,6 +321,8 @@ namespace PrineLin.Tests
                     Assert.Equal(shadow.FillColor.ToArgb(), face.GetPixel(40, 21).ToArgb());
                 foreach (var c in others)
                     using (Ui.Shot(c)) { }
+                panel.ShadowWidth = 12;
+                Assert.Equal(new Padding(12, 37, 12, 12), panel.Padding);
             }
         }
 

@@ -113,6 +113,13 @@ namespace PrineLin.Tests
                 Ui.Move(box, 170, 110, true);
                 Ui.Up(box, 170, 110);
                 Assert.Equal(new Point(at.X + 20, at.Y + 10), box.DrawnImageLocation);
+
+                string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "prinelin-box.png");
+                bmp.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+                int begun = 0;
+                box.LoadingBegun += (s, e) => begun++;
+                box.LoadFromFile(file);
+                Assert.Equal(1, begun);
             }
         }
     }

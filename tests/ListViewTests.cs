@@ -33,12 +33,13 @@ namespace PrineLin.Tests
                 bool folded = menu.Items[0].Folded;
                 Ui.Click(menu, 20, 60);               // row 0: root1
                 Assert.NotEqual(folded, menu.Items[0].Folded);
-                Assert.Contains(0, folds);
+                Assert.Equal(new[] { 0 }, folds);
                 foreach (RootItem r in menu.Items) r.Folded = r != menu.Items[1];
                 menu.calculateItemSum();
                 Ui.Click(menu, 20, 50 + 40 * 4 + 10); // rows: root1, root2, 2_1, 2_2, 2_3
                 Assert.Equal("2_3", path);
                 Assert.Equal("child23", text);
+                Assert.Single(folds);                 // a child row folds nothing
 
                 foreach (RootItem r in menu.Items) r.Folded = false;
                 menu.calculateItemSum();              // 18 rows, about 7 visible
@@ -48,6 +49,12 @@ namespace PrineLin.Tests
                 Assert.InRange((18 - menu.FirstItem) * 40, 240, 330 - 50 - 1);
                 Wheel(menu, 120);
                 Assert.Equal(menu._VBar.Maximum - menu._VBar.ViewSize - 1, menu.FirstItem);
+
+                foreach (RootItem r in menu.Items) r.Folded = true;
+                menu.calculateItemSum();              // 3 rows fit
+                Assert.False(menu._VBar.Visible);
+                menu.ItemHight = 120;                 // 3 rows of 120 do not
+                Assert.True(menu._VBar.Visible);
             }
         }
 
@@ -90,16 +97,26 @@ namespace PrineLin.Tests
         }
 
         [Fact]
-        public void DeviceViewPlusItemSplitRecomputesTheBars()
+        public void DeviceViewPlusLaysOutBySplitAndTopPadding()
         {
             var view = new DeviceViewPlus { Size = new Size(500, 400), ItemWidth = 100, ItemHeight = 100 };
+            var padded = new DeviceViewPlus { Size = new Size(700, 470), ItemWidth = 220, ItemHeight = 360, Padding = new Padding(0, 60, 0, 0) };
             for (int i = 0; i < 4; i++) view.Items.Add(new DeviceViewItem());
-            using (Ui.Show(view))
+            for (int i = 0; i < 6; i++) padded.Items.Add(new DeviceViewItem());
+            using (Ui.Show(view, padded))
             {
                 var bar = view.Controls[0] as PrineLin.ListView.ScrollBar;
                 Assert.False(bar.Visible);
                 view.ItemSplit = 300;                   // one tile a row, 4 rows of 400
                 Assert.True(bar.Visible);
+
+                Assert.Equal(new Rectangle(0, 60, 700, 410), padded.GetValidRect());
+                DeviceViewItem clicked = null;
+                padded.ItemClicked += (item, i) => clicked = item;
+                using (var shot = Ui.Shot(padded))      // the second row starts at 425, its green band at 434
+                    Assert.Equal(Color.Green.ToArgb(), shot.GetPixel(15, 455).ToArgb());
+                Ui.Click(padded, 50, 455);
+                Assert.Same(padded.Items[3], clicked);
             }
         }
 

@@ -120,6 +120,10 @@ namespace PrineLin.Tests
             form.Show();
             Ui.Pump();
             Assert.Equal("ready", form.StatusText);
+            var painted = new System.Collections.Generic.List<Rectangle>();
+            form.Invalidated += (s, e) => painted.Add(e.InvalidRect);
+            form.States.Add(new SDFormState { StateText = "ONLINE", ShowState = true });
+            Assert.Contains(new Rectangle(0, form.Height - form.StatusBarHeight, form.Width, form.StatusBarHeight), painted);
             using (var bmp = Ui.Shot(form)) { }
             int x = form.Width - 15, y = form.HeaderHeight / 2;
             SDForm raised = null;
@@ -162,7 +166,14 @@ namespace PrineLin.Tests
                 header.Icon = SystemIcons.Information;
                 int clicks = 0;
                 header.eventIconClicked += () => clicks++;
-                Ui.Click(header, 20, 20);
+                var lit = Rectangle.Empty;
+                header.Invalidated += (s, e) => lit = e.InvalidRect;
+                Ui.Click(header, 20, 42);               // the icon's bottom rows; it spans 5..43
+                Assert.Equal(1, clicks);
+                Assert.True(lit.Contains(new Rectangle(5, 5, 39, 39)));
+                Ui.Move(header, 20, 47);
+                Assert.Equal(-1, Field<int>(header, "_mouseMoveKey"));
+                Ui.Click(header, 20, 2);
                 Assert.Equal(1, clicks);
                 Ui.Down(header, 200, 20);
                 Ui.Move(header, 220, 25, true);

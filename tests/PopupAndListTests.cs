@@ -58,6 +58,14 @@ namespace PrineLin.Tests
             var until = DateTime.Now.AddSeconds(4);
             while (Application.OpenForms.OfType<NoFocusForm>().Any() && DateTime.Now < until) Ui.Pump();
             Assert.Empty(Application.OpenForms.OfType<NoFocusForm>());
+            var painted = new System.Collections.Generic.List<Rectangle>();
+            form.Invalidated += (s, e) => painted.Add(e.InvalidRect);
+            form.MaximizeBox = false;
+            Assert.True(painted.Last().Contains(new Rectangle(form.Width - 60, 3, 25, 25)));
+            form.MinimizeBox = false;
+            Assert.True(painted.Last().Contains(new Rectangle(form.Width - 90, 3, 25, 25)));
+            form.States.Add(new KMFormState { StateText = "ONLINE", ShowState = true });
+            Assert.Contains(new Rectangle(0, form.Height - form.StatusBarHeight, form.Width, form.StatusBarHeight), painted);
             int raised = 0;
             KMForm.CloseButtonClickedEventHandler h = s => raised++;
             form.eventCloseButtonClicked += h;

@@ -97,12 +97,11 @@ namespace PrineLin.CollapseMenu
         public int ItemHight
         {
             get { return _itemHeight; }
-            // Setting the height only repaints; the row count and scroll range are not recomputed
-            // until MenuRect changes or an item is added or folded.
+            // Like TitleHeight, this recomputes the row count and scroll bar through MenuRect.
             set
             {
                 _itemHeight = value;
-                Invalidate();
+                MenuRect = _menuRect;
             }
         }
 
@@ -293,14 +292,14 @@ namespace PrineLin.CollapseMenu
                             ChooseKey = MouseDownKey;
                         }
                     }
-                    // A root without children raises the click events; for any other root on each
-                    // pass the fold state event is raised instead.
+                    // A clicked root without children raises the click events; a clicked root with
+                    // children raises the fold state event instead.
                     if (_items[i].Items.Count == 0 && j == k && MouseMoveKey == MouseDownKey)
                     {
                         if (eventItemClicked != null) eventItemClicked(_items[i], (i + 1).ToString());
                         if (eventItemClickedWithText != null) eventItemClickedWithText(_items[i], (i + 1).ToString(), _items[i].Text);
                     }
-                    else
+                    else if (j == k && MouseMoveKey == MouseDownKey)
                     {
                         if (eventStateChanged != null) eventStateChanged(_items[i], i);
                     }

@@ -29,6 +29,11 @@ namespace PrineLin.ContainerControls
             get => _ownerPanel;
             set
             {
+                if (_ownerPanel != null)
+                {
+                    _ownerPanel.Move -= _ownerPanel_Move;
+                    _ownerPanel.SizeChanged -= _ownerPanel_SizeChanged;
+                }
                 _ownerPanel = (value == this ||value?.AnchorOther==this) ? null : value;
                 InitEvent();
             }

@@ -158,8 +158,12 @@ namespace PrineLin.ContainerControls
             {
                 // Refuses to anchor to itself or to a panel already anchored to this one, so the
                 // two can't chase each other's Move events. Longer cycles are not checked.
+                if (_ownerPanel != null)
+                {
+                    _ownerPanel.Move -= AnchorOther_Move;
+                    _ownerPanel.SizeChanged -= AnchorOther_SizeChanged;
+                }
                 _ownerPanel = (value == this) || (value?.AnchorOther == this) ? null : value;
-                // Subscribes to the new anchor only. Handlers on an earlier anchor stay attached.
                 InitEvent();
             }
         }

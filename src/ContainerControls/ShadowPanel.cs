@@ -94,6 +94,7 @@ namespace PrineLin.ContainerControls
             {
                 // Values outside 0 to 15 are ignored and the previous width is kept.
                 _shodowWidth = value >= 0 && value <= 15 ? value : _shodowWidth;
+                Padding = new Padding(_shodowWidth, _shodowWidth + _headerHeight, _shodowWidth, _shodowWidth);
                 Invalidate();
             }
         }

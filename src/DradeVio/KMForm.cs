@@ -394,9 +394,8 @@ namespace PrineLin.DradeVio
             set
             {
                 _controlBox = value;
-                // This invalidated square is sized from the header height and may not cover the
-                // button drawn at rect_CloseBase.
-                Invalidate(new Rectangle(Width - _headerHeight, 0, _headerHeight, _headerHeight));
+                // Repaints the button strip, as the hover code does.
+                Invalidate(new Rectangle(Width - 91, 1, 90, 35));
             }
         }
         [Category("SyvozaProperties")]
@@ -407,7 +406,7 @@ namespace PrineLin.DradeVio
             set
             {
                 _maximizeBox = value;
-                Invalidate(new Rectangle(Width - _headerHeight * 2, 0, _headerHeight, _headerHeight));
+                Invalidate(new Rectangle(Width - 91, 1, 90, 35));
             }
         }
         [Category("SyvozaProperties")]
@@ -418,7 +417,7 @@ namespace PrineLin.DradeVio
             set
             {
                 _minimizeBox = value;
-                Invalidate(new Rectangle(Width - _headerHeight * 3, 0, _headerHeight, _headerHeight));
+                Invalidate(new Rectangle(Width - 91, 1, 90, 35));
             }
         }
         [Category("SyvozaProperties")]
@@ -454,10 +453,11 @@ namespace PrineLin.DradeVio
             _states.eventItemAdd += (s) =>
             {
                 s.Parent = this;
+                Invalidate(new Rectangle(0, Height - _statusBarHeight, Width, _statusBarHeight));
             };
             _states.eventItemRemove += () =>
             {
-                // Removing or clearing badges repaints only the status strip.
+                // Adding, removing or clearing badges repaints only the status strip.
                 Invalidate(new Rectangle(0, Height - _statusBarHeight, Width, _statusBarHeight));
             };
             _states.eventItemsClear += () =>

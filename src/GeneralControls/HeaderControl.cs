@@ -306,7 +306,7 @@ namespace PrineLin.GeneralControls
             // The icon is a square inset by _offset on every side and one pixel smaller. For
             // example, Height 50 and offset 5 give a 39x39 square at (5,5).
             IconRect = new Rectangle(_offset, _offset, this.Height - (_offset) * 2-1, this.Height - (_offset) * 2-1);
-            InitRect = new Rectangle(_offset, 0, this.Height - (_offset * 2), this.Height - (_offset * 2));
+            InitRect = new Rectangle(_offset, _offset, this.Height - (_offset * 2), this.Height - (_offset * 2));
         }
 
         protected override void OnMouseLeave(EventArgs e)
@@ -319,13 +319,12 @@ namespace PrineLin.GeneralControls
         {
             base.OnMouseDown(e);
 
-            // This hit test uses strict bounds against IconRect's X and width, with Y running from
-            // 0 to IconRect.Height, so the band is offset from the drawn icon by _offset.
+            // This hit test uses strict bounds against IconRect.
             if (e.X > IconRect.X)
             {
-                if (e.X < IconRect.X + IconRect.Width && e.Y > 0)
+                if (e.X < IconRect.X + IconRect.Width && e.Y > IconRect.Y)
                 {
-                    if (e.Y < IconRect.Height)
+                    if (e.Y < IconRect.Bottom)
                     {
                         if (MouseDowneKey != 1)
                         {
@@ -359,9 +358,9 @@ namespace PrineLin.GeneralControls
             base.OnMouseMove(e);
             if (e.X > IconRect.X)
             {
-                if (e.X < IconRect.X + IconRect.Width && e.Y > 0)
+                if (e.X < IconRect.X + IconRect.Width && e.Y > IconRect.Y)
                 {
-                    if (e.Y < IconRect.Height)
+                    if (e.Y < IconRect.Bottom)
                     {
                         if (MouseMoveKey != 1)
                         {
@@ -371,9 +370,8 @@ namespace PrineLin.GeneralControls
                     }
                 }
             } 
-            // Hover is cleared only when the pointer moves right of the icon. Leaving upward or
-            // downward keeps it set until OnMouseLeave.
-            if (e.X > IconRect.X + IconRect.Width)
+            // Hover is cleared when the pointer leaves the icon in any direction.
+            if (e.X <= IconRect.X || e.X >= IconRect.Right || e.Y <= IconRect.Y || e.Y >= IconRect.Bottom)
             {
                 MouseMoveKey = -1;
             }

@@ -236,9 +236,7 @@ namespace PrineLin.ImageBox
 
         public void LoadFromFile(string path)
         {
-            // The Image setter raises LoadingBegun again, so listeners see it twice for a file
-            // load.
-            LoadingBegun?.Invoke(this, EventArgs.Empty);
+            // The Image setter raises LoadingBegun and LoadingEnded.
             LoadedFile = new System.IO.FileInfo(path);
             // Assigning
             Image = Image.FromFile(path);

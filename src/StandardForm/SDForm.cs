@@ -99,9 +99,9 @@ namespace PrineLin.StandardForm
         {
             _states = new ConfigClass.MiracleList<SDFormState>();
             // Setting Parent on every added item lets a later change to that item repaint the
-            // status bar of this form. Removal and clear only repaint; Parent is never cleared
-            // here.
-            _states.eventItemAdd += (s) => { s.Parent = this; };
+            // status bar of this form. Every change repaints the status bar; Parent is never
+            // cleared here.
+            _states.eventItemAdd += (s) => { s.Parent = this; Invalidate(new Rectangle(0, Height - _statusBarHeight, Width, _statusBarHeight)); };
             _states.eventItemRemove += () => { Invalidate(new Rectangle(0, Height - _statusBarHeight, Width, _statusBarHeight)); };
             _states.eventItemsClear += () => { Invalidate(new Rectangle(0, Height - _statusBarHeight, Width, _statusBarHeight)); };
 

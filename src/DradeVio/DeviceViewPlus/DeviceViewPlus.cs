@@ -424,7 +424,7 @@ namespace PrineLin.DradeVio.DeviceViewPlus
             // The result is discarded here; this call has no effect on the hit test.
             GetItemsActualRows();
             int col = GetCanShowColumns();
-            int height = GetValidRect().Height;
+            int bottom = GetValidRect().Bottom;
             int j = _vsBar.Value / (_itemHeight + _itemSplit) * col;
             Region region = new Region();
             for (int i = j; i < _items.Count; i++)
@@ -432,9 +432,9 @@ namespace PrineLin.DradeVio.DeviceViewPlus
                 // Each item's Region is released before the next one is created, so a single
                 // region is alive at any time during the scan.
                 region?.Dispose();
-                // Items lower than the valid height cannot be under the cursor. Because items are
+                // Items below the valid rectangle cannot be under the cursor. Because items are
                 // laid out in rows, the scan can stop at the first such item.
-                if (_items[i].Rect.Y > height)
+                if (_items[i].Rect.Y > bottom)
                 {
                     break;
                 }
@@ -471,13 +471,13 @@ namespace PrineLin.DradeVio.DeviceViewPlus
             base.OnMouseDown(e);
             GetItemsActualRows();
             int col = GetCanShowColumns();
-            int height = GetValidRect().Height;
+            int bottom = GetValidRect().Bottom;
             int j = _vsBar.Value / (_itemHeight + _itemSplit) * col;
             Region region = new Region();
             for (int i = j; i < _items.Count; i++)
             {
                 region?.Dispose();
-                if (_items[i].Rect.Y > height)
+                if (_items[i].Rect.Y > bottom)
                 {
                     break;
                 }
@@ -632,18 +632,18 @@ namespace PrineLin.DradeVio.DeviceViewPlus
             // underneath it.
             if (!_vsBar.Visible && !_hsBar.Visible)
             {
-                G.Clip = new Region(new Rectangle(Padding.Left, Padding.Right, Width - Padding.Left - Padding.Right, Height - Padding.Top - Padding.Bottom));
+                G.Clip = new Region(new Rectangle(Padding.Left, Padding.Top, Width - Padding.Left - Padding.Right, Height - Padding.Top - Padding.Bottom));
             }
             else if (_vsBar.Visible && !_hsBar.Visible)
             {
-                G.Clip = new Region(new Rectangle(Padding.Left, Padding.Right, Width - Padding.Left - Padding.Right - _scrollBar, Height - Padding.Top - Padding.Bottom));
+                G.Clip = new Region(new Rectangle(Padding.Left, Padding.Top, Width - Padding.Left - Padding.Right - _scrollBar, Height - Padding.Top - Padding.Bottom));
             }
             else if (!_vsBar.Visible && _hsBar.Visible)
             {
-                G.Clip = new Region(new Rectangle(Padding.Left, Padding.Right, Width - Padding.Left - Padding.Right, Height - Padding.Top - Padding.Bottom - _scrollBar));
+                G.Clip = new Region(new Rectangle(Padding.Left, Padding.Top, Width - Padding.Left - Padding.Right, Height - Padding.Top - Padding.Bottom - _scrollBar));
             }
             else
-                G.Clip = new Region(new Rectangle(Padding.Left, Padding.Right, Width - Padding.Left - Padding.Right - _scrollBar, Height - Padding.Top - Padding.Bottom - _scrollBar));
+                G.Clip = new Region(new Rectangle(Padding.Left, Padding.Top, Width - Padding.Left - Padding.Right - _scrollBar, Height - Padding.Top - Padding.Bottom - _scrollBar));
             G.SmoothingMode = SmoothingMode.None;
             #region 文本元素绘制
             // Rectangles must be recomputed before drawing. The mouse hit tests reuse the Rect
@@ -651,7 +651,7 @@ namespace PrineLin.DradeVio.DeviceViewPlus
             SetItemsRect(); // 设置项的矩形
             GetItemsActualRows();
             int col = GetCanShowColumns(); // 列数
-            int height = GetValidRect().Height; // 有效矩形高度
+            int bottom = GetValidRect().Bottom; // 有效矩形底边
             // Index of the first item in the topmost scrolled row, computed the same way as in the
             // mouse handlers.
             int j = _vsBar.Value / (_itemHeight + _itemSplit) * col;
@@ -674,7 +674,7 @@ namespace PrineLin.DradeVio.DeviceViewPlus
                 {
                     // 首先判断是不是有效矩形，如果高度超出有效矩形，就break
                     DeviceViewItem d = _items[i];
-                    if (d.Rect.Y > height)
+                    if (d.Rect.Y > bottom)
                     {
                         break;
                     }
@@ -844,8 +844,8 @@ namespace PrineLin.DradeVio.DeviceViewPlus
         /// <returns></returns>
         public Rectangle GetValidRect()
         {
-            // The area inside the padding. The Y coordinate is taken from Padding.Right.
-            return new Rectangle(Padding.Left, Padding.Right, Width - Padding.Left - Padding.Right, Height - Padding.Top - Padding.Bottom);
+            // The area inside the padding.
+            return new Rectangle(Padding.Left, Padding.Top, Width - Padding.Left - Padding.Right, Height - Padding.Top - Padding.Bottom);
         }
         /// <summary>
         /// 获取有效列数
@@ -942,7 +942,7 @@ namespace PrineLin.DradeVio.DeviceViewPlus
         {
             int row = GetItemsActualRows();
             int col = GetCanShowColumns();
-            int height = GetValidRect().Height;
+            int bottom = GetValidRect().Bottom;
             // Only rows from the first scrolled row downward get new rectangles. Rows above keep
             // the Rect from an earlier layout and are never read, because every scan starts at
             // that first scrolled row.
@@ -960,7 +960,7 @@ namespace PrineLin.DradeVio.DeviceViewPlus
                     _items[i * col + j].Rect = r;
                     // This stops only the current row. The outer loop continues to later rows,
                     // each of which assigns its first rectangle before stopping.
-                    if (r.Y > height)
+                    if (r.Y > bottom)
                     {
                         break;
                     }
