@@ -98,6 +98,9 @@ namespace PrineLin.Tests
                 x = inner.Left;
                 box.DescriptionFont = new Font(box.DescriptionFont.FontFamily, 22);
                 Assert.True(inner.Left > x + 40);
+                box.Size = new Size(420, 40);
+                Ui.Call(box, "OnGotFocus", EventArgs.Empty);
+                Assert.Equal(new Size(420, 40), box.Size);
             }
         }
 
@@ -167,6 +170,10 @@ namespace PrineLin.Tests
                 tab.Items.RemoveAt(1);
                 Assert.Equal(0, tab.SelectedPage);
                 using (Ui.Shot(tab)) { }
+                var list = new MiracleList<MultipleTabItem>();
+                tab.Items = list;
+                list.Add(new MultipleTabItem("mine"));
+                Assert.Same(tab, list[0].Parent);
             }
         }
 
@@ -186,6 +193,12 @@ namespace PrineLin.Tests
                 Ui.Click(menu, 150, 20);
                 Assert.Equal(1, clicked);
                 Assert.Equal(1, selected);
+                var list = new MiracleList<NegotiateItem> { new NegotiateItem("c") };
+                menu.Items = list;
+                list.Add(new NegotiateItem("d"));
+                Assert.Same(menu, list[0].Parent);
+                Assert.Same(menu, list[1].Parent);
+                Assert.Equal(44, list[1].Rect.Height);
             }
         }
 
@@ -203,6 +216,14 @@ namespace PrineLin.Tests
                 Assert.Equal(0, closed);
                 Ui.Click(buttons, 75, 15);
                 Assert.Equal(1, closed);
+            }
+            buttons = new FormControl { Size = new Size(90, 30) };
+            using (var form = Ui.Show(buttons))
+            {
+                bool closing = false;
+                form.FormClosing += (s, e) => closing = true;
+                Ui.Click(buttons, 75, 15);
+                Assert.True(closing);
             }
         }
 
@@ -323,7 +344,54 @@ namespace PrineLin.Tests
                     using (Ui.Shot(c)) { }
                 panel.ShadowWidth = 12;
                 Assert.Equal(new Padding(12, 37, 12, 12), panel.Padding);
+                shadow.Enabled = false;
+                Assert.Same(NativeFormsTests.Field<Bitmap>(shadow, "BK4"), shadow.BackgroundImage);
             }
+        }
+
+        [Fact]
+        public void ShadowSwitchKeepsItsToggledStateThroughARedraw()
+        {
+            var type = typeof(JalbetorButton).Assembly.GetType("PrineLin.GeneralControls.JalbetorShadowSwitch");
+            var toggle = (Control)Activator.CreateInstance(type);
+            toggle.Size = new Size(80, 36);
+            using (Ui.Show(toggle))
+            {
+                Ui.Click(toggle, 40, 18);
+                object open = type.GetProperty("CurrentState").GetValue(toggle);
+                Assert.Equal("Open", open.ToString());
+                toggle.Size = new Size(100, 40);
+                Assert.Equal(open, type.GetProperty("CurrentState").GetValue(toggle));
+            }
+        }
+
+        [Fact]
+        public void ImageFiltersReachEveryPixelOfPaddedAndTallBitmaps()
+        {
+            // 5 pixels of 3 bytes pad each 24-bit row to 16 bytes.
+            var grey = new Bitmap(5, 3, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
+            for (int x = 0; x < 5; x++) for (int y = 0; y < 3; y++) grey.SetPixel(x, y, Color.FromArgb(90, 60, 30));
+            grey.Bgr2Grey();
+            for (int x = 0; x < 5; x++) for (int y = 0; y < 3; y++) Assert.Equal(Color.FromArgb(60, 60, 60).ToArgb(), grey.GetPixel(x, y).ToArgb());
+            var tint = grey.SetColor_p(Color.Red);
+            Assert.Equal(Color.FromArgb(60, 0, 0).ToArgb(), tint.GetPixel(4, 2).ToArgb());
+
+            var light = new Bitmap(4, 4);
+            light.SetPixel(1, 1, Color.FromArgb(200, 40, 120));
+            light.SetColor_p(false, 0.5f);
+            var c = ControlPaint.Light(Color.FromArgb(120, 40, 200), 0.5f);     // bytes are B, G, R
+            Assert.Equal(Color.FromArgb(c.B, c.G, c.R).ToArgb(), light.GetPixel(1, 1).ToArgb());
+
+            // White above row 10 and black from it: a blur mixes the two across the edge, and
+            // reaches the bottom rows of a wide bitmap.
+            var blur = new Bitmap(30, 20);
+            using (var g = Graphics.FromImage(blur)) { g.Clear(Color.Black); g.FillRectangle(Brushes.White, 0, 0, 30, 10); }
+            blur.Blur();
+            Assert.InRange(blur.GetPixel(15, 10).R, 20, 235);
+            Assert.InRange(blur.GetPixel(15, 3).R, 1, 255);
+            using (var g = Graphics.FromImage(blur)) g.Clear(Color.Gray);
+            blur.Blur();
+            Assert.Equal(Color.Gray.R, blur.GetPixel(15, 18).R);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using PrineLin.DataControls;
 using PrineLin.ImageBox;
@@ -86,6 +87,58 @@ namespace PrineLin.Tests
         }
 
         [Fact]
+        public void CurvesJoinRepeatedPointsInTheirOrder()
+        {
+            var chart = new JalbetorCurve { Size = new Size(500, 300) };
+            chart.UserRegionOffset.Left = chart.UserRegionOffset.Right = chart.UserRegionOffset.Top = chart.UserRegionOffset.Bottom = 50;
+            var loop = new Curve { LineColor = Color.Red, VertexType = Curve.VertexTypes.None };   // x 50 + 4X, y 250 - 2Y
+            loop.Points.AddRange(new[] { new PointF(10, 80), new PointF(90, 80), new PointF(90, 20), new PointF(10, 80) });
+            chart.Curves.Add(loop);
+            using (Ui.Show(chart))
+            {
+                using (var img = chart.ExportImage())
+                    Assert.Contains(true, new[] { 148, 149, 150, 151, 152 }.Select(y => RedAt(img, 250, y)));
+                chart.Curves.Clear();
+                var bezier = new Curve { LineColor = Color.Red, VertexType = Curve.VertexTypes.None, CurveType = Curve.CurveTypes.Bezier };
+                bezier.Points.AddRange(new[] { new PointF(60, 20), new PointF(80, 30), new PointF(60, 20), new PointF(90, 40) });
+                chart.Curves.Add(bezier);
+                using (var img = chart.ExportImage())
+                {
+                    Assert.Contains(true, Enumerable.Range(280, 140).Select(x => Enumerable.Range(150, 80).Any(y => RedAt(img, x, y))));
+                    for (int x = 52; x < 200; x++)
+                        for (int y = 52; y < 120; y++)
+                            Assert.False(RedAt(img, x, y));
+                }
+            }
+        }
+
+        [Fact]
+        public void AxisCopiesWithoutItsListenersAndExportKeepsTheChartsPlace()
+        {
+            var chart = new JalbetorCurve { Dock = DockStyle.Top, Height = 150 };
+            var below = new Panel { Dock = DockStyle.Fill };
+            using (var form = Ui.Show(chart, below))
+            {
+                chart.AxisX.EndValue = 42;
+                var copy = (Axis_X)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(Copy(chart.AxisX));
+                Assert.Equal(42, copy.EndValue);
+                int index = form.Controls.GetChildIndex(chart);
+                using (chart.ExportImage(new Size(200, 100))) { }
+                Assert.Same(form, chart.Parent);
+                Assert.Equal(index, form.Controls.GetChildIndex(chart));
+                Assert.Equal(new Rectangle(0, 0, form.ClientSize.Width, 150), chart.Bounds);
+            }
+        }
+
+        private static System.IO.Stream Copy(object o)
+        {
+            var stream = new System.IO.MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, o);
+            stream.Position = 0;
+            return stream;
+        }
+
+        [Fact]
         public void ImageBoxShowsZoomsAboutTheCursorAndPans()
         {
             var box = new PrineLin.ImageBox.ImageBox { Location = new Point(100, 80), Size = new Size(300, 200) };
@@ -120,6 +173,9 @@ namespace PrineLin.Tests
                 box.LoadingBegun += (s, e) => begun++;
                 box.LoadFromFile(file);
                 Assert.Equal(1, begun);
+                box.ZoomPercentage = 50;
+                box.Image = null;
+                Ui.Call(box, "OnMouseDoubleClick", Ui.At(150, 100));
             }
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -59,6 +60,30 @@ namespace PrineLin.Tests
         }
 
         [Fact]
+        public void CollapseMenuTitleTextStartsAfterItsIcon()
+        {
+            var face = new Bitmap(32, 32);
+            using (var g = Graphics.FromImage(face)) g.Clear(Color.Lime);
+            var menu = new PrineLin.CollapseMenu.CollapseMenu
+            {
+                Size = new Size(300, 200), TitleHeight = 50, Text = "MMMM", Icon = Icon.FromHandle(face.GetHicon()),
+                TitleForeColor = Color.Red, TitleBackColor = Color.Black, TitleFont = new Font(FontFamily.GenericSansSerif, 20),
+            };
+            using (Ui.Show(menu))
+            using (var shot = Ui.Shot(menu))
+            {
+                int left = 300;                       // the icon spans x 14 to 52
+                for (int x = 0; x < 300; x++)
+                    for (int y = 0; y < 50; y++)
+                    {
+                        var c = shot.GetPixel(x, y);
+                        if (c.R > 150 && c.G < 100 && c.B < 100) left = Math.Min(left, x);
+                    }
+                Assert.InRange(left, 52, 80);
+            }
+        }
+
+        [Fact]
         public void DeviceViewPlusSelectsCreatesAndScrolls()
         {
             var view = new DeviceViewPlus { Size = new Size(500, 400), ItemWidth = 100, ItemHeight = 100 };
@@ -93,6 +118,13 @@ namespace PrineLin.Tests
                 Ui.Pump();
                 Assert.True(bar.Value > 0);
                 Assert.True(view.Items[1].Rect.Y < top);
+
+                var list = new PrineLin.ConfigClass.MiracleList<DeviceViewItem>();
+                view.Items = list;
+                Assert.False(bar.Visible);
+                for (int i = 0; i < 24; i++) list.Add(new DeviceViewItem());
+                Assert.Same(view, list[0].Parent);
+                Assert.True(bar.Visible);
             }
         }
 

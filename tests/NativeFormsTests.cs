@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
@@ -77,6 +78,39 @@ namespace PrineLin.Tests
         }
 
         [Fact]
+        public void SimpleMsgBoxReusedShowsItsButtonsAndBody()
+        {
+            using (var box = new SimpleMsgBoxBase())
+            {
+                WithBox(() => { box.Show("One", "T", SimpleMsgBoxBase.MsgBoxButtons.Ok, SimpleMsgBoxBase.MsgBoxStyles.NormalWhite); return box.DialogResult; },
+                    b => Ui.Call(Field<Control>(b, "btn_OK"), "OnClick", EventArgs.Empty));
+                bool cancel = false;
+                Color body = Color.Empty;
+                var r = WithBox(() => { box.Show("Two", "T", SimpleMsgBoxBase.MsgBoxButtons.YesNo); return box.DialogResult; }, b =>
+                {
+                    cancel = Field<Control>(b, "btn_Cancel").Visible;
+                    body = b.BackColor;
+                    Ui.Call(Field<Control>(b, "btn_Cancel"), "OnClick", EventArgs.Empty);
+                });
+                Assert.True(cancel);
+                Assert.Equal(DialogResult.Cancel, r);
+                Assert.Equal(Color.FromArgb(66, 66, 66).ToArgb(), body.ToArgb());
+            }
+        }
+
+        [Fact]
+        public void SimpleButtonLetsGoOfItsOldFaces()
+        {
+            var button = new SimpleButton { Size = new Size(80, 30) };
+            using (Ui.Show(button))
+            {
+                var old = Field<List<Bitmap>>(button, "BackImgs")[0];
+                button.Size = new Size(90, 30);
+                Assert.Throws<ArgumentException>(() => old.Width);
+            }
+        }
+
+        [Fact]
         public void SimpleMsgBoxOwnerOverloadsAreOwned()
         {
             using (var owner = new Form())
@@ -150,6 +184,8 @@ namespace PrineLin.Tests
                 Assert.Equal("Loading", box.label.Text);
                 box.CloseWaittingBox();
                 Assert.True(box.IsDisposed);
+                main.Size = new Size(320, 220);
+                Assert.Equal(300, box.Width);
                 var second = new WaittingBox(main);
                 second.ShowWaittingBox();
                 Ui.Call(second.label, "OnDoubleClick", EventArgs.Empty);
@@ -176,7 +212,8 @@ namespace PrineLin.Tests
                 Ui.Click(header, 20, 2);
                 Assert.Equal(1, clicks);
                 Ui.Down(header, 200, 20);
-                Ui.Move(header, 220, 25, true);
+                Ui.Move(header, 220, 25, true);          // the system move loop takes the release
+                Assert.False(Field<bool>(header, "isMouseDown"));
                 Ui.Up(header, 220, 25);
             }
         }

@@ -75,14 +75,16 @@ namespace PrineLin.Tests
                 WaitWindowManager.CloseWaitWindow();
                 Until(() => !wait.Visible);
 
-                var panel = new Panel { Location = new Point(30, 40), Size = new Size(200, 120) };
-                using (var form = Ui.Show(panel))
+                var outer = new Panel { Location = new Point(30, 40), Size = new Size(300, 200) };
+                var panel = new Panel { Location = new Point(10, 20), Size = new Size(200, 120) };
+                outer.Controls.Add(panel);
+                using (var form = Ui.Show(outer))
                 {
                     WaitWindowManager.BindControl = panel;
                     WaitWindowManager.ShowWaitWindow("Bound");
                     var bound = Current();
                     Until(() => bound.Visible && bound.IsHandleCreated && bound.Size == panel.Size);
-                    Assert.Equal(new Point(form.Location.X + 30, form.Location.Y + 40), bound.Location);
+                    Assert.Equal(panel.PointToScreen(Point.Empty), bound.Location);
                     WaitWindowManager.CloseWaitWindow();
                     Until(() => !bound.Visible);
                     WaitWindowManager.BindControl = null;
@@ -90,6 +92,39 @@ namespace PrineLin.Tests
             }
             finally
             {
+                Console.SetOut(stdout);
+            }
+        }
+
+        [Fact]
+        public void WaitWindowFollowsOnlyItsLastBinding()
+        {
+            var stdout = Console.Out;
+            WaitWindowManager.SetOut = false;
+            try
+            {
+                var first = new Panel { Location = new Point(20, 20), Size = new Size(100, 80) };
+                var last = new Panel { Location = new Point(40, 30), Size = new Size(120, 90) };
+                using (var one = Ui.Show(first))
+                using (var two = Ui.Show(last))
+                {
+                    two.Location = new Point(400, 300);
+                    WaitWindowManager.BindControl = first;
+                    WaitWindowManager.BindControl = last;
+                    WaitWindowManager.ShowWaitWindow("Bound");
+                    var bound = Current();
+                    Until(() => bound.Visible && bound.IsHandleCreated && bound.Location == last.PointToScreen(Point.Empty));
+                    one.Location = new Point(50, 60);
+                    for (int i = 0; i < 30; i++) Ui.Pump(1);
+                    Assert.Equal(last.PointToScreen(Point.Empty), bound.Location);
+                    WaitWindowManager.CloseWaitWindow();
+                    Until(() => !bound.Visible);
+                    WaitWindowManager.BindControl = null;
+                }
+            }
+            finally
+            {
+                WaitWindowManager.SetOut = true;
                 Console.SetOut(stdout);
             }
         }

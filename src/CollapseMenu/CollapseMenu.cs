@@ -71,13 +71,11 @@ namespace PrineLin.CollapseMenu
                 {
                     using (SolidBrush titleBrush = new SolidBrush(_titleForeColor))
                     {
-                        // The text is centred against this.Font height while it is drawn in
-                        // _titleFont, so a larger title font sits lower than centre.
                         graphic.DrawString(_title,
                             _titleFont,
                       titleBrush,
                       3,
-                      (TitleHeight / 2) - this.Font.Height / 2);
+                      (TitleHeight / 2) - _titleFont.Height / 2);
                     }
                 }
 
@@ -85,7 +83,7 @@ namespace PrineLin.CollapseMenu
                 {
 
                     // With TitleHeight 50 the icon box is at (14, 6) and is 38 by 38, and the
-                    // title text starts at x = 44.
+                    // title text starts at x = 52, the icon's right edge.
                     graphic.DrawIcon(_icon, new Rectangle(
                         (TitleHeight / 8) + 8, (TitleHeight / 8),
                         TitleHeight - (TitleHeight / 4), TitleHeight - (TitleHeight / 4)));
@@ -93,8 +91,8 @@ namespace PrineLin.CollapseMenu
                     {
                         graphic.DrawString(_title, _titleFont,
                       titleBrush,
-                      TitleHeight - (TitleHeight / 8),
-                      (TitleHeight / 2) - this.Font.Height / 2);
+                      TitleHeight - (TitleHeight / 8) + 8,
+                      (TitleHeight / 2) - _titleFont.Height / 2);
                     }
                 }
             }

@@ -415,8 +415,9 @@ namespace PrineLin.CollapseMenu
             }
             else
             {
-                // A press on the title clears the hover key; the pressed key keeps its old value.
+                // A press on the title clears the hover and pressed keys.
                 MouseMoveKey = -1;
+                MouseDownKey = -1;
             }
         }
 

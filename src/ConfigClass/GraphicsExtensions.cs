@@ -279,15 +279,13 @@ namespace PrineLin.ConfigClass
             // Bytes per pixel come from stride divided by width, e.g. 4 for 32-bit ARGB.
             int nCn = bmpData.Stride / bmpData.Width;
 
-            bmp.UnlockBits(bmpData);
-
             Byte cGray;
 
             byte* p0 = (byte*)bmpData.Scan0.ToPointer();
 
-            for (int x = 0; x < bmpData.Width; ++x)
+            for (int y = 0; y < bmpData.Height; ++y)
             {
-                for (int y = 0; y < bmpData.Height; ++y)
+                for (int x = 0; x < bmpData.Width; ++x)
                 {
                     // The first three bytes in each pixel are averaged in integers; with B, G, R
                     // of 30, 60, 90 the grey is 60.
@@ -298,6 +296,7 @@ namespace PrineLin.ConfigClass
                 }
                 p0 = p0 + bmpData.Stride - bmpData.Width * nCn;
             }
+            bmp.UnlockBits(bmpData);
 
             return bmp;
         }
@@ -312,12 +311,11 @@ namespace PrineLin.ConfigClass
             Bitmap bmp = bmpSrc.Clone() as Bitmap;
             Rectangle imageSize = new Rectangle(0, 0, bmp.Width, bmp.Height);
             BitmapData bmpData = bmp.LockBits(imageSize, ImageLockMode.ReadWrite, bmp.PixelFormat);
-            bmp.UnlockBits(bmpData);
             int nCn = bmpData.Stride / bmpData.Width;
             byte* p0 = (byte*)bmpData.Scan0.ToPointer();
-            for (int x = 0; x < bmpData.Width; ++x)
+            for (int y = 0; y < bmpData.Height; ++y)
             {
-                for (int y = 0; y < bmpData.Height; ++y)
+                for (int x = 0; x < bmpData.Width; ++x)
                 {
                     #region 方式三
                     int num = 0;
@@ -344,6 +342,7 @@ namespace PrineLin.ConfigClass
                 }
                 p0 = p0 + bmpData.Stride - bmpData.Width * nCn;
             }
+            bmp.UnlockBits(bmpData);
             return bmp;
         }
         #endregion  
@@ -356,34 +355,35 @@ namespace PrineLin.ConfigClass
             Rectangle imageSize = new Rectangle(0, 0, bmp.Width, bmp.Height);
 
             BitmapData bmpData = bmp.LockBits(imageSize, ImageLockMode.ReadWrite, bmp.PixelFormat);
-            bmp.UnlockBits(bmpData);
             int nCn = bmpData.Stride / bmpData.Width;
             // Formats with fewer than 3 bytes per pixel are returned unchanged.
-            if (nCn < 3) return bmp;//像素深度小于3无法修改
+            if (nCn < 3) { bmp.UnlockBits(bmpData); return bmp; }//像素深度小于3无法修改
             byte* p0 = (byte*)bmpData.Scan0.ToPointer();
-            for (int x = 0; x < bmpData.Width; ++x)
+            for (int y = 0; y < bmpData.Height; ++y)
             {
-                for (int y = 0; y < bmpData.Height; ++y)
+                for (int x = 0; x < bmpData.Width; ++x)
                 {
-                    // Each channel is written before the next is read, so G and B are worked out
-                    // from a color that already holds the changed channel.
+                    // All three channels come from the pixel as it was before this step.
                     if (dark)
                     {
-                        *p0 = ControlPaint.Dark(Color.FromArgb(*p0, p0[1], p0[2]), perc).R;
-                        p0[1] = ControlPaint.Dark(Color.FromArgb(*p0, p0[1], p0[2]), perc).G;
-                        p0[2] = ControlPaint.Dark(Color.FromArgb(*p0, p0[1], p0[2]), perc).B;
+                        Color c = ControlPaint.Dark(Color.FromArgb(*p0, p0[1], p0[2]), perc);
+                        *p0 = c.R;
+                        p0[1] = c.G;
+                        p0[2] = c.B;
                     }
                     else
                     {
-                        *p0 = ControlPaint.Light(Color.FromArgb(*p0, p0[1], p0[2]), perc).R;
-                        p0[1] = ControlPaint.Light(Color.FromArgb(*p0, p0[1], p0[2]), perc).G;
-                        p0[2] = ControlPaint.Light(Color.FromArgb(*p0, p0[1], p0[2]), perc).B;
+                        Color c = ControlPaint.Light(Color.FromArgb(*p0, p0[1], p0[2]), perc);
+                        *p0 = c.R;
+                        p0[1] = c.G;
+                        p0[2] = c.B;
                     }
                     p0 += nCn;
 
                 }
                 p0 = p0 + bmpData.Stride - bmpData.Width * nCn;
             }
+            bmp.UnlockBits(bmpData);
             return bmp;
         }
         #endregion 
@@ -469,8 +469,6 @@ namespace PrineLin.ConfigClass
 
             BitmapData bmpData = bmp.LockBits(rect, ImageLockMode.ReadWrite, bmp.PixelFormat);
 
-            bmp.UnlockBits(bmpData);
-
             int nCn = bmpData.Stride / bmpData.Width;
 
             byte* p0 = (byte*)bmpData.Scan0.ToPointer();
@@ -480,18 +478,18 @@ namespace PrineLin.ConfigClass
             int h = num / 2; //中心点到外侧的距离
             // Sums are divided by num squared (81 for 9); a num of 0 divides by 1.
             int area = num > 0 ? num * num : 1;
-            for (int x = 0; x < bmpData.Width; ++x)
+            for (int y = 0; y < bmpData.Height; ++y)
             {
-                for (int y = 0; y < bmpData.Height; ++y)
+                for (int x = 0; x < bmpData.Width; ++x)
                 {
                     int a = 0, b = 0, c = 0;
                     #region 因为边缘部分如果没有足够多的像素，则会出现求总错误的问题，所以分类讨论
                     // Pixels far enough from every edge use a window centred on themselves; the
                     // branches below move the window inward near edges and corners.
-                    if (x >= h && x <= rect.Width - h && y >= h && y <= rect.Height - h)
+                    if (x >= h && x < rect.Width - h && y >= h && y < rect.Height - h)
                         for (int m = 1; m <= num; m++)
                         {
-                            byte* p2 = (p0 + (bmpData.Stride - bmpData.Width * nCn) * (-h - 1 + m));
+                            byte* p2 = (p0 + bmpData.Stride * (-h - 1 + m));
                             for (int n = 1; n <= num; n++)
                             {
                                 int move = (-h - 1 + n) * nCn;
@@ -503,7 +501,7 @@ namespace PrineLin.ConfigClass
                     else if (x < h && y < h)
                         for (int m = 1; m <= num; m++)
                         {
-                            byte* p2 = (p0 + (bmpData.Stride - bmpData.Width * nCn) * m);
+                            byte* p2 = (p0 + bmpData.Stride * m);
                             for (int n = 1; n <= num; n++)
                             {
                                 int move = n * nCn;
@@ -512,10 +510,10 @@ namespace PrineLin.ConfigClass
                                 c += p2[2 + move];
                             }
                         }
-                    else if (x > rect.Width - h && y > rect.Height - h)
+                    else if (x >= rect.Width - h && y >= rect.Height - h)
                         for (int m = 1; m <= num; m++)
                         {
-                            byte* p2 = (p0 + (bmpData.Stride - bmpData.Width * nCn) * -m);
+                            byte* p2 = (p0 + bmpData.Stride * -m);
                             for (int n = 1; n <= num; n++)
                             {
                                 int move = -n * nCn;
@@ -524,10 +522,22 @@ namespace PrineLin.ConfigClass
                                 c += p2[2 + move];
                             }
                         }
-                    else if (x > rect.Width - h && y < h)
+                    else if (x >= rect.Width - h && y < h)
                         for (int m = 1; m <= num; m++)
                         {
-                            byte* p2 = (p0 + (bmpData.Stride - bmpData.Width * nCn) * -m);
+                            byte* p2 = (p0 + bmpData.Stride * m);
+                            for (int n = 1; n <= num; n++)
+                            {
+                                int move = -n * nCn;
+                                a += p2[move];
+                                b += p2[1 + move];
+                                c += p2[2 + move];
+                            }
+                        }
+                    else if (x < h && y >= rect.Height - h)
+                        for (int m = 1; m <= num; m++)
+                        {
+                            byte* p2 = (p0 + bmpData.Stride * -m);
                             for (int n = 1; n <= num; n++)
                             {
                                 int move = n * nCn;
@@ -536,61 +546,49 @@ namespace PrineLin.ConfigClass
                                 c += p2[2 + move];
                             }
                         }
-                    else if (x < h && y > rect.Height - h)
+                    else if (x < h && y >= h && y < rect.Height - h)
                         for (int m = 1; m <= num; m++)
                         {
-                            byte* p2 = (p0 + (bmpData.Stride - bmpData.Width * nCn) * m);
+                            byte* p2 = (p0 + bmpData.Stride * (-h - 1 + m));
+                            for (int n = 1; n <= num; n++)
+                            {
+                                int move = n * nCn;
+                                a += p2[move];
+                                b += p2[1 + move];
+                                c += p2[2 + move];
+                            }
+                        }
+                    else if (x >= h && x < rect.Width - h && y < h)
+                        for (int m = 1; m <= num; m++)
+                        {
+                            byte* p2 = (p0 + bmpData.Stride * m);
+                            for (int n = 1; n <= num; n++)
+                            {
+                                int move = (-h - 1 + n) * nCn;
+                                a += p2[move];
+                                b += p2[1 + move];
+                                c += p2[2 + move];
+                            }
+                        }
+                    else if (y >= rect.Height - h && x >= h && x < rect.Width - h)
+                        for (int m = 1; m <= num; m++)
+                        {
+                            byte* p2 = (p0 + bmpData.Stride * -m);
+                            for (int n = 1; n <= num; n++)
+                            {
+                                int move = (-h - 1 + n) * nCn;
+                                a += p2[move];
+                                b += p2[1 + move];
+                                c += p2[2 + move];
+                            }
+                        }
+                    else if (x >= rect.Width - h && y >= h && y < rect.Height - h)
+                        for (int m = 1; m <= num; m++)
+                        {
+                            byte* p2 = (p0 + bmpData.Stride * (-h - 1 + m));
                             for (int n = 1; n <= num; n++)
                             {
                                 int move = -n * nCn;
-                                a += p2[move];
-                                b += p2[1 + move];
-                                c += p2[2 + move];
-                            }
-                        }
-                    else if (x < h && y > h && y < rect.Height - h)
-                        for (int m = 1; m <= num; m++)
-                        {
-                            byte* p2 = (p0 + (bmpData.Stride - bmpData.Width * nCn) * m);
-                            for (int n = 1; n <= num; n++)
-                            {
-                                int move = (-h - 1 + n) * nCn;
-                                a += p2[move];
-                                b += p2[1 + move];
-                                c += p2[2 + move];
-                            }
-                        }
-                    else if (x > h && x < rect.Width - h && y < h)
-                        for (int m = 1; m <= num; m++)
-                        {
-                            byte* p2 = (p0 + (bmpData.Stride - bmpData.Width * nCn) * (-h - 1 + m));
-                            for (int n = 1; n <= num; n++)
-                            {
-                                int move = (-h - 1 + n) * nCn;
-                                a += p2[move];
-                                b += p2[1 + move];
-                                c += p2[2 + move];
-                            }
-                        }
-                    else if (y > rect.Width - h && x > h && x < rect.Width - h)
-                        for (int m = 1; m <= num; m++)
-                        {
-                            byte* p2 = (p0 + (bmpData.Stride - bmpData.Width * nCn) * -m);
-                            for (int n = 1; n <= num; n++)
-                            {
-                                int move = (-h - 1 + n) * nCn;
-                                a += p2[move];
-                                b += p2[1 + move];
-                                c += p2[2 + move];
-                            }
-                        }
-                    else if (x > rect.Width - h && y > h && y < rect.Height - h)
-                        for (int m = 1; m <= num; m++)
-                        {
-                            byte* p2 = (p0 + (bmpData.Stride - bmpData.Width * nCn) * -m);
-                            for (int n = 1; n <= num; n++)
-                            {
-                                int move = (-h - 1 + n) * nCn;
                                 a += p2[move];
                                 b += p2[1 + move];
                                 c += p2[2 + move];
@@ -605,6 +603,7 @@ namespace PrineLin.ConfigClass
                 }
                 p0 = p0 + bmpData.Stride - bmpData.Width * nCn;
             }
+            bmp.UnlockBits(bmpData);
             return bmp;
         }
     }

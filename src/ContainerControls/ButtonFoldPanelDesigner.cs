@@ -47,11 +47,11 @@ namespace PrineLin.ContainerControls
             // Only Fill and None toggle; any other dock style is left unchanged.
             if (_Container.Dock == DockStyle.Fill)
             {
-                _Container.Dock = DockStyle.None;
+                TypeDescriptor.GetProperties(_Container)["Dock"].SetValue(_Container, DockStyle.None);
             }
             else if (_Container.Dock == DockStyle.None)
             {
-                _Container.Dock = DockStyle.Fill;
+                TypeDescriptor.GetProperties(_Container)["Dock"].SetValue(_Container, DockStyle.Fill);
             }
 
             // Refreshes the smart-tag panel so the action label switches to the opposite command.
@@ -64,11 +64,11 @@ namespace PrineLin.ContainerControls
             // effect.
             if (_Container.State == ButtonFoldPanel.States.Open)
             {
-                _Container.State = ButtonFoldPanel.States.Close;
+                TypeDescriptor.GetProperties(_Container)["State"].SetValue(_Container, ButtonFoldPanel.States.Close);
             }
             else
             {
-                _Container.State = ButtonFoldPanel.States.Open;
+                TypeDescriptor.GetProperties(_Container)["State"].SetValue(_Container, ButtonFoldPanel.States.Open);
             }
 
             designerActionUISvc.Refresh(this.Component);

@@ -49,6 +49,9 @@ namespace PrineLin.ControlDesigner
                 pg.ToolbarVisible = false;
                 //循环调用
                 edSvc.ShowDialog(frm);
+                Font font = pg.Font;
+                frm.Dispose();
+                font.Dispose();
                 //保存结果                
                 context.PropertyDescriptor.SetValue(context.Instance, value);
                 // Writing the same instance back tells the designer the property changed so it can

@@ -9,11 +9,13 @@ namespace PrineLin.DataControls
     /// Every setter raises eventAxisChanged, including when the value stays the same, so listeners
     /// can redraw.
     /// </summary>
+    [Serializable]
     public abstract class AxisBase
     {
         public delegate void AxisChangedEventHandler();
 
         #region event
+        [field: NonSerialized]
         public event AxisChangedEventHandler eventAxisChanged;
         #endregion
 

@@ -18,7 +18,7 @@ namespace PrineLin.DataControls
 
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
         {
-            return UITypeEditorEditStyle.Modal;
+            return UITypeEditorEditStyle.DropDown;
         }
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
@@ -37,6 +37,9 @@ namespace PrineLin.DataControls
                 // Blocks until the drop-down closes. The object is edited in place, and the same
                 // instance is written back so the designer records the change.
                 service.DropDownControl(propertyGrid);
+                Font font = propertyGrid.Font;
+                propertyGrid.Dispose();
+                font.Dispose();
                 context.PropertyDescriptor.SetValue(context.Instance, value);
                 if (context.Instance is Control control)
                 {

@@ -220,18 +220,19 @@ namespace PrineLin.DataControls
             // Each point is joined to the point before it in the list. A segment is drawn only
             // when both ends convert successfully, and a point that maps to pixel (0,0) counts as
             // a failed conversion.
-            foreach (PointF p in curve.Points)
+            for (int i = 0; i < curve.Points.Count; i++)
             {
+                PointF p = curve.Points[i];
                 bool T1 = false;
                 int _X = 0;
                 int _Y = 0;
                 T1 = TransformUserCoordinates2Pix(p, out _X, out _Y);
                 // The first point has no predecessor, so it only gets a vertex marker.
-                if (curve.Points.IndexOf(p) != 0)
+                if (i != 0)
                 {
                     int _X1 = 0;
                     int _Y1 = 0;
-                    bool T2 = TransformUserCoordinates2Pix(curve.Points[curve.Points.IndexOf(p) - 1], out _X1, out _Y1);
+                    bool T2 = TransformUserCoordinates2Pix(curve.Points[i - 1], out _X1, out _Y1);
                     if (T1 && T2)
                     {
                         using (Pen pen = new Pen(curve.LineColor))
@@ -329,9 +330,9 @@ namespace PrineLin.DataControls
             }
             // Copies the converted points into an array in list order for DrawCurve.
             Point[] ps = new Point[tPoints.Count];
-            foreach (Point p in tPoints)
+            for (int i = 0; i < tPoints.Count; i++)
             {
-                ps[tPoints.IndexOf(p)] = p;
+                ps[i] = tPoints[i];
             }
             // DrawCurve draws a cardinal spline through every point and needs at least two points.
             if ((ps != null) && (ps.Length > 0) && tPoints.Count > 1)
@@ -867,6 +868,7 @@ namespace PrineLin.DataControls
         {
             //获得控件当前位置、大小、父对象、Dock值（用于恢复）
             Control c = Parent;
+            int index = c == null ? -1 : c.Controls.GetChildIndex(this);
             DockStyle d = Dock;
             Point p = this.Location;
             Size s = this.Size;
@@ -901,14 +903,15 @@ namespace PrineLin.DataControls
                 }
             }
 
-            // Restores the saved size, location and dock style. Adding the control back to its old
-            // parent removes it from the temporary form.
+            // Restores the saved size, location, dock style and place among the siblings. Adding
+            // the control back to its old parent removes it from the temporary form.
             m.Size = s;
             m.Location = p;
             m.Dock = d;
             if (c != null)
             {
                 c.Controls.Add(m);
+                c.Controls.SetChildIndex(m, index);
             }
 
             return bitmap;

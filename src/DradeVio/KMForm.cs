@@ -566,7 +566,7 @@ namespace PrineLin.DradeVio
             // Triangle in the bottom-right 15-pixel corner, used as the grip hit area.
             GraphicsPath ResizeArea = new GraphicsPath();
             ResizeArea.AddLines(new PointF[] { new PointF(Width - HTBOTTOM, Height), new PointF(Width, Height), new PointF(Width, Height - HTBOTTOM) });
-            Region ResizeRegion = new Region(ResizeArea);
+            using Region ResizeRegion = new Region(ResizeArea);
             ResizeArea.Dispose();
             Region Close = new Region(rect_CloseBase);
             Region Max = new Region(rect_MaxBase);

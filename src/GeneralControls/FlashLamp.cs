@@ -67,9 +67,6 @@ namespace PrineLin.GeneralControls
                 bmp.Dispose();
             // Shadow area is 8 px smaller than the control so the 2 px shadow fits inside it.
             var r = new Rectangle(0, 0, (Width - 8), (Height - 8));
-            bmp = new Bitmap(Width, Height);
-            // This bitmap replaces the one created just above, so only the returned one is drawn
-            // on.
             bmp = GraphicsHelper.Create(r.GetRoundRect(5), _shadowColor, 2);
             using var g = Graphics.FromImage(bmp);
             g.SmoothingMode = SmoothingMode.HighQuality;

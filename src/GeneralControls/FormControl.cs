@@ -131,9 +131,9 @@ namespace PrineLin.GeneralControls
 
                 if (eventCloseButtonDown == null)
                 {
-                    // Only reached when nobody subscribes. The form is disposed directly rather
-                    // than closed, so FormClosing handlers are not raised.
-                    form.Dispose();
+                    // Only reached when nobody subscribes. The form is closed, so its FormClosing
+                    // and FormClosed handlers run.
+                    form.Close();
                 }
 
             }

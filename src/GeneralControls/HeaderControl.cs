@@ -295,8 +295,8 @@ namespace PrineLin.GeneralControls
             {
                 // Both bitmaps are copies of the icon with their color changed by the factor
                 // shown: 0.5 for hover, 0.2 for pressed.
-                hoverBitmap = (Icon.ToBitmap().Clone() as Bitmap).SetColor_p(false, 0.5f);
-                downBitmap = (Icon.ToBitmap().Clone() as Bitmap).SetColor_p(false, 0.2f);
+                hoverBitmap = Icon.ToBitmap().SetColor_p(false, 0.5f);
+                downBitmap = Icon.ToBitmap().SetColor_p(false, 0.2f);
             }
         }
 
@@ -376,9 +376,11 @@ namespace PrineLin.GeneralControls
                 MouseMoveKey = -1;
             }
             // A drag that started outside the icon hands the mouse to the system move loop. From
-            // then on the form moves and this control receives no more moves for that drag.
+            // then on the form moves and this control receives no more moves for that drag, nor
+            // its mouse-up, so the press ends here.
             if (MouseMoveKey != 1 && isMouseDown && MouseDowneKey!=1)
             {
+                isMouseDown = false;
                 ReleaseCapture();
                 SendMessage(this.FindForm().Handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
             }

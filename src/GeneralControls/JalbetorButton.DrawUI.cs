@@ -18,6 +18,7 @@ namespace PrineLin.GeneralControls
             Brush MyBrush = new SolidBrush(MyColor);
             g.DrawString(MyText, MyFont, MyBrush, MyRect, sf);
             MyBrush.Dispose();
+            sf.Dispose();
         }
 
         //颜色过渡

@@ -196,8 +196,8 @@ namespace PrineLin.GeneralControls
 
             if (!bRepainted)
             {
-                // Draw background
-                graphics.Clear(ctlParent.BackColor);
+                // Draw background; behind a transparent parent it is the grandparent's colour.
+                graphics.Clear(ctlGrand != null ? ctlGrand.BackColor : ctlParent.BackColor);
             }
 
             // Draw button

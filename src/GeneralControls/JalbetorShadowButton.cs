@@ -229,6 +229,12 @@ public class JalbetorShadowButton : JalbetorControlBase
         BackgroundImage = Enabled ? BK1 : BK4;
     }
 
+    protected override void OnEnabledChanged(EventArgs e)
+    {
+        base.OnEnabledChanged(e);
+        BackgroundImage = Enabled ? BK1 : BK4;
+    }
+
     protected override void OnMouseDown(MouseEventArgs e)
     {
         base.OnMouseDown(e);
@@ -337,8 +343,8 @@ public class JalbetorShadowButton : JalbetorControlBase
             }
         }
 
-        // Reassigning graphics here leaves the Graphics from the previous step undisposed. Only
-        // the last one is disposed, at the end of the method.
+        // Each step disposes the Graphics of the step before it.
+        graphics.Dispose();
         graphics = Graphics.FromImage(BK2);
         graphics.SmoothingMode = SmoothingMode.HighQuality;
         if (!_useGradient)
@@ -382,6 +388,7 @@ public class JalbetorShadowButton : JalbetorControlBase
             }
         }
 
+        graphics.Dispose();
         graphics = Graphics.FromImage(BK3);
         graphics.SmoothingMode = SmoothingMode.HighQuality;
         if (!_useGradient)
@@ -425,6 +432,7 @@ public class JalbetorShadowButton : JalbetorControlBase
             }
         }
 
+        graphics.Dispose();
         graphics = Graphics.FromImage(BK4);
         graphics.SmoothingMode = SmoothingMode.HighQuality;
         if (!_useGradient)

@@ -95,8 +95,8 @@ internal class JalbetorShadowSwitch : JalbetorControlBase
     }
 
     /// <summary>
-    /// Setting this property neither redraws the switch nor raises any events. DrawButton also
-    /// resets it to InitialState.
+    /// Setting this property neither redraws the switch nor raises any events. Setting
+    /// InitialState sets it too.
     /// </summary>
     public SwitchState CurrentState
     {
@@ -110,6 +110,7 @@ internal class JalbetorShadowSwitch : JalbetorControlBase
         set
         {
             lyInitialState = value;
+            lyCurrentState = value;
             DrawButton();
         }
     }
@@ -258,11 +259,13 @@ internal class JalbetorShadowSwitch : JalbetorControlBase
     }
 
     /// <summary>
-    /// Rebuilds both bitmaps and resets CurrentState to InitialState. Because this runs on every
-    /// resize or property change, any toggled state is lost at that point.
+    /// Rebuilds both bitmaps and shows the one for CurrentState, so a resize or property change
+    /// keeps the toggled state.
     /// </summary>
     private void DrawButton()
     {
+        foreach (var old in BkImage)
+            old.Dispose();
         BkImage.Clear();
         BkImage.Add(new Bitmap(Width, Height));
         BkImage.Add(new Bitmap(Width, Height));
@@ -298,8 +301,8 @@ internal class JalbetorShadowSwitch : JalbetorControlBase
                 using (var path2 = GraphicsExtensions.GetRoundRect(new Rectangle(lyShadowWidth, lyShadowWidth, (Width - 1) / 2 - lyShadowWidth, Height - 2 * lyShadowWidth - 1), lyRadius))
                 {
                     graphics.FillPath(brush2, path2);
-                    // This Pen is created without being disposed.
-                    graphics.DrawPath(new Pen(lyShadowColor_Close, 2f), path2);
+                    using (var pen = new Pen(lyShadowColor_Close, 2f))
+                        graphics.DrawPath(pen, path2);
                 }
             }
         }
@@ -322,7 +325,8 @@ internal class JalbetorShadowSwitch : JalbetorControlBase
                 using (var path4 = GraphicsExtensions.GetRoundRect(new Rectangle((Width - 1) / 2, lyShadowWidth, (Width - 1) / 2 - lyShadowWidth, Height - 2 * lyShadowWidth - 1), lyRadius))
                 {
                     graphics2.FillPath(brush4, path4);
-                    graphics2.DrawPath(new Pen(lyShadowColor_Open, 2f), path4);
+                    using (var pen = new Pen(lyShadowColor_Open, 2f))
+                        graphics2.DrawPath(pen, path4);
                 }
             }
 
@@ -339,9 +343,7 @@ internal class JalbetorShadowSwitch : JalbetorControlBase
             }
         }
 
-        // The state and bitmap are chosen from InitialState, not from CurrentState.
-        BackgroundImage = ((lyInitialState == SwitchState.Close) ? BkImage[0] : BkImage[1]);
-        CurrentState = lyInitialState;
+        BackgroundImage = ((lyCurrentState == SwitchState.Close) ? BkImage[0] : BkImage[1]);
     }
 
     protected override void OnResize(EventArgs e)

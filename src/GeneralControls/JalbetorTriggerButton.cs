@@ -71,6 +71,13 @@ namespace PrineLin.GeneralControls
             base.Dispose();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                _timer.Dispose();
+            base.Dispose(disposing);
+        }
+
         /// <summary>
         /// 是否使用渐变边框
         /// </summary>
@@ -103,8 +110,9 @@ namespace PrineLin.GeneralControls
             get { return _interval; }
             set 
             {
-                // Negative values are ignored and the previous interval stays in effect.
-                if (value >= 0)
+                // Values below one, which the timer refuses, are ignored and the previous interval
+                // stays in effect.
+                if (value > 0)
                 {
                     _interval = value;
                     // The timer is null only if this setter runs before InitControl.

@@ -35,9 +35,8 @@ namespace PrineLin.GeneralControls
 
         void LabelTextBox_GotFocus(object sender, EventArgs e)
         {
-            // Getting focus resets the control to a fixed 300x25, replacing any size set in the
-            // designer.
-            this.Size = new Size(300, 25);
+            // Focus goes on to the inner text box; the control keeps its size.
+            _textBox.Focus();
         }
         #region 事件
         public delegate void TextChangeEventHandler();

@@ -134,6 +134,12 @@ namespace PrineLin.ImageBox
             {
                 LoadingBegun?.Invoke(this, EventArgs.Empty);
 
+                // The old image leaves the animator before it is let go.
+                if (_sourceImage != null && ImageAnimator.CanAnimate(_sourceImage))
+                {
+                    ImageAnimator.StopAnimate(_sourceImage, new EventHandler(this.OnFrameChanged));
+                }
+
                 // Clean up the actual image
                 _sourceImage = null;
                 _sampleImage = null;
@@ -343,7 +349,11 @@ namespace PrineLin.ImageBox
         private void ImageBox_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             // Double-click at or above 100% fits; if fitting leaves the zoom unchanged it fills
-            // instead. Below 100% it jumps to 100% at the cursor.
+            // instead. Below 100% it jumps to 100% at the cursor. With no image it does nothing.
+            if (Image == null)
+            {
+                return;
+            }
             if (_zoomPercentage >= 100)
             {
                 decimal previousZoom = _zoomPercentage;
@@ -706,25 +716,26 @@ namespace PrineLin.ImageBox
             }
 
             // Drawing holes
-            pe.Graphics.FillRectangle(new SolidBrush(BackColor),
+            using SolidBrush holeBrush = new SolidBrush(BackColor);
+            pe.Graphics.FillRectangle(holeBrush,
                 0,
                 0,
                 _drawnImageLocation.X,
                 Height);
 
-            pe.Graphics.FillRectangle(new SolidBrush(BackColor),
+            pe.Graphics.FillRectangle(holeBrush,
                 _drawnImageLocation.X,
                 0,
                 _drawnImageSize.Width,
                 _drawnImageLocation.Y);
 
-            pe.Graphics.FillRectangle(new SolidBrush(BackColor),
+            pe.Graphics.FillRectangle(holeBrush,
                 _drawnImageLocation.X,
                 _drawnImageLocation.Y + _drawnImageSize.Height,
                 _drawnImageSize.Width,
                 Height - (_drawnImageLocation.Y + _drawnImageSize.Height));
 
-            pe.Graphics.FillRectangle(new SolidBrush(BackColor),
+            pe.Graphics.FillRectangle(holeBrush,
                 _drawnImageLocation.X + _drawnImageSize.Width,
                 0,
                 Width - (_drawnImageLocation.X + _drawnImageSize.Width),
@@ -732,7 +743,7 @@ namespace PrineLin.ImageBox
 
             // Draw pixel grid
 
-            Pen whitePen = new Pen(PixelGridColor);
+            using Pen whitePen = new Pen(PixelGridColor);
 
             // Ignore the line settings for zoom level is too low
             if (_zoomPercentage > 1000)

@@ -49,7 +49,8 @@ namespace PrineLin.ListControls
 
         private void _items_eventItemsClear()
         {
-            this.SelectedPage = 0;
+            // Set directly: the setter ignores 0 while the list is empty.
+            this._selectedPage = 0;
             this.Invalidate();
         }
 
@@ -262,9 +263,23 @@ namespace PrineLin.ListControls
         public MiracleList<MultipleTabItem> Items
         {
             get { return _items; }
-            // Replacing the list does not move the event handlers attached in the constructor to
-            // the new list.
-            set { _items = value; }
+            // Replacing the list moves the event handlers attached in the constructor to the new
+            // list, whose items are adopted, and selects its first page.
+            set
+            {
+                _items.eventItemAddOrRemove -= _items_eventItemAddOrRemove;
+                _items.eventItemChanged -= _items_eventItemChanged;
+                _items.eventItemAdd -= _items_eventItemAdd;
+                _items.eventItemsClear -= _items_eventItemsClear;
+                _items = value;
+                _items.eventItemAddOrRemove += _items_eventItemAddOrRemove;
+                _items.eventItemChanged += _items_eventItemChanged;
+                _items.eventItemAdd += _items_eventItemAdd;
+                _items.eventItemsClear += _items_eventItemsClear;
+                foreach (MultipleTabItem item in _items)
+                    item.Parent = this;
+                _items_eventItemsClear();
+            }
         }
 
         public delegate void SelectedPageChangedEventHandler(MultipleTabItem sender, int pageIndex);

@@ -167,7 +167,7 @@ namespace PrineLin.SimpleForm {
 		/// run, which the calls from OnLoad and OnSizeChanged do.
 		/// </summary>
 		public virtual void DrawButton() { 
-			for (int q = BackImgs.Count - 1; q > 0; q--) { 
+			for (int q = BackImgs.Count - 1; q >= 0; q--) { 
 				BackImgs[q]?.Dispose();
 			} 
 			BackImgs?.Clear();
@@ -535,7 +535,7 @@ namespace PrineLin.SimpleForm {
 					} 
 				} 
 			} 
-			Region r = new Region(new Rectangle(Width - 10 - (HeaderHeight - 10)/2, (HeaderHeight - 10)/2, 10, 10));
+			using Region r = new Region(new Rectangle(Width - 10 - (HeaderHeight - 10)/2, (HeaderHeight - 10)/2, 10, 10));
 			if (r.IsVisible(e.X, e.Y)) { 
 				// Invalidates only when the hover state changes, so moving within or outside the
 				// close mark does not repaint on every event.
@@ -559,7 +559,7 @@ namespace PrineLin.SimpleForm {
 
 		protected override void OnMouseClick(MouseEventArgs e) { 
 			base.OnMouseClick(e);
-			Region r = new Region(new Rectangle(Width - 10 - (HeaderHeight - 10)/2, (HeaderHeight - 10)/2, 10, 10));
+			using Region r = new Region(new Rectangle(Width - 10 - (HeaderHeight - 10)/2, (HeaderHeight - 10)/2, 10, 10));
 			if (r.IsVisible(e.X, e.Y) && ShowCloseButton) { 
 				// A handler on eventCloseButtonClicked replaces the default Close call.
 				if (eventCloseButtonClicked != null) { 

@@ -93,10 +93,12 @@ namespace PrineLin.SimpleForm
             switch (this._msgBoxbuttons)
             {
                 case MsgBoxButtons.YesNo:
+                    this.btn_Cancel.Visible = true;
                     this.btn_Cancel.Text = "No";
                     this.btn_OK.Text = "Yes";
                     break;
                 case MsgBoxButtons.OkCancel:
+                    this.btn_Cancel.Visible = true;
                     this.btn_OK.Text = "确定";
                     this.btn_Cancel.Text = "取消";
                     break;
@@ -232,6 +234,7 @@ namespace PrineLin.SimpleForm
                 case MsgBoxStyles.Normal:
                     this.label.ForeColor = Color.White;
                     this.HeaderBackColor = Color.FromArgb(66, 66, 66);
+                    this.BackColor = Color.FromArgb(66, 66, 66);
                     break;
                 case MsgBoxStyles.NormalWhite:
                     this.HeaderBackColor = Color.FromArgb(66, 66, 66);
@@ -257,10 +260,12 @@ namespace PrineLin.SimpleForm
             switch (buttons)
             {
                 case MsgBoxButtons.YesNo:
+                    this.btn_Cancel.Visible = true;
                     this.btn_Cancel.Text = "No";
                     this.btn_OK.Text = "Yes";
                     break;
                 case MsgBoxButtons.OkCancel:
+                    this.btn_Cancel.Visible = true;
                     this.btn_OK.Text = "确定";
                     this.btn_Cancel.Text = "取消";
                     break;

@@ -263,8 +263,8 @@ namespace PrineLin.SingleSkinForm
                 //title
                 b.Color = _titleColor;
                 // The caption starts after the icon when one is shown, and is centred vertically
-                // using Font rather than TitleFont.
-                g.DrawString(Text, _titleFont, b, new Point((ShowIcon ? _titleHeight : 5), _titleHeight / 2 - Font.Height / 2));
+                // by TitleFont's height.
+                g.DrawString(Text, _titleFont, b, new Point((ShowIcon ? _titleHeight : 5), _titleHeight / 2 - _titleFont.Height / 2));
             }
 
             using (Pen p = new Pen(ControlPaint.Dark(BackColor, 0.5f)))

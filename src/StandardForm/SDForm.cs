@@ -513,7 +513,7 @@ namespace PrineLin.StandardForm
                 new Point(Width,Height),
                 new Point(Width,Height-15),
             });
-            Region resizeRegion = new Region(gp);
+            using Region resizeRegion = new Region(gp);
             gp.Dispose();
             //判断区域
             Region closeRegion = new Region(new Rectangle(Width - 10 - (HeaderHeight - 10) / 2, (HeaderHeight - 10) / 2, 10, 10));
@@ -573,12 +573,9 @@ namespace PrineLin.StandardForm
                     // there never moves the window.
                     if (e.X < Width - _headerHeight * 3)
                     {
-                        // At least one clause is true whenever any of the three buttons is
-                        // enabled, because a point left of the button strip is never inside a
-                        // button. In that case any left-drag in the title bar left of the buttons
-                        // moves the window. If all three buttons are disabled, the title bar
-                        // cannot drag the window.
-                        if ((_maximizeBox && !maxRegion.IsVisible(e.X, e.Y)) || (_minimizeBox && !minRegion.IsVisible(e.X, e.Y)) || (!closeRegion.IsVisible(e.X, e.Y) && _controlBox))
+                        // A left-drag in the title bar outside the three button squares moves the
+                        // window, whichever buttons are enabled.
+                        if (!maxRegion.IsVisible(e.X, e.Y) && !minRegion.IsVisible(e.X, e.Y) && !closeRegion.IsVisible(e.X, e.Y))
                         {
                             // MoveControl starts a native window drag. It runs from inside
                             // MouseMove while the left button is held down.

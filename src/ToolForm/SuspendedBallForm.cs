@@ -300,6 +300,8 @@ namespace PrineLin.ToolForm
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             base.OnFormClosed(e);
+            main.SizeChanged -= Dlg_Move;
+            main.Move -= Dlg_Move;
             bmp?.Dispose();
         }
 

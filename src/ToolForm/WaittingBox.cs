@@ -89,6 +89,16 @@ namespace PrineLin.ToolForm
         }
 
         /// <summary>
+        /// Both ways of closing dispose the box, which lets go of the main window's event.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                MainForm.SizeChanged -= MainForm_SizeChanged;
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
         /// 主窗口大小变更
         /// </summary>
         private void MainForm_SizeChanged(object sender, EventArgs e)

@@ -83,18 +83,30 @@ namespace PrineLin.WaitWindow
     public static class WaitWindowManager
     {
         private static Control _bindControl = null;
+        /// <summary>
+        /// The form of the bound control and the two handlers it carries, let go at the next binding.
+        /// </summary>
+        private static Form _bindForm = null;
+        private static EventHandler _bindFormMove, _bindFormSizeChanged;
         public static Control BindControl
         {
             set
             {
+                if (_bindForm != null)
+                {
+                    _bindForm.Move -= _bindFormMove;
+                    _bindForm.SizeChanged -= _bindFormSizeChanged;
+                    _bindForm = null;
+                }
                 if(value != null)
                 {
                     // Assumes the control is already placed on a form; a control with no form
                     // would fail when the handlers are attached.
                     Form form = (Form)value.FindForm();
+                    _bindForm = form;
 
                     //Location of the parent form changes, synchronize the subwindow
-                    form.Move += (s, e) =>
+                    form.Move += _bindFormMove = (s, e) =>
                     {
                         if (WaitForm != null && !WaitForm.IsDisposed && WaitForm.IsHandleCreated)
                         {
@@ -103,14 +115,14 @@ namespace PrineLin.WaitWindow
                                     () =>
                                     {
                                         // A bound form is covered from its own corner; a child
-                                        // control is offset by its location inside the form.
+                                        // control from its own client corner on the screen.
                                         if (value is Form)
                                         {
                                             WaitForm.Location = new Point(form.Location.X, form.Location.Y);
                                         }
                                         else
                                         {
-                                            WaitForm.Location = new Point(form.Location.X + value.Location.X, form.Location.Y + value.Location.Y);
+                                            WaitForm.Location = value.PointToScreen(Point.Empty);
                                         }
                                         WaitForm.Size = value.Size;
                                     }));
@@ -118,7 +130,7 @@ namespace PrineLin.WaitWindow
                     };
 
                     //Form size changes, synchronize the subwindow
-                    form.SizeChanged += (s, e) =>
+                    form.SizeChanged += _bindFormSizeChanged = (s, e) =>
                     {
                         if (WaitForm != null && !WaitForm.IsDisposed && WaitForm.IsHandleCreated)
                         {
@@ -132,7 +144,7 @@ namespace PrineLin.WaitWindow
                                         }
                                         else
                                         {
-                                            WaitForm.Location = new Point(form.Location.X + value.Location.X, form.Location.Y + value.Location.Y);
+                                            WaitForm.Location = value.PointToScreen(Point.Empty);
                                         }
                                         WaitForm.Size = value.Size;
                                     }));
@@ -182,8 +194,7 @@ namespace PrineLin.WaitWindow
                                    }
                                    else
                                    {
-                                       Form form = (Form)BindControl.FindForm();
-                                       WaitForm.Location = new Point(form.Location.X + BindControl.Location.X, form.Location.Y + BindControl.Location.Y);
+                                       WaitForm.Location = BindControl.PointToScreen(Point.Empty);
                                    }
                                    WaitForm.Size = BindControl.Size;
                                    WaitForm.ShowBorder = false;
@@ -211,8 +222,7 @@ namespace PrineLin.WaitWindow
                     }
                     else
                     {
-                        Form form = (Form)BindControl.FindForm();
-                        WaitForm.Location = new Point(form.Location.X + BindControl.Location.X, form.Location.Y + BindControl.Location.Y);
+                        WaitForm.Location = BindControl.PointToScreen(Point.Empty);
                     }
                     WaitForm.Size = BindControl.Size;
                     WaitForm.ShowBorder = false;
@@ -279,10 +289,8 @@ namespace PrineLin.WaitWindow
                     Console.SetOut(new WaitFormWriter(WaitForm));
                 }
             }
-            // Runs asynchronously so the caller is not blocked by the modal loop.
-            new MethodInvoker(ShowWaitForm).BeginInvoke(null, null);
-            // Right after the start, the handle may not exist yet; in that case the calls below
-            // run on the caller's thread.
+            // Before the first showing the handle does not exist yet; the calls below then run on
+            // the caller's thread, before the pool thread starts creating the window.
             if (WaitForm.InvokeRequired)
             {
                 WaitForm.BeginInvoke(new Action(() =>
@@ -296,6 +304,8 @@ namespace PrineLin.WaitWindow
                 WaitForm.BringToFront();
                 WaitForm.Activate();
             }
+            // Runs asynchronously so the caller is not blocked by the modal loop.
+            new MethodInvoker(ShowWaitForm).BeginInvoke(null, null);
         }
         /// <summary>
         /// Shows the waiting subwindow with messages and brings it to the fore
@@ -317,7 +327,8 @@ namespace PrineLin.WaitWindow
                     Console.SetOut(new WaitFormWriter(WaitForm));
                 }
             }
-            new MethodInvoker(ShowWaitForm).BeginInvoke(null, null);
+            // The messages are set before the pool thread starts creating the window, so the two
+            // threads never work on the form at once.
             if (WaitForm.InvokeRequired)
             {
                 WaitForm.BeginInvoke(new Action(() =>
@@ -335,6 +346,7 @@ namespace PrineLin.WaitWindow
                 WaitForm.BringToFront();
                 WaitForm.Activate();
             }
+            new MethodInvoker(ShowWaitForm).BeginInvoke(null, null);
         }
         /// <summary>
         /// Marshals Close onto the window's thread; Invoke fails while the handle is still being
@@ -353,10 +365,10 @@ namespace PrineLin.WaitWindow
                 System.Threading.Tasks.Task.Factory.StartNew(() =>
                 {
                     bool close = false;
-                    // err_count is shared with the retry task and stops it after about 20 failed
-                    // attempts.
+                    // err_count is shared with the retry task and stops it after about 5000 failed
+                    // attempts, some seconds, which leaves the pool thread time to create the handle.
                     err_count++;
-                    while (!close && err_count < 20)
+                    while (!close && err_count < 5000)
                     {
                         System.Threading.Thread.Sleep(1);
                         try

@@ -96,7 +96,22 @@ namespace PrineLin.DradeVio.DeviceViewPlus
         public virtual MiracleList<DeviceViewItem> Items
         {
             get { return _items; }
-            set { _items = value; }
+            set
+            {
+                // The list's handlers move to the new list, whose items are adopted.
+                _items.eventItemAdd -= _items_eventItemAdd;
+                _items.eventItemChanged -= _items_eventItemChanged;
+                _items.eventItemsClear -= _items_eventItemsClear;
+                _items.eventItemRemove -= _items_eventItemRemove;
+                _items = value;
+                _items.eventItemAdd += _items_eventItemAdd;
+                _items.eventItemChanged += _items_eventItemChanged;
+                _items.eventItemsClear += _items_eventItemsClear;
+                _items.eventItemRemove += _items_eventItemRemove;
+                foreach (DeviceViewItem s in _items)
+                    s.Parent = this;
+                _items_eventItemRemove();
+            }
         }
 
         /// <summary>
@@ -295,13 +310,21 @@ namespace PrineLin.DradeVio.DeviceViewPlus
             _items = new MiracleList<DeviceViewItem>();
             // Each added item gets this control as its Parent, and the scroll ranges are
             // recomputed because one more item can add a row.
-            _items.eventItemAdd += delegate (DeviceViewItem s) { s.Parent = this; ShowOrHideBar(); Invalidate(); };
-            _items.eventItemChanged += s => { Invalidate(); };
-            // Clearing the items also empties the selection and forgets the last selected item, so
-            // no stale item can be toggled or raised in a click event afterwards.
-            _items.eventItemsClear += delegate () { ShowOrHideBar(); Invalidate(); _selectedItems.Clear(); _lastSelectItem = null; _vsBar.Hide(); _hsBar.Hide(); };
-            _items.eventItemRemove += delegate () { ShowOrHideBar(); Invalidate(); };
+            _items.eventItemAdd += _items_eventItemAdd;
+            _items.eventItemChanged += _items_eventItemChanged;
+            _items.eventItemsClear += _items_eventItemsClear;
+            _items.eventItemRemove += _items_eventItemRemove;
         }
+
+        private void _items_eventItemAdd(DeviceViewItem s) { s.Parent = this; ShowOrHideBar(); Invalidate(); }
+
+        private void _items_eventItemChanged(int s) { Invalidate(); }
+
+        // Clearing the items also empties the selection and forgets the last selected item, so
+        // no stale item can be toggled or raised in a click event afterwards.
+        private void _items_eventItemsClear() { ShowOrHideBar(); Invalidate(); _selectedItems.Clear(); _lastSelectItem = null; _vsBar.Hide(); _hsBar.Hide(); }
+
+        private void _items_eventItemRemove() { ShowOrHideBar(); Invalidate(); }
         #endregion
 
         #region Methods
@@ -372,10 +395,10 @@ namespace PrineLin.DradeVio.DeviceViewPlus
             }
             else
             {
-                // This adds up to conHeight plus the left and right padding. ViewSize is the
+                // This adds up to conHeight plus the top and bottom padding. ViewSize is the
                 // visible height, so the slider length reflects how much of the content is in
                 // view.
-                _vsBar.Maximum = conHeight - vcontro + Padding.Left + Padding.Right + vcontro;
+                _vsBar.Maximum = conHeight - vcontro + Padding.Top + Padding.Bottom + vcontro;
                 _vsBar.ViewSize = vcontro;
                 _vsBar.Show();
             }
@@ -393,7 +416,7 @@ namespace PrineLin.DradeVio.DeviceViewPlus
             }
             else
             {
-                _hsBar.Maximum = conWidth - hcontro + Padding.Top + Padding.Bottom + hcontro;
+                _hsBar.Maximum = conWidth - hcontro + Padding.Left + Padding.Right + hcontro;
                 _hsBar.ViewSize = hcontro;
                 _hsBar.Show();
             }

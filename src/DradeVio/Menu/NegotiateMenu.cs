@@ -55,7 +55,19 @@ namespace PrineLin.DradeVio.Menu
             get => _items;
             set
             {
+                // The list's handlers move to the new list, whose items are adopted and laid out.
+                _items.eventItemAdd-=_items_eventItemAdd;
+                _items.eventItemRemove-=CalculateItemRect;
+                _items.eventItemChanged-=_items_eventItemChanged;
+                _items.eventItemsClear-=CalculateItemRect;
                 _items=value;
+                _items.eventItemAdd+=_items_eventItemAdd;
+                _items.eventItemRemove+=CalculateItemRect;
+                _items.eventItemChanged+=_items_eventItemChanged;
+                _items.eventItemsClear+=CalculateItemRect;
+                foreach (NegotiateItem x in _items)
+                    x.Parent=this;
+                CalculateItemRect();
             }
         }
 
@@ -73,24 +85,22 @@ namespace PrineLin.DradeVio.Menu
             // Every add, remove or clear re-lays out all items, since each item's X depends on its
             // position. The list is made with the field, as the base constructor's size change
             // already lays the items out.
-            _items.eventItemAdd+=(x) =>
-            {
-                // Adoption gives the item its parent so its own setters can trigger a repaint.
-                x.Parent=this;
-                CalculateItemRect();
-            };
-            _items.eventItemRemove+=() =>
-            {
-                CalculateItemRect();
-            };
-            _items.eventItemChanged+=(x) =>
-            {
-                Invalidate();
-            };
-            _items.eventItemsClear+=() =>
-            {
-                CalculateItemRect();
-            };
+            _items.eventItemAdd+=_items_eventItemAdd;
+            _items.eventItemRemove+=CalculateItemRect;
+            _items.eventItemChanged+=_items_eventItemChanged;
+            _items.eventItemsClear+=CalculateItemRect;
+        }
+
+        private void _items_eventItemAdd(NegotiateItem x)
+        {
+            // Adoption gives the item its parent so its own setters can trigger a repaint.
+            x.Parent=this;
+            CalculateItemRect();
+        }
+
+        private void _items_eventItemChanged(int x)
+        {
+            Invalidate();
         }
 
         protected override void InitControl()
@@ -314,13 +324,16 @@ new Point(rect.X,rect.Y+rect.Height-1)
         protected override void OnMouseMove(MouseEventArgs e)
         {
             // Hit test mirrors the layout: with 100 and 5, X 207 gives slot 1 and remainder 2, so
-            // item 1; remainder above ItemWidth falls in the gap and clears the hover.
+            // item 1; remainder above ItemWidth falls in the gap and clears the hover, as does
+            // the empty area after the last item.
             int temp = e.X % (ItemWidth + SplitWidth);
             int key = e.X / (ItemWidth + SplitWidth);
             if ((temp - ItemWidth) > 0)
                 MouseMoveKey = -1;
             else if (key<_items.Count)
                 MouseMoveKey = key;
+            else
+                MouseMoveKey = -1;
             base.OnMouseMove(e);
         }
 
@@ -339,6 +352,8 @@ new Point(rect.X,rect.Y+rect.Height-1)
                 MouseDownKey = -1;
             else if (key<_items.Count)
                 MouseDownKey = key;
+            else
+                MouseDownKey = -1;
             base.OnMouseDown(e);
         }
 
