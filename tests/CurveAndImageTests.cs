@@ -173,6 +173,14 @@ namespace PrineLin.Tests
                 box.LoadingBegun += (s, e) => begun++;
                 box.LoadFromFile(file);
                 Assert.Equal(1, begun);
+                var gif = Image.FromStream(new System.IO.MemoryStream(Convert.FromBase64String(   // two 1x1 frames
+                    "R0lGODlhAQABAIAAAAAAAP///yH/C05FVFNDQVBFMi4wAwEAAAAh+QQAAgAAACwAAAAAAQABAAACAkQBACH5BAACAAAALAAAAAABAAEAAAICTAEAOw==")));
+                box.Image = gif;
+                box.Image = bmp;
+                int frames = 0;
+                box.Invalidated += (s, e) => frames++;
+                for (int i = 0; i < 60; i++) Ui.Pump(1);
+                Assert.Equal(0, frames);
                 box.ZoomPercentage = 50;
                 box.Image = null;
                 Ui.Call(box, "OnMouseDoubleClick", Ui.At(150, 100));

@@ -158,6 +158,10 @@ namespace PrineLin.Tests
             form.Invalidated += (s, e) => painted.Add(e.InvalidRect);
             form.States.Add(new SDFormState { StateText = "ONLINE", ShowState = true });
             Assert.Contains(new Rectangle(0, form.Height - form.StatusBarHeight, form.Width, form.StatusBarHeight), painted);
+            var states = new PrineLin.ConfigClass.MiracleList<SDFormState>();
+            form.States = states;
+            states.Add(new SDFormState());
+            Assert.Same(form, states[0].Parent);
             using (var bmp = Ui.Shot(form)) { }
             int x = form.Width - 15, y = form.HeaderHeight / 2;
             SDForm raised = null;

@@ -66,6 +66,10 @@ namespace PrineLin.Tests
             Assert.True(painted.Last().Contains(new Rectangle(form.Width - 90, 3, 25, 25)));
             form.States.Add(new KMFormState { StateText = "ONLINE", ShowState = true });
             Assert.Contains(new Rectangle(0, form.Height - form.StatusBarHeight, form.Width, form.StatusBarHeight), painted);
+            var states = new PrineLin.ConfigClass.MiracleList<KMFormState>();
+            form.States = states;
+            states.Add(new KMFormState { StateText = "NEW", ShowState = true });
+            Assert.Same(form, states[0].Parent);
             int raised = 0;
             KMForm.CloseButtonClickedEventHandler h = s => raised++;
             form.eventCloseButtonClicked += h;

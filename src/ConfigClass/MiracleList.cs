@@ -52,6 +52,26 @@ namespace PrineLin.ConfigClass
         public delegate void ItemsClearEventHandler();
         public event ItemsClearEventHandler eventItemsClear;
         #endregion
+        /// <summary>
+        /// Moves every handler of this list's events to the other list, which raises them from then
+        /// on; an owner that replaces its list keeps its handlers this way.
+        /// </summary>
+        public void HandEventsTo(MiracleList<Miracle> other)
+        {
+            if (other == this) return;
+            other.eventItemAdd += eventItemAdd;
+            other.eventItemChanged += eventItemChanged;
+            other.eventItemAddOrRemove += eventItemAddOrRemove;
+            other.eventItemRemove += eventItemRemove;
+            other.eventItemRemoveAt += eventItemRemoveAt;
+            other.eventItemsClear += eventItemsClear;
+            eventItemAdd = null;
+            eventItemChanged = null;
+            eventItemAddOrRemove = null;
+            eventItemRemove = null;
+            eventItemRemoveAt = null;
+            eventItemsClear = null;
+        }
         #region 接口 IList<Miracle> 以下方法的实现
         public bool IsReadOnly
         {

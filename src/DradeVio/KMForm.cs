@@ -110,10 +110,17 @@ namespace PrineLin.DradeVio
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public MiracleList<KMFormState> States
         {
-            // Replacing the list bypasses the add, remove and clear handlers attached in the
-            // constructor.
+            // Replacing the list hands the add, remove and clear handlers attached in the
+            // constructor on to the new list, whose badges are adopted.
             get => _states;
-            set => _states = value;
+            set
+            {
+                _states.HandEventsTo(value);
+                _states = value;
+                foreach (KMFormState s in _states)
+                    s.Parent = this;
+                Invalidate(new Rectangle(0, Height - _statusBarHeight, Width, _statusBarHeight));
+            }
         }
 
         public KMFormState this[int index]

@@ -267,15 +267,8 @@ namespace PrineLin.ListControls
             // list, whose items are adopted, and selects its first page.
             set
             {
-                _items.eventItemAddOrRemove -= _items_eventItemAddOrRemove;
-                _items.eventItemChanged -= _items_eventItemChanged;
-                _items.eventItemAdd -= _items_eventItemAdd;
-                _items.eventItemsClear -= _items_eventItemsClear;
+                _items.HandEventsTo(value);
                 _items = value;
-                _items.eventItemAddOrRemove += _items_eventItemAddOrRemove;
-                _items.eventItemChanged += _items_eventItemChanged;
-                _items.eventItemAdd += _items_eventItemAdd;
-                _items.eventItemsClear += _items_eventItemsClear;
                 foreach (MultipleTabItem item in _items)
                     item.Parent = this;
                 _items_eventItemsClear();

@@ -137,8 +137,17 @@ namespace PrineLin.StandardForm
         [Description("状态集合"), Category("StateProperties"), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public ConfigClass.MiracleList<SDFormState> States
         {
+            // Replacing the list hands the handlers attached in the constructor on to the new list,
+            // whose badges are adopted.
             get => _states;
-            set => _states = value;
+            set
+            {
+                _states.HandEventsTo(value);
+                _states = value;
+                foreach (SDFormState s in _states)
+                    s.Parent = this;
+                Invalidate(new Rectangle(0, Height - _statusBarHeight, Width, _statusBarHeight));
+            }
         }
 
         [Description("状态模块的圆角"), Category("StateProperties")]

@@ -99,18 +99,12 @@ namespace PrineLin.DradeVio.DeviceViewPlus
             set
             {
                 // The list's handlers move to the new list, whose items are adopted.
-                _items.eventItemAdd -= _items_eventItemAdd;
-                _items.eventItemChanged -= _items_eventItemChanged;
-                _items.eventItemsClear -= _items_eventItemsClear;
-                _items.eventItemRemove -= _items_eventItemRemove;
+                _items.HandEventsTo(value);
                 _items = value;
-                _items.eventItemAdd += _items_eventItemAdd;
-                _items.eventItemChanged += _items_eventItemChanged;
-                _items.eventItemsClear += _items_eventItemsClear;
-                _items.eventItemRemove += _items_eventItemRemove;
                 foreach (DeviceViewItem s in _items)
                     s.Parent = this;
-                _items_eventItemRemove();
+                ShowOrHideBar();
+                Invalidate();
             }
         }
 
@@ -310,21 +304,13 @@ namespace PrineLin.DradeVio.DeviceViewPlus
             _items = new MiracleList<DeviceViewItem>();
             // Each added item gets this control as its Parent, and the scroll ranges are
             // recomputed because one more item can add a row.
-            _items.eventItemAdd += _items_eventItemAdd;
-            _items.eventItemChanged += _items_eventItemChanged;
-            _items.eventItemsClear += _items_eventItemsClear;
-            _items.eventItemRemove += _items_eventItemRemove;
+            _items.eventItemAdd += delegate (DeviceViewItem s) { s.Parent = this; ShowOrHideBar(); Invalidate(); };
+            _items.eventItemChanged += s => { Invalidate(); };
+            // Clearing the items also empties the selection and forgets the last selected item, so
+            // no stale item can be toggled or raised in a click event afterwards.
+            _items.eventItemsClear += delegate () { ShowOrHideBar(); Invalidate(); _selectedItems.Clear(); _lastSelectItem = null; _vsBar.Hide(); _hsBar.Hide(); };
+            _items.eventItemRemove += delegate () { ShowOrHideBar(); Invalidate(); };
         }
-
-        private void _items_eventItemAdd(DeviceViewItem s) { s.Parent = this; ShowOrHideBar(); Invalidate(); }
-
-        private void _items_eventItemChanged(int s) { Invalidate(); }
-
-        // Clearing the items also empties the selection and forgets the last selected item, so
-        // no stale item can be toggled or raised in a click event afterwards.
-        private void _items_eventItemsClear() { ShowOrHideBar(); Invalidate(); _selectedItems.Clear(); _lastSelectItem = null; _vsBar.Hide(); _hsBar.Hide(); }
-
-        private void _items_eventItemRemove() { ShowOrHideBar(); Invalidate(); }
         #endregion
 
         #region Methods

@@ -56,15 +56,8 @@ namespace PrineLin.DradeVio.Menu
             set
             {
                 // The list's handlers move to the new list, whose items are adopted and laid out.
-                _items.eventItemAdd-=_items_eventItemAdd;
-                _items.eventItemRemove-=CalculateItemRect;
-                _items.eventItemChanged-=_items_eventItemChanged;
-                _items.eventItemsClear-=CalculateItemRect;
+                _items.HandEventsTo(value);
                 _items=value;
-                _items.eventItemAdd+=_items_eventItemAdd;
-                _items.eventItemRemove+=CalculateItemRect;
-                _items.eventItemChanged+=_items_eventItemChanged;
-                _items.eventItemsClear+=CalculateItemRect;
                 foreach (NegotiateItem x in _items)
                     x.Parent=this;
                 CalculateItemRect();
@@ -85,22 +78,24 @@ namespace PrineLin.DradeVio.Menu
             // Every add, remove or clear re-lays out all items, since each item's X depends on its
             // position. The list is made with the field, as the base constructor's size change
             // already lays the items out.
-            _items.eventItemAdd+=_items_eventItemAdd;
-            _items.eventItemRemove+=CalculateItemRect;
-            _items.eventItemChanged+=_items_eventItemChanged;
-            _items.eventItemsClear+=CalculateItemRect;
-        }
-
-        private void _items_eventItemAdd(NegotiateItem x)
-        {
-            // Adoption gives the item its parent so its own setters can trigger a repaint.
-            x.Parent=this;
-            CalculateItemRect();
-        }
-
-        private void _items_eventItemChanged(int x)
-        {
-            Invalidate();
+            _items.eventItemAdd+=(x) =>
+            {
+                // Adoption gives the item its parent so its own setters can trigger a repaint.
+                x.Parent=this;
+                CalculateItemRect();
+            };
+            _items.eventItemRemove+=() =>
+            {
+                CalculateItemRect();
+            };
+            _items.eventItemChanged+=(x) =>
+            {
+                Invalidate();
+            };
+            _items.eventItemsClear+=() =>
+            {
+                CalculateItemRect();
+            };
         }
 
         protected override void InitControl()
