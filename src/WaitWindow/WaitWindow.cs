@@ -84,18 +84,19 @@ namespace PrineLin.WaitWindow
     {
         private static Control _bindControl = null;
         /// <summary>
-        /// The form of the bound control and the two handlers it carries, let go at the next binding.
+        /// The form of the bound control and the handler it carries for its Move and SizeChanged,
+        /// let go at the next binding.
         /// </summary>
         private static Form _bindForm = null;
-        private static EventHandler _bindFormMove, _bindFormSizeChanged;
+        private static EventHandler _bindFormSync;
         public static Control BindControl
         {
             set
             {
                 if (_bindForm != null)
                 {
-                    _bindForm.Move -= _bindFormMove;
-                    _bindForm.SizeChanged -= _bindFormSizeChanged;
+                    _bindForm.Move -= _bindFormSync;
+                    _bindForm.SizeChanged -= _bindFormSync;
                     _bindForm = null;
                 }
                 if(value != null)
@@ -105,8 +106,8 @@ namespace PrineLin.WaitWindow
                     Form form = (Form)value.FindForm();
                     _bindForm = form;
 
-                    //Location of the parent form changes, synchronize the subwindow
-                    form.Move += _bindFormMove = (s, e) =>
+                    //Location or size of the parent form changes, synchronize the subwindow
+                    _bindFormSync = (s, e) =>
                     {
                         if (WaitForm != null && !WaitForm.IsDisposed && WaitForm.IsHandleCreated)
                         {
@@ -128,28 +129,8 @@ namespace PrineLin.WaitWindow
                                     }));
                         }
                     };
-
-                    //Form size changes, synchronize the subwindow
-                    form.SizeChanged += _bindFormSizeChanged = (s, e) =>
-                    {
-                        if (WaitForm != null && !WaitForm.IsDisposed && WaitForm.IsHandleCreated)
-                        {
-                            WaitForm.BeginInvoke(
-                                new Action(
-                                    () =>
-                                    {
-                                        if (value is Form)
-                                        {
-                                            WaitForm.Location = new Point(form.Location.X, form.Location.Y);
-                                        }
-                                        else
-                                        {
-                                            WaitForm.Location = value.PointToScreen(Point.Empty);
-                                        }
-                                        WaitForm.Size = value.Size;
-                                    }));
-                        }
-                    };
+                    form.Move += _bindFormSync;
+                    form.SizeChanged += _bindFormSync;
                 }
                 else
                 {
