@@ -132,9 +132,9 @@ namespace PrineLin.ConfigClass
                 G.DrawString(text, font, brush, new PointF(startPoint.X, startPoint.Y + 1));
                 G.DrawString(text, font, brush, new PointF(startPoint.X + 1, startPoint.Y + 1));
             }
-            using (SolidBrush brush1 = new SolidBrush(textColor))
+            using (SolidBrush textBrush = new SolidBrush(textColor))
             {
-                G.DrawString(text, font, brush1, startPoint);
+                G.DrawString(text, font, textBrush, startPoint);
             }
         }
         /// <summary>
@@ -171,9 +171,9 @@ namespace PrineLin.ConfigClass
                 G.DrawString(text, font, brush, new Rectangle(rect.X, rect.Y + 1, rect.Width, rect.Height), sf);
                 G.DrawString(text, font, brush, new Rectangle(rect.X + 1, rect.Y + 1, rect.Width, rect.Height), sf);
             }
-            using (SolidBrush brush1 = new SolidBrush(textColor))
+            using (SolidBrush textBrush = new SolidBrush(textColor))
             {
-                G.DrawString(text, font, brush1, new Rectangle(rect.X, rect.Y, rect.Width, rect.Height), sf);
+                G.DrawString(text, font, textBrush, new Rectangle(rect.X, rect.Y, rect.Width, rect.Height), sf);
             }
         }
         /// <summary>
@@ -198,9 +198,9 @@ namespace PrineLin.ConfigClass
                     G.DrawString(text, font, brush, new Rectangle(rect.X, rect.Y + 1, rect.Width, rect.Height), sf);
                     G.DrawString(text, font, brush, new Rectangle(rect.X + 1, rect.Y + 1, rect.Width, rect.Height), sf);
                 }
-                using (SolidBrush brush1 = new SolidBrush(textColor))
+                using (SolidBrush textBrush = new SolidBrush(textColor))
                 {
-                    G.DrawString(text, font, brush1, new Rectangle(rect.X, rect.Y, rect.Width, rect.Height), sf);
+                    G.DrawString(text, font, textBrush, new Rectangle(rect.X, rect.Y, rect.Width, rect.Height), sf);
                 }
             }
         }

@@ -298,19 +298,19 @@ namespace PrineLin.ContainerControls
             Color shadowColor = Color.FromArgb(0, _titleShadowColor);
             if (this._titleBorderStyle == TitleBorderStyles.Shadow)
             {
-                Pen pen1 = new Pen(shadowColor, 3f);
+                Pen shadowPen = new Pen(shadowColor, 3f);
                 for (int i = 0; i < 3; i++)
                 {
-                    pen1.Color = Color.FromArgb(28 * i, shadowColor);
-                    G.DrawRoundRect(new Rectangle(titleRect.X + i + 1, titleRect.Y + i + 1, titleRect.Width - 2 * i - 1 + 2, titleRect.Height - 2 * i - 1 + 2), pen1, _tileRadius + 2);
+                    shadowPen.Color = Color.FromArgb(28 * i, shadowColor);
+                    G.DrawRoundRect(new Rectangle(titleRect.X + i + 1, titleRect.Y + i + 1, titleRect.Width - 2 * i - 1 + 2, titleRect.Height - 2 * i - 1 + 2), shadowPen, _tileRadius + 2);
                 }
-                pen1.Dispose();
+                shadowPen.Dispose();
             }
             else if (this._titleBorderStyle == TitleBorderStyles.Line)
             {
-                Pen boamDropTitleBorderLindPen = new Pen(_titleShadowColor, 2f);
-                G.DrawRoundRect(titleRectShadow, boamDropTitleBorderLindPen, _tileRadius);
-                boamDropTitleBorderLindPen.Dispose();
+                Pen titleBorderLinePen = new Pen(_titleShadowColor, 2f);
+                G.DrawRoundRect(titleRectShadow, titleBorderLinePen, _tileRadius);
+                titleBorderLinePen.Dispose();
             }
             if (!this._useGradient)
             {
@@ -327,14 +327,14 @@ namespace PrineLin.ContainerControls
                 G.FillRoundRect(titleRectShadow, titleNewBrush, _tileRadius);
                 titleNewBrush.Dispose();
             }
-            SolidBrush font = new SolidBrush(ForeColor);
+            SolidBrush textBrush = new SolidBrush(ForeColor);
             StringFormat stringFormat = new StringFormat();
             stringFormat.Alignment = _textAlign;
             stringFormat.LineAlignment = StringAlignment.Center;
             // The text is inset by the tab radius on both sides to keep it off the rounded ends.
-            G.DrawString(_title, this.Font, font, new Rectangle(titleRectShadow.X + _tileRadius, titleRectShadow.Y, titleRectShadow.Width - 2 * _tileRadius, titleRectShadow.Height), stringFormat);
+            G.DrawString(_title, this.Font, textBrush, new Rectangle(titleRectShadow.X + _tileRadius, titleRectShadow.Y, titleRectShadow.Width - 2 * _tileRadius, titleRectShadow.Height), stringFormat);
             stringFormat.Dispose();
-            font.Dispose();
+            textBrush.Dispose();
         }
     }
 

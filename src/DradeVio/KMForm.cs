@@ -791,11 +791,11 @@ namespace PrineLin.DradeVio
                         e.Graphics.DrawRectangle(p, Head);//分割线
                     }
                 }
-                using (Pen p1 = new Pen(sb))
+                using (Pen edgePen = new Pen(sb))
                 {
                     // This first outline uses the edge colour; the border colour outline is drawn
                     // last.
-                    e.Graphics.DrawRectangle(p1, new Rectangle(0, 0, Width - 1, Height - 1));//边框
+                    e.Graphics.DrawRectangle(edgePen, new Rectangle(0, 0, Width - 1, Height - 1));//边框
                 }
             }
             //图标

@@ -71,18 +71,18 @@ namespace PrineLin.GeneralControls
             using var g = Graphics.FromImage(bmp);
             g.SmoothingMode = SmoothingMode.HighQuality;
             //边框
-            var r1 = new Rectangle(5, 5, (Width - 10), (Height - 10));
+            var borderRect = new Rectangle(5, 5, (Width - 10), (Height - 10));
             // Lamp bar: starts at a fifth of the width, spans three fifths, is a quarter of the
             // height tall and centred vertically. For 50x26 that is (10, 10, 30, 6).
-            var r2 = new Rectangle((Width / 5), ((Height / 2) - (Height / 8)), (Width - ((2 * Width) / 5)), (Height / 4));
+            var barRect = new Rectangle((Width / 5), ((Height / 2) - (Height / 8)), (Width - ((2 * Width) / 5)), (Height / 4));
             //路径渐变画刷
-            using var lgb2 = new LinearGradientBrush(new PointF(0f, 2f), new PointF(0f, Height - 4), _fillColor, Color.Black);
-            lgb2.SetSigmaBellShape(0.3f, 0.3f);
-            using GraphicsPath gp = r1.GetRoundRect(3);
-            g.FillPath(lgb2, gp);
+            using var lgb = new LinearGradientBrush(new PointF(0f, 2f), new PointF(0f, Height - 4), _fillColor, Color.Black);
+            lgb.SetSigmaBellShape(0.3f, 0.3f);
+            using GraphicsPath gp = borderRect.GetRoundRect(3);
+            g.FillPath(lgb, gp);
             // Corner radius grows with height, e.g. 26 / 14 gives 1.
-            g.FillRoundRect(r2, _responseColor, Height / 14);
-            g.DrawRoundRect(r1, Pens.Black, 3);
+            g.FillRoundRect(barRect, _responseColor, Height / 14);
+            g.DrawRoundRect(borderRect, Pens.Black, 3);
             // Assigning the bitmap is what makes the control show it; nothing is drawn in OnPaint.
             BackgroundImage = bmp;
         }

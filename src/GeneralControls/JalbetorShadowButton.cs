@@ -278,45 +278,44 @@ public class JalbetorShadowButton : JalbetorControlBase
         BK4?.Dispose();
         // The shadow path is inset by 4*radius on each axis. For example, an 80x42 control with
         // radius 3 gives a 68x30 path, which each Create call turns into a shadowed bitmap.
-        using (var g = GraphicsExtensions.GetRoundRect(new Rectangle(0, 0, Width - 4 * _radius, Height - 4 * _radius), _radius))
+        using (var shadowPath = GraphicsExtensions.GetRoundRect(new Rectangle(0, 0, Width - 4 * _radius, Height - 4 * _radius), _radius))
         {
-            BK1 = GraphicsHelper.Create(g, _shadowColor, _radius);
-            BK2 = GraphicsHelper.Create(g, _shadowColor, _radius);
-            BK3 = GraphicsHelper.Create(g, _shadowColor, _radius);
-            BK4 = GraphicsHelper.Create(g, _shadowColor, _radius);
+            BK1 = GraphicsHelper.Create(shadowPath, _shadowColor, _radius);
+            BK2 = GraphicsHelper.Create(shadowPath, _shadowColor, _radius);
+            BK3 = GraphicsHelper.Create(shadowPath, _shadowColor, _radius);
+            BK4 = GraphicsHelper.Create(shadowPath, _shadowColor, _radius);
         }
 
-        Graphics? graphics = null;
         // Face area inset by the shadow width, with one extra pixel on each side. For example,
         // 80x42 with width 5 gives (4,4,71,33).
-        var rect2 = new Rectangle(_shadowWidth - 1, _shadowWidth - 1, Width - 2 * _shadowWidth + 1, Height - 2 * _shadowWidth + 1);
+        var faceRect = new Rectangle(_shadowWidth - 1, _shadowWidth - 1, Width - 2 * _shadowWidth + 1, Height - 2 * _shadowWidth + 1);
 
-        graphics = Graphics.FromImage(BK1);
+        Graphics graphics = Graphics.FromImage(BK1);
         graphics.SmoothingMode = SmoothingMode.HighQuality;
         if (!_useGradient)
         {
-            using (var solidBrush = new SolidBrush(_fillColor))
+            using (var fillBrush = new SolidBrush(_fillColor))
             {
-                graphics.FillRoundRect(rect2, solidBrush, _radius);
+                graphics.FillRoundRect(faceRect, fillBrush, _radius);
             }
         }
         else
         {
             // The gradient runs vertically from a lighter tint at the top to FillColor at the
-            // bottom. Both points use rect2.Y as their X, so only the Y direction matters.
-            using (var linearGradientBrush = new LinearGradientBrush(new Point(rect2.Y, rect2.Y - 1), new PointF(rect2.Y, rect2.Height + rect2.Y + 1), ControlPaint.Light(_fillColor), _fillColor))
+            // bottom. Both points use faceRect.Y as their X, so only the Y direction matters.
+            using (var gradientBrush = new LinearGradientBrush(new Point(faceRect.Y, faceRect.Y - 1), new PointF(faceRect.Y, faceRect.Height + faceRect.Y + 1), ControlPaint.Light(_fillColor), _fillColor))
             {
-                graphics.FillRoundRect(rect2, linearGradientBrush, _radius);
+                graphics.FillRoundRect(faceRect, gradientBrush, _radius);
             }
         }
 
-        using (var solidBrush2 = new SolidBrush(_foreColor))
+        using (var textBrush = new SolidBrush(_foreColor))
         {
             // There are three layouts: text only; an icon on the left with the text to its right;
             // or the icon alone, horizontally centred.
             if (_icon == null)
             {
-                graphics.DrawString(_text, Font, solidBrush2, rect2, _stringFormat);
+                graphics.DrawString(_text, Font, textBrush, faceRect, _stringFormat);
             }
             else if (_text != "")
             {
@@ -325,7 +324,7 @@ public class JalbetorShadowButton : JalbetorControlBase
                 graphics.DrawIcon(_icon, new Rectangle(_shadowWidth + Height / 16, _shadowWidth + Height / 16, Height - _shadowWidth * 2 - Height / 8, Height - _shadowWidth * 2 - Height / 8));
                 // The text box starts just past the icon square and is narrowed by Height, so the
                 // text does not overlap the icon.
-                graphics.DrawString(_text, Font, solidBrush2, new Rectangle(rect2.X + Height - Height / 8 - _shadowWidth, rect2.Y, rect2.Width - Height, rect2.Height), _stringFormat);
+                graphics.DrawString(_text, Font, textBrush, new Rectangle(faceRect.X + Height - Height / 8 - _shadowWidth, faceRect.Y, faceRect.Width - Height, faceRect.Height), _stringFormat);
             }
             else
             {
@@ -337,9 +336,9 @@ public class JalbetorShadowButton : JalbetorControlBase
 
         if (_showBorder)
         {
-            using (var pen2 = new Pen(_borderColor, 2f))
+            using (var borderPen = new Pen(_borderColor, 2f))
             {
-                graphics.DrawRoundRect(rect2, pen2, _radius);
+                graphics.DrawRoundRect(faceRect, borderPen, _radius);
             }
         }
 
@@ -350,29 +349,29 @@ public class JalbetorShadowButton : JalbetorControlBase
         if (!_useGradient)
         {
             // The hover look is a 30% lighter tint of FillColor.
-            using (var solidBrush3 = new SolidBrush(ControlPaint.Light(_fillColor, 0.3f)))
+            using (var fillBrush = new SolidBrush(ControlPaint.Light(_fillColor, 0.3f)))
             {
-                graphics.FillRoundRect(rect2, solidBrush3, _radius);
+                graphics.FillRoundRect(faceRect, fillBrush, _radius);
             }
         }
         else
         {
-            using (var linearGradientBrush2 = new LinearGradientBrush(new Point(rect2.Y, rect2.Y - 1), new PointF(rect2.Y, rect2.Height + rect2.Y + 1), ControlPaint.Light(ControlPaint.Light(_fillColor, 0.1f)), ControlPaint.Light(_fillColor, 0.2f)))
+            using (var gradientBrush = new LinearGradientBrush(new Point(faceRect.Y, faceRect.Y - 1), new PointF(faceRect.Y, faceRect.Height + faceRect.Y + 1), ControlPaint.Light(ControlPaint.Light(_fillColor, 0.1f)), ControlPaint.Light(_fillColor, 0.2f)))
             {
-                graphics.FillRoundRect(rect2, linearGradientBrush2, _radius);
+                graphics.FillRoundRect(faceRect, gradientBrush, _radius);
             }
         }
 
-        using (var solidBrush2 = new SolidBrush(_foreColor))
+        using (var textBrush = new SolidBrush(_foreColor))
         {
             if (_icon == null)
             {
-                graphics.DrawString(_text, Font, solidBrush2, rect2, _stringFormat);
+                graphics.DrawString(_text, Font, textBrush, faceRect, _stringFormat);
             }
             else if (_text != "")
             {
                 graphics.DrawIcon(_icon, new Rectangle(_shadowWidth + Height / 16, _shadowWidth + Height / 16, Height - _shadowWidth * 2 - Height / 8, Height - _shadowWidth * 2 - Height / 8));
-                graphics.DrawString(_text, Font, solidBrush2, new Rectangle(rect2.X + Height - Height / 8 - _shadowWidth, rect2.Y, rect2.Width - Height, rect2.Height), _stringFormat);
+                graphics.DrawString(_text, Font, textBrush, new Rectangle(faceRect.X + Height - Height / 8 - _shadowWidth, faceRect.Y, faceRect.Width - Height, faceRect.Height), _stringFormat);
             }
             else
             {
@@ -382,9 +381,9 @@ public class JalbetorShadowButton : JalbetorControlBase
 
         if (_showBorder)
         {
-            using (var pen2 = new Pen(_borderColor, 2f))
+            using (var borderPen = new Pen(_borderColor, 2f))
             {
-                graphics.DrawRoundRect(rect2, pen2, _radius);
+                graphics.DrawRoundRect(faceRect, borderPen, _radius);
             }
         }
 
@@ -394,29 +393,29 @@ public class JalbetorShadowButton : JalbetorControlBase
         if (!_useGradient)
         {
             // The pressed look is only slightly darkened (by 1%).
-            using (var solidBrush4 = new SolidBrush(ControlPaint.Dark(_fillColor, 0.01f)))
+            using (var fillBrush = new SolidBrush(ControlPaint.Dark(_fillColor, 0.01f)))
             {
-                graphics.FillRoundRect(rect2, solidBrush4, _radius);
+                graphics.FillRoundRect(faceRect, fillBrush, _radius);
             }
         }
         else
         {
-            using (var linearGradientBrush3 = new LinearGradientBrush(new Point(rect2.Y, rect2.Y - 1), new PointF(rect2.Y, rect2.Height + rect2.Y + 1), ControlPaint.Light(ControlPaint.Dark(_fillColor, 0.01f)), ControlPaint.Dark(_fillColor, 0.01f)))
+            using (var gradientBrush = new LinearGradientBrush(new Point(faceRect.Y, faceRect.Y - 1), new PointF(faceRect.Y, faceRect.Height + faceRect.Y + 1), ControlPaint.Light(ControlPaint.Dark(_fillColor, 0.01f)), ControlPaint.Dark(_fillColor, 0.01f)))
             {
-                graphics.FillRoundRect(rect2, linearGradientBrush3, _radius);
+                graphics.FillRoundRect(faceRect, gradientBrush, _radius);
             }
         }
 
-        using (var solidBrush2 = new SolidBrush(_foreColor))
+        using (var textBrush = new SolidBrush(_foreColor))
         {
             if (_icon == null)
             {
-                graphics.DrawString(_text, Font, solidBrush2, rect2, _stringFormat);
+                graphics.DrawString(_text, Font, textBrush, faceRect, _stringFormat);
             }
             else if (_text != "")
             {
                 graphics.DrawIcon(_icon, new Rectangle(_shadowWidth + Height / 16, _shadowWidth + Height / 16, Height - _shadowWidth * 2 - Height / 8, Height - _shadowWidth * 2 - Height / 8));
-                graphics.DrawString(_text, Font, solidBrush2, new Rectangle(rect2.X + Height - Height / 8 - _shadowWidth, rect2.Y, rect2.Width - Height, rect2.Height), _stringFormat);
+                graphics.DrawString(_text, Font, textBrush, new Rectangle(faceRect.X + Height - Height / 8 - _shadowWidth, faceRect.Y, faceRect.Width - Height, faceRect.Height), _stringFormat);
             }
             else
             {
@@ -426,9 +425,9 @@ public class JalbetorShadowButton : JalbetorControlBase
 
         if (_showBorder)
         {
-            using (var pen2 = new Pen(_borderColor, 2f))
+            using (var borderPen = new Pen(_borderColor, 2f))
             {
-                graphics.DrawRoundRect(rect2, pen2, _radius);
+                graphics.DrawRoundRect(faceRect, borderPen, _radius);
             }
         }
 
@@ -437,29 +436,29 @@ public class JalbetorShadowButton : JalbetorControlBase
         graphics.SmoothingMode = SmoothingMode.HighQuality;
         if (!_useGradient)
         {
-            using (var solidBrush5 = new SolidBrush(_fillColor))
+            using (var fillBrush = new SolidBrush(_fillColor))
             {
-                graphics.FillRoundRect(rect2, solidBrush5, _radius);
+                graphics.FillRoundRect(faceRect, fillBrush, _radius);
             }
         }
         else
         {
-            using (var linearGradientBrush5 = new LinearGradientBrush(new Point(rect2.Y, rect2.Y - 1), new PointF(rect2.Y, rect2.Height + rect2.Y + 1), ControlPaint.Light(_fillColor), _fillColor))
+            using (var gradientBrush = new LinearGradientBrush(new Point(faceRect.Y, faceRect.Y - 1), new PointF(faceRect.Y, faceRect.Height + faceRect.Y + 1), ControlPaint.Light(_fillColor), _fillColor))
             {
-                graphics.FillRoundRect(rect2, linearGradientBrush5, _radius);
+                graphics.FillRoundRect(faceRect, gradientBrush, _radius);
             }
         }
 
-        using (var solidBrush2 = new SolidBrush(_foreColor))
+        using (var textBrush = new SolidBrush(_foreColor))
         {
             if (_icon == null)
             {
-                graphics.DrawString(_text, Font, solidBrush2, rect2, _stringFormat);
+                graphics.DrawString(_text, Font, textBrush, faceRect, _stringFormat);
             }
             else if (_text != "")
             {
                 graphics.DrawIcon(_icon, new Rectangle(_shadowWidth + Height / 16, _shadowWidth + Height / 16, Height - _shadowWidth * 2 - Height / 8, Height - _shadowWidth * 2 - Height / 8));
-                graphics.DrawString(_text, Font, solidBrush2, new Rectangle(rect2.X + Height - Height / 8 - _shadowWidth, rect2.Y, rect2.Width - Height, rect2.Height), _stringFormat);
+                graphics.DrawString(_text, Font, textBrush, new Rectangle(faceRect.X + Height - Height / 8 - _shadowWidth, faceRect.Y, faceRect.Width - Height, faceRect.Height), _stringFormat);
             }
             else
             {
@@ -469,16 +468,16 @@ public class JalbetorShadowButton : JalbetorControlBase
 
         if (_showBorder)
         {
-            using (var pen2 = new Pen(_borderColor, 2f))
+            using (var borderPen = new Pen(_borderColor, 2f))
             {
-                graphics.DrawRoundRect(rect2, pen2, _radius);
+                graphics.DrawRoundRect(faceRect, borderPen, _radius);
             }
         }
 
         // The disabled look is the normal look with a mostly opaque gray layer laid over it.
-        using (var solidBrush6 = new SolidBrush(Color.FromArgb(180, Color.Gray)))
+        using (var grayBrush = new SolidBrush(Color.FromArgb(180, Color.Gray)))
         {
-            graphics.FillRoundRect(rect2, solidBrush6, _radius);
+            graphics.FillRoundRect(faceRect, grayBrush, _radius);
         }
 
         graphics.Dispose();

@@ -295,50 +295,50 @@ internal class JalbetorShadowSwitch : JalbetorControlBase
                 }
             }
 
-            using (var brush2 = new LinearGradientBrush(new Point(0, 0), new Point(0, Height - 1), lySwitchCloseColor, _useGradient ? ControlPaint.Dark(lySwitchCloseColor) : lySwitchCloseColor))
+            using (var knobBrush = new LinearGradientBrush(new Point(0, 0), new Point(0, Height - 1), lySwitchCloseColor, _useGradient ? ControlPaint.Dark(lySwitchCloseColor) : lySwitchCloseColor))
             {
                 // The Close knob fills the left half, from the shadow edge to the midline.
-                using (var path2 = GraphicsExtensions.GetRoundRect(new Rectangle(lyShadowWidth, lyShadowWidth, (Width - 1) / 2 - lyShadowWidth, Height - 2 * lyShadowWidth - 1), lyRadius))
+                using (var knobPath = GraphicsExtensions.GetRoundRect(new Rectangle(lyShadowWidth, lyShadowWidth, (Width - 1) / 2 - lyShadowWidth, Height - 2 * lyShadowWidth - 1), lyRadius))
                 {
-                    graphics.FillPath(brush2, path2);
+                    graphics.FillPath(knobBrush, knobPath);
                     using (var pen = new Pen(lyShadowColor_Close, 2f))
-                        graphics.DrawPath(pen, path2);
+                        graphics.DrawPath(pen, knobPath);
                 }
             }
         }
 
-        using (var graphics2 = Graphics.FromImage(BkImage[1]))
+        using (var graphics = Graphics.FromImage(BkImage[1]))
         {
-            graphics2.SmoothingMode = SmoothingMode.HighQuality;
-            using (var path3 = GraphicsExtensions.GetRoundRect(new Rectangle(lyShadowWidth + 2, lyShadowWidth + 2, Width - 1 - 4 * lyShadowWidth, Height - 2 * lyShadowWidth - 4), lyRadius))
+            graphics.SmoothingMode = SmoothingMode.HighQuality;
+            using (var path = GraphicsExtensions.GetRoundRect(new Rectangle(lyShadowWidth + 2, lyShadowWidth + 2, Width - 1 - 4 * lyShadowWidth, Height - 2 * lyShadowWidth - 4), lyRadius))
             {
-                using (var brush3 = new SolidBrush(lyBKColor))
+                using (var brush = new SolidBrush(lyBKColor))
                 {
-                    graphics2.FillPath(brush3, path3);
+                    graphics.FillPath(brush, path);
                 }
             }
 
-            var color2 = Color.FromArgb(0, lyShadowColor_Open);
-            using (var brush4 = new LinearGradientBrush(new Point(0, 0), new Point(0, Height - 1), lySwitchOpenColor, _useGradient ? ControlPaint.Dark(lySwitchOpenColor) : lySwitchOpenColor))
+            var color = Color.FromArgb(0, lyShadowColor_Open);
+            using (var knobBrush = new LinearGradientBrush(new Point(0, 0), new Point(0, Height - 1), lySwitchOpenColor, _useGradient ? ControlPaint.Dark(lySwitchOpenColor) : lySwitchOpenColor))
             {
                 // The Open knob starts at the midline and fills the right half.
-                using (var path4 = GraphicsExtensions.GetRoundRect(new Rectangle((Width - 1) / 2, lyShadowWidth, (Width - 1) / 2 - lyShadowWidth, Height - 2 * lyShadowWidth - 1), lyRadius))
+                using (var knobPath = GraphicsExtensions.GetRoundRect(new Rectangle((Width - 1) / 2, lyShadowWidth, (Width - 1) / 2 - lyShadowWidth, Height - 2 * lyShadowWidth - 1), lyRadius))
                 {
-                    graphics2.FillPath(brush4, path4);
+                    graphics.FillPath(knobBrush, knobPath);
                     using (var pen = new Pen(lyShadowColor_Open, 2f))
-                        graphics2.DrawPath(pen, path4);
+                        graphics.DrawPath(pen, knobPath);
                 }
             }
 
-            using (var pen2 = new Pen(color2, 3f))
+            using (var pen = new Pen(color, 3f))
             {
                 for (int j = 0; j < lyShadowWidth; j++)
                 {
                     // Here the pen colour is updated after drawing, unlike the Close loop, so the
                     // first ring uses alpha 0 and each ring after it uses the alpha from the
                     // previous step.
-                    DrawRoundRectangle(graphics2, pen2, new Rectangle(j + (Width - 1) / 2 - lyShadowWidth, j, (Width - 1) / 2 + lyShadowWidth - 2 * j - 1, Height - 2 * j - 1), lyRadius);
-                    pen2.Color = Color.FromArgb(255 / lyShadowWidth / 3 * j, color2);
+                    DrawRoundRectangle(graphics, pen, new Rectangle(j + (Width - 1) / 2 - lyShadowWidth, j, (Width - 1) / 2 + lyShadowWidth - 2 * j - 1, Height - 2 * j - 1), lyRadius);
+                    pen.Color = Color.FromArgb(255 / lyShadowWidth / 3 * j, color);
                 }
             }
         }

@@ -56,8 +56,8 @@ namespace PrineLin.GeneralControls
                 // Closed knob covers the left half: x from 8, width Width / 2 - 4, e.g. 8 to 54
                 // for a width of 100.
                 G.FillRoundRect(new Rectangle(8, 8, Width / 2 - 4, Height - 16), lgb, _radius);
-                using var pen1 = new Pen(ControlPaint.Light(_shadowColor, 0.2f), 2);
-                G.DrawRoundRect(new Rectangle(8, 8, Width / 2 - 4, Height - 16), pen1, _radius);
+                using var knobPen = new Pen(ControlPaint.Light(_shadowColor, 0.2f), 2);
+                G.DrawRoundRect(new Rectangle(8, 8, Width / 2 - 4, Height - 16), knobPen, _radius);
             }
             else
             {
@@ -67,8 +67,8 @@ namespace PrineLin.GeneralControls
                 // Open knob starts at Width / 2 - 4, the mirror of the closed knob, so it reaches
                 // Width - 8.
                 G.FillRoundRect(new Rectangle(Width / 2 - 4, 8, Width / 2 - 4, Height - 16), lgb, _radius);
-                using var pen2 = new Pen(ControlPaint.Light(_shadowColor, 0.5f), 2);
-                G.DrawRoundRect(new Rectangle(Width / 2 - 4, 8, Width / 2 - 4, Height - 16), pen2, _radius);
+                using var knobPen = new Pen(ControlPaint.Light(_shadowColor, 0.5f), 2);
+                G.DrawRoundRect(new Rectangle(Width / 2 - 4, 8, Width / 2 - 4, Height - 16), knobPen, _radius);
             }
             //绘制中间的花纹
             if (_state == Status.Close)
@@ -92,10 +92,10 @@ namespace PrineLin.GeneralControls
                 G.FillRectangle(lgb, Width - Width / 4, 16, 4, Height - 32);
                 G.FillRectangle(lgb, Width - Width / 4 - 16, 16, 4, Height - 32);
                 G.FillRectangle(lgb, Width - Width / 4 - 8, 16, 4, Height - 32);
-                using var pen3 = new Pen(_shadowColor);
-                G.DrawRectangle(pen3, Width - Width / 4, 16, 4, Height - 32);
-                G.DrawRectangle(pen3, Width - Width / 4 - 16, 16, 4, Height - 32);
-                G.DrawRectangle(pen3, Width - Width / 4 - 8, 16, 4, Height - 32);
+                using var gripPen = new Pen(_shadowColor);
+                G.DrawRectangle(gripPen, Width - Width / 4, 16, 4, Height - 32);
+                G.DrawRectangle(gripPen, Width - Width / 4 - 16, 16, 4, Height - 32);
+                G.DrawRectangle(gripPen, Width - Width / 4 - 8, 16, 4, Height - 32);
             }
 
         }

@@ -163,9 +163,9 @@ namespace PrineLin.ListControls
                         // Drawn last so the translucent wash also covers the text and the icon.
                         if (!item.Enabled)//将禁用按钮设置成透明的浅灰色
                         {
-                            using (SolidBrush f2 = new SolidBrush(Color.FromArgb(150, FillColor)))
+                            using (SolidBrush disabledBrush = new SolidBrush(Color.FromArgb(150, FillColor)))
                             {
-                                G.FillRectangle(f2, new RectangleF(item.Rect.X + 1, item.Rect.Y + 1, item.Rect.Width - 1, item.Rect.Height - 1));
+                                G.FillRectangle(disabledBrush, new RectangleF(item.Rect.X + 1, item.Rect.Y + 1, item.Rect.Width - 1, item.Rect.Height - 1));
                             }
                         }
                     }

@@ -273,16 +273,16 @@ namespace PrineLin.DradeVio.Menu
         /// </summary>
         private GraphicsPath CreatePath(Rectangle rect)
         {
-            GraphicsPath p1 = new GraphicsPath();
+            GraphicsPath path = new GraphicsPath();
             int offset = 9;
-            p1.AddPolygon(new Point[]
+            path.AddPolygon(new Point[]
 {
 new Point(rect.X+offset,rect.Y),
 new Point(rect.X+rect.Width,rect.Y),
 new Point(rect.X+rect.Width-offset,rect.Y+rect.Height-1),
 new Point(rect.X,rect.Y+rect.Height-1)
 });
-            return p1;
+            return path;
         }
 
         /// <summary>
@@ -290,16 +290,16 @@ new Point(rect.X,rect.Y+rect.Height-1)
         /// </summary>
         private GraphicsPath CreatePath_Trapezium(Rectangle rect)
         {
-            GraphicsPath p1 = new GraphicsPath();
+            GraphicsPath path = new GraphicsPath();
             int offset = 9;
-            p1.AddPolygon(new Point[]
+            path.AddPolygon(new Point[]
 {
 new Point(rect.X+offset,rect.Y),
 new Point(rect.X+rect.Width-offset,rect.Y),
 new Point(rect.X+rect.Width,rect.Y+rect.Height-1),
 new Point(rect.X,rect.Y+rect.Height-1)
 });
-            return p1;
+            return path;
         }
 
         protected override void OnMouseClick(MouseEventArgs e)
@@ -391,22 +391,22 @@ new Point(rect.X,rect.Y+rect.Height-1)
                                 using (Pen pen=new Pen(_selectedBorderColor)) {G.DrawRectangle(pen, item.Rect); }
                                     break;
                                 case SelectedStyles.Parallelogram:
-                                    using (GraphicsPath path3 = CreatePath(_items[i].Rect))
+                                    using (GraphicsPath path = CreatePath(_items[i].Rect))
                                     {
-                                        G.FillPath(sb, path3);
+                                        G.FillPath(sb, path);
                                         using (Pen pen=new Pen(_selectedBorderColor))
                                         {
-                                            G.DrawPath(pen, path3);
+                                            G.DrawPath(pen, path);
                                         }
                                     }
                                     break;
                                 case SelectedStyles.Trapezium:
-                                    using (GraphicsPath path3 = CreatePath_Trapezium(_items[i].Rect))
+                                    using (GraphicsPath path = CreatePath_Trapezium(_items[i].Rect))
                                     {
-                                        G.FillPath(sb, path3);
+                                        G.FillPath(sb, path);
                                         using (Pen pen=new Pen(_selectedBorderColor))
                                         {
-                                            G.DrawPath(pen, path3);
+                                            G.DrawPath(pen, path);
                                         }
                                     }
                                     break;
