@@ -53,7 +53,7 @@ namespace PrineLin.ConfigClass
         /// only the out flag.
         /// </summary>
         [DllImport(dwmapi, EntryPoint = "DwmIsCompositionEnabled")]
-        internal static extern void isUsedAero(ref int INT);
+        internal static extern void isUsedAero(ref int enabled);
         /// <summary>
         /// Second binding of DwmExtendFrameIntoClientArea that takes RECT in place of MARGINS, so
         /// the field order of RECT decides which value goes to which margin.
@@ -82,23 +82,23 @@ namespace PrineLin.ConfigClass
         /// <summary>
         /// 移动没有标题栏的窗口
         /// </summary>
-        public static void MoveControl(IntPtr @int)
+        public static void MoveControl(IntPtr handle)
         {
             // Releasing the mouse capture first lets the system move loop take over the drag that
             // started in the client area.
             APIHelper.ReleaseCapture();
             // SC_MOVE plus HTCAPTION (61456 + 2) makes the window move as if its caption bar had
             // been dragged.
-            SendMessage(@int, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
+            SendMessage(handle, WM_SYSCOMMAND, SC_MOVE + HTCAPTION, 0);
         }
         /// <summary>
         /// 设置窗口阴影
         /// </summary>
-        public static void SetShadowWithForm(IntPtr @int)//设置阴影
+        public static void SetShadowWithForm(IntPtr handle)//设置阴影
         {
-            int Int = 2; // 对于DWM_ATTR_NCRENDERING_POLICY, 2为Enable 
+            int policy = 2; // 对于DWM_ATTR_NCRENDERING_POLICY, 2为Enable 
             // The last argument is the byte size of the int value, 4.
-            DwmSetWindowAttribute(@int, 2, ref Int, 4);//DWMWA_NCRENDERING_POLICY, Enable
+            DwmSetWindowAttribute(handle, 2, ref policy, 4);//DWMWA_NCRENDERING_POLICY, Enable
             MARGINS margins = new MARGINS
             {
                 bottomHeight = 1,
@@ -108,18 +108,18 @@ namespace PrineLin.ConfigClass
             };
             // A one-pixel margin on every side is enough for DWM to draw its shadow around a
             // borderless window.
-            DwmExtendFrameIntoClientArea(@int, ref margins);
+            DwmExtendFrameIntoClientArea(handle, ref margins);
         }
         /// <summary>
         /// 设置窗口透明度
         /// </summary>
-        public static void SetTransparency(IntPtr @int)//默认透明度
+        public static void SetTransparency(IntPtr handle)//默认透明度
         {
             //背景透明
-            int num = 0;
-            isUsedAero(ref num);
+            int enabled = 0;
+            isUsedAero(ref enabled);
             // Composition must be on; when the flag comes back as 0 the frame is left unchanged.
-            if (num < 1)
+            if (enabled < 1)
                 return;
             RECT mRECT = new RECT();
             // All four margins set to -1 extend the frame over the whole client area ("sheet of
@@ -128,7 +128,7 @@ namespace PrineLin.ConfigClass
             mRECT.TOP = -1;
             mRECT.BOTTOM = -1;
             mRECT.RIGHT = -1;
-            Transparency(@int, ref mRECT);
+            Transparency(handle, ref mRECT);
            
         }
         /// <summary>
@@ -264,10 +264,10 @@ namespace PrineLin.ConfigClass
         /// <summary>
         /// 窗口动画
         /// </summary>
-        public static void SetWindowAnimate(IntPtr @int, int dwTime = 200, int dwFlgs = 16)
+        public static void SetWindowAnimate(IntPtr handle, int dwTime = 200, int dwFlgs = 16)
         {
             // Default is 200 ms with flag value 16.
-            AnimateWindow(@int, dwTime, dwFlgs);
+            AnimateWindow(handle, dwTime, dwFlgs);
         }
     }
 }

@@ -118,22 +118,22 @@ namespace PrineLin.ConfigClass
         {
             // Events fire once for each item rather than once for the batch, and a null array
             // throws before anything is added.
-            foreach (var VARIABLE in item)
+            foreach (var element in item)
             {
-                List.Add(VARIABLE);
+                List.Add(element);
                 if (eventItemAdd != null)
-                    eventItemAdd(VARIABLE);//进行对自定义的ItemAdd事件进行富里
+                    eventItemAdd(element);//进行对自定义的ItemAdd事件进行富里
                 if (eventItemAddOrRemove != null)
                     eventItemAddOrRemove();
             }
         }
         public void Addrange(List<Miracle> item)
         {
-            foreach (var VARIABLE in item)
+            foreach (var element in item)
             {
-                List.Add(VARIABLE);
+                List.Add(element);
                 if (eventItemAdd != null)
-                    eventItemAdd(VARIABLE);//进行对自定义的ItemAdd事件进行富里
+                    eventItemAdd(element);//进行对自定义的ItemAdd事件进行富里
                 if (eventItemAddOrRemove != null)
                     eventItemAddOrRemove();
             }
@@ -142,11 +142,11 @@ namespace PrineLin.ConfigClass
         {
             // The foreach uses CollectionBase's enumerator, so passing this same list throws
             // InvalidOperationException at the first Add.
-            foreach (Miracle VARIABLE in item)
+            foreach (Miracle element in item)
             {
-                List.Add(VARIABLE);
+                List.Add(element);
                 if (eventItemAdd != null)
-                    eventItemAdd(VARIABLE);//进行对自定义的ItemAdd事件进行富里
+                    eventItemAdd(element);//进行对自定义的ItemAdd事件进行富里
                 if (eventItemAddOrRemove != null)
                     eventItemAddOrRemove();
             }

@@ -223,28 +223,23 @@ namespace PrineLin.DataControls
             for (int i = 0; i < curve.Points.Count; i++)
             {
                 PointF p = curve.Points[i];
-                bool T1 = false;
-                int _X = 0;
-                int _Y = 0;
-                T1 = TransformUserCoordinates2Pix(p, out _X, out _Y);
+                bool converted = TransformUserCoordinates2Pix(p, out int x, out int y);
                 // The first point has no predecessor, so it only gets a vertex marker.
                 if (i != 0)
                 {
-                    int _X1 = 0;
-                    int _Y1 = 0;
-                    bool T2 = TransformUserCoordinates2Pix(curve.Points[i - 1], out _X1, out _Y1);
-                    if (T1 && T2)
+                    bool previousConverted = TransformUserCoordinates2Pix(curve.Points[i - 1], out int previousX, out int previousY);
+                    if (converted && previousConverted)
                     {
                         using (Pen pen = new Pen(curve.LineColor))
                         {
-                            G.DrawLine(pen, _X, _Y, _X1, _Y1);
+                            G.DrawLine(pen, x, y, previousX, previousY);
                         }
                     }
                 }
-                if (T1)
+                if (converted)
                 {
                     // The vertex marker is an 8x8 box centred on the point.
-                    Rectangle rect = new Rectangle(_X - 4, _Y - 4, 8, 8);
+                    Rectangle rect = new Rectangle(x - 4, y - 4, 8, 8);
                     switch (curve.VertexType)
                     {
                         case Curve.VertexTypes.None:
@@ -262,15 +257,15 @@ namespace PrineLin.DataControls
                             }
                             break;
                         case Curve.VertexTypes.FillRect:
-                            using (SolidBrush pen = new SolidBrush(curve.VertexColor))
+                            using (SolidBrush brush = new SolidBrush(curve.VertexColor))
                             {
-                                G.FillRectangle(pen, rect);
+                                G.FillRectangle(brush, rect);
                             }
                             break;
                         case Curve.VertexTypes.FillCircle:
-                            using (SolidBrush pen = new SolidBrush(curve.VertexColor))
+                            using (SolidBrush brush = new SolidBrush(curve.VertexColor))
                             {
-                                G.FillEllipse(pen, rect);
+                                G.FillEllipse(brush, rect);
                             }
                             break;
                     }
@@ -291,12 +286,10 @@ namespace PrineLin.DataControls
 
             foreach (PointF p in curve.Points)
             {
-                int _X = 0;
-                int _Y = 0;
-                if (TransformUserCoordinates2Pix(p, out _X, out _Y))
+                if (TransformUserCoordinates2Pix(p, out int x, out int y))
                 {
-                    tPoints.Add(new Point(_X, _Y));
-                    Rectangle rect = new Rectangle(_X - 4, _Y - 4, 8, 8);
+                    tPoints.Add(new Point(x, y));
+                    Rectangle rect = new Rectangle(x - 4, y - 4, 8, 8);
                     switch (curve.VertexType)
                     {
                         case Curve.VertexTypes.None:
@@ -314,15 +307,15 @@ namespace PrineLin.DataControls
                             }
                             break;
                         case Curve.VertexTypes.FillRect:
-                            using (SolidBrush pen = new SolidBrush(curve.VertexColor))
+                            using (SolidBrush brush = new SolidBrush(curve.VertexColor))
                             {
-                                G.FillRectangle(pen, rect);
+                                G.FillRectangle(brush, rect);
                             }
                             break;
                         case Curve.VertexTypes.FillCircle:
-                            using (SolidBrush pen = new SolidBrush(curve.VertexColor))
+                            using (SolidBrush brush = new SolidBrush(curve.VertexColor))
                             {
-                                G.FillEllipse(pen, rect);
+                                G.FillEllipse(brush, rect);
                             }
                             break;
                     }
@@ -415,13 +408,13 @@ namespace PrineLin.DataControls
                             // Maps the pointer's offset from the left edge to an axis value.
                             // Example: axis 0 to 100, width 400 px, pointer 100 px in gives 0 +
                             // 100*100/400 = 25.
-                            decimal T1 = _axisX.StartValue + (decimal)(_mouseMoveX - _userRect.X) * Math.Abs(_axisX.EndValue - _axisX.StartValue) / (decimal)_userRect.Width;
-                            string Des1 = "X:" + Math.Round(T1, _axisX.ReserveDecimal).ToString();
+                            decimal xValue = _axisX.StartValue + (_mouseMoveX - _userRect.X) * Math.Abs(_axisX.EndValue - _axisX.StartValue) / _userRect.Width;
+                            string Des1 = "X:" + Math.Round(xValue, _axisX.ReserveDecimal).ToString();
                             // Measured from the top edge and then negated for display. Example:
                             // axis 0 to 50, height 200 px, pointer 50 px down gives 50*50/200 - 50
                             // = -37.5, shown as 37.5.
-                            decimal T2 = (decimal)(_mouseMoveY - _userRect.Y) * Math.Abs(_axisY.EndValue - _axisY.StartValue) / (decimal)_userRect.Height - _axisY.EndValue;
-                            string Des2 = "Y:" + (Math.Round(T2, _axisY.ReserveDecimal) * -1).ToString();
+                            decimal yValue = (_mouseMoveY - _userRect.Y) * Math.Abs(_axisY.EndValue - _axisY.StartValue) / _userRect.Height - _axisY.EndValue;
+                            string Des2 = "Y:" + (Math.Round(yValue, _axisY.ReserveDecimal) * -1).ToString();
                             SizeF s1 = G.MeasureString(Des1, _mouseFollowLineStyle.PointInformationFont);
                             SizeF s2 = G.MeasureString(Des2, _mouseFollowLineStyle.PointInformationFont);
                             // Label placement is tried in order: above-right when there is room

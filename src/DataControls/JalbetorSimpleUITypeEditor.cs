@@ -14,7 +14,7 @@ namespace PrineLin.DataControls
     /// </summary>
     internal class JalbetorSimpleUITypeEditor : UITypeEditor
     {
-        private ITypeDescriptorContext sscontext;
+        private ITypeDescriptorContext _context;
 
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
         {
@@ -24,7 +24,7 @@ namespace PrineLin.DataControls
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             // Stored so the change handler can reach the control being edited.
-            this.sscontext = context;
+            this._context = context;
             IWindowsFormsEditorService service = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
             if (service != null)
             {
@@ -55,7 +55,7 @@ namespace PrineLin.DataControls
         /// </summary>
         private void PropertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
         {
-            if (sscontext.Instance is Control control)
+            if (_context.Instance is Control control)
             {
                 control.Invalidate();
             }

@@ -193,50 +193,50 @@ namespace PrineLin.GeneralControls
         {
             if (_mouseMoveKey == 1)
             {
-                using (LinearGradientBrush color = new LinearGradientBrush(MinRect, BackColor, Color.FromArgb(150, _hoverColor), 90))
+                using (LinearGradientBrush brush = new LinearGradientBrush(MinRect, BackColor, Color.FromArgb(150, _hoverColor), 90))
                 {
-                    color.SetBlendTriangularShape(0.5f, 0.5f);
-                    G.FillRectangle(color, MinRect);
+                    brush.SetBlendTriangularShape(0.5f, 0.5f);
+                    G.FillRectangle(brush, MinRect);
                 }
             }
             else if (_mouseMoveKey == 2)
             {
-                using (LinearGradientBrush color = new LinearGradientBrush(MinRect, BackColor, Color.FromArgb(150, _hoverColor), 90))
+                using (LinearGradientBrush brush = new LinearGradientBrush(MinRect, BackColor, Color.FromArgb(150, _hoverColor), 90))
                 {
-                    color.SetBlendTriangularShape(0.5f, 0.5f);
-                    G.FillRectangle(color, MaxRect);
+                    brush.SetBlendTriangularShape(0.5f, 0.5f);
+                    G.FillRectangle(brush, MaxRect);
                 }
             }
             else if (_mouseMoveKey == 3)
             {
-                using (LinearGradientBrush color = new LinearGradientBrush(MinRect, BackColor, Color.FromArgb(150, _hoverColor), 90))
+                using (LinearGradientBrush brush = new LinearGradientBrush(MinRect, BackColor, Color.FromArgb(150, _hoverColor), 90))
                 {
-                    color.SetBlendTriangularShape(0.5f, 0.5f);
-                    G.FillRectangle(color, CloseRect);
+                    brush.SetBlendTriangularShape(0.5f, 0.5f);
+                    G.FillRectangle(brush, CloseRect);
                 }
             }
             if (_mouseDownKey == 1)
             {
-                using (LinearGradientBrush color = new LinearGradientBrush(MinRect, BackColor, Color.FromArgb(150, _downColor), 90))
+                using (LinearGradientBrush brush = new LinearGradientBrush(MinRect, BackColor, Color.FromArgb(150, _downColor), 90))
                 {
-                    color.SetBlendTriangularShape(0.5f, 0.5f);
-                    G.FillRectangle(color, MinRect);
+                    brush.SetBlendTriangularShape(0.5f, 0.5f);
+                    G.FillRectangle(brush, MinRect);
                 }
             }
             else if (_mouseDownKey == 2)
             {
-                using (LinearGradientBrush color = new LinearGradientBrush(MinRect, BackColor, Color.FromArgb(150, _downColor), 90))
+                using (LinearGradientBrush brush = new LinearGradientBrush(MinRect, BackColor, Color.FromArgb(150, _downColor), 90))
                 {
-                    color.SetBlendTriangularShape(0.5f, 0.5f);
-                    G.FillRectangle(color, MaxRect);
+                    brush.SetBlendTriangularShape(0.5f, 0.5f);
+                    G.FillRectangle(brush, MaxRect);
                 }
             }
             else if (_mouseDownKey == 3)
             {
-                using (LinearGradientBrush color = new LinearGradientBrush(MinRect, BackColor, Color.FromArgb(150, _downColor), 90))
+                using (LinearGradientBrush brush = new LinearGradientBrush(MinRect, BackColor, Color.FromArgb(150, _downColor), 90))
                 {
-                    color.SetBlendTriangularShape(0.5f, 0.5f);
-                    G.FillRectangle(color, CloseRect);
+                    brush.SetBlendTriangularShape(0.5f, 0.5f);
+                    G.FillRectangle(brush, CloseRect);
                 }
             }
         }

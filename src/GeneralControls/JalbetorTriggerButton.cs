@@ -268,9 +268,9 @@ namespace PrineLin.GeneralControls
                 {
                     // With no style the gradient is fully covered by a flat fill in the state
                     // colour.
-                    using (var pen = new SolidBrush(GetStateColor(_mouseState)))
+                    using (var brush = new SolidBrush(GetStateColor(_mouseState)))
                     {
-                        G.FillPath(pen, path);
+                        G.FillPath(brush, path);
                     }
                 }
 

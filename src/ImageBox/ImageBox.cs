@@ -408,12 +408,12 @@ namespace PrineLin.ImageBox
             // Drawn-to-source scale per axis; a 200 pixel drawn width of a 100 pixel image gives
             // 2, so control offset 50 maps to source pixel 25. Throws when no image is loaded.
             decimal widthRatio = (decimal)_drawnImageSize.Width / _sourceImage.Width;
-            decimal heightTatio = (decimal)_drawnImageSize.Height / _sourceImage.Height;
+            decimal heightRatio = (decimal)_drawnImageSize.Height / _sourceImage.Height;
 
             // Truncation toward zero sends offsets between -1 and 0 to pixel 0, so points just
             // left or above the image read as its first row or column.
             int x = (int)((decimal)PointToDrawnImage(p).X / widthRatio);
-            int y = (int)((decimal)PointToDrawnImage(p).Y / heightTatio);
+            int y = (int)((decimal)PointToDrawnImage(p).Y / heightRatio);
             return new Point(x, y);
         }
 

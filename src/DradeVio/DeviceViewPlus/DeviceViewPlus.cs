@@ -371,10 +371,10 @@ namespace PrineLin.DradeVio.DeviceViewPlus
             // Total content height is every row plus the gaps between rows, without a trailing
             // gap. For example, 3 rows of 300 with a split of 5 give 3*305-5 = 910.
             int conHeight = GetItemsActualRows() * (_itemHeight + _itemSplit) - _itemSplit;
-            int vcontro = GetValidRect().Height;
+            int viewHeight = GetValidRect().Height;
             // The vertical bar is hidden only when all content fits. Its value is reset to the
             // minimum so the layout does not stay scrolled after the bar disappears.
-            if (vcontro > conHeight)
+            if (viewHeight > conHeight)
             {
                 _vsBar.Hide();
                 _vsBar.Value = _vsBar.Minimum;
@@ -384,26 +384,26 @@ namespace PrineLin.DradeVio.DeviceViewPlus
                 // This adds up to conHeight plus the top and bottom padding. ViewSize is the
                 // visible height, so the slider length reflects how much of the content is in
                 // view.
-                _vsBar.Maximum = conHeight - vcontro + Padding.Top + Padding.Bottom + vcontro;
-                _vsBar.ViewSize = vcontro;
+                _vsBar.Maximum = conHeight - viewHeight + Padding.Top + Padding.Bottom + viewHeight;
+                _vsBar.ViewSize = viewHeight;
                 _vsBar.Show();
             }
 
             // The vertical bar is handled first because its visibility decides how much width is
             // left for the horizontal fit test that follows.
             int conWidth = GetCanShowColumns() * (_itemWidth + _itemSplit) - _itemSplit;
-            int hcontro = GetValidRect().Width;
+            int viewWidth = GetValidRect().Width;
             // When the vertical bar is visible, its width is taken from the available width before
             // checking whether the columns fit.
-            if ((_vsBar.Visible ? (hcontro - _scrollBar) : hcontro) > conWidth)
+            if ((_vsBar.Visible ? (viewWidth - _scrollBar) : viewWidth) > conWidth)
             {
                 _hsBar.Hide();
                 _hsBar.Value = _hsBar.Minimum;
             }
             else
             {
-                _hsBar.Maximum = conWidth - hcontro + Padding.Left + Padding.Right + hcontro;
-                _hsBar.ViewSize = hcontro;
+                _hsBar.Maximum = conWidth - viewWidth + Padding.Left + Padding.Right + viewWidth;
+                _hsBar.ViewSize = viewWidth;
                 _hsBar.Show();
             }
 
