@@ -227,11 +227,10 @@ namespace PrineLin.ConfigClass
         /// </summary>
         public static void SetFormRoundRectRgn(System.Windows.Forms.Form form, int rgnRadius)
         {
-            int hRgn = 0;
             // The region reaches one pixel past width and height because CreateRoundRectRgn leaves
             // out the right and bottom edges. For a 300x200 form it spans 0..301 by 0..201 with
             // ellipse width and height both rgnRadius.
-            hRgn = APIHelper.CreateRoundRectRgn(0, 0, form.Width + 1, form.Height + 1, rgnRadius, rgnRadius);
+            int hRgn = APIHelper.CreateRoundRectRgn(0, 0, form.Width + 1, form.Height + 1, rgnRadius, rgnRadius);
             // Once SetWindowRgn succeeds the system owns the region; only a refused one is deleted.
             if (APIHelper.SetWindowRgn(form.Handle, hRgn, true) == 0)
                 APIHelper.DeleteObject(hRgn);

@@ -289,7 +289,7 @@ namespace PrineLin.ConfigClass
                 {
                     // The first three bytes in each pixel are averaged in integers; with B, G, R
                     // of 30, 60, 90 the grey is 60.
-                    cGray = (byte)((p0[2] + p0[1] + **(&p0)) / 3);                           //整数运算代替浮点运算
+                    cGray = (byte)((p0[2] + p0[1] + *p0) / 3);                           //整数运算代替浮点运算
 
                     *p0 = p0[1] = p0[2] = cGray;
                     p0 += nCn;

@@ -642,7 +642,7 @@ namespace PrineLin.DataControls
             // 180. Width is int and the span is decimal, so the division is done in decimal.
             x = (int)((_userRect.Width / Math.Abs(_axisX.EndValue - _axisX.StartValue)) * ((decimal)p.X - _axisX.StartValue) + _userRect.X);
             // Y is measured up from the plot's bottom edge so larger values appear higher on screen.
-            y = _userRect.Y + _userRect.Height - (int)(((decimal)_userRect.Height / Math.Abs(_axisY.EndValue - _axisY.StartValue)) * ((decimal)p.Y - _axisY.StartValue));
+            y = _userRect.Y + _userRect.Height - (int)((_userRect.Height / Math.Abs(_axisY.EndValue - _axisY.StartValue)) * ((decimal)p.Y - _axisY.StartValue));
             // A result of exactly (0,0) is reported as failure, and callers then skip that point.
             if (x == 0 && y == 0)
                 return false;
@@ -680,11 +680,11 @@ namespace PrineLin.DataControls
             {
                 // Units per pixel times pixels moved since the last event, the same for both ends.
                 // Dragging right lowers the X values, so the data follows the pointer.
-                decimal dx = (Math.Abs(_axisX.StartValue - _axisX.EndValue) / (decimal)_userRect.Width) * (_mouseMoveX - e.X);
+                decimal dx = (Math.Abs(_axisX.StartValue - _axisX.EndValue) / _userRect.Width) * (_mouseMoveX - e.X);
                 _axisX.StartValue += dx;
                 _axisX.EndValue += dx;
                 // Screen Y grows downward, so the sign is reversed compared with X.
-                decimal dy = (Math.Abs(_axisY.StartValue - _axisY.EndValue) / (decimal)_userRect.Height) * (e.Y - _mouseMoveY);
+                decimal dy = (Math.Abs(_axisY.StartValue - _axisY.EndValue) / _userRect.Height) * (e.Y - _mouseMoveY);
                 _axisY.StartValue += dy;
                 _axisY.EndValue += dy;
             }
@@ -865,9 +865,8 @@ namespace PrineLin.DataControls
             DockStyle d = Dock;
             Point p = this.Location;
             Size s = this.Size;
-            JalbetorCurve m = new JalbetorCurve();
             // m is this control itself, so every change below applies to the live control.
-            m = this;
+            JalbetorCurve m = this;
             Bitmap bitmap = new Bitmap(size.Width, size.Height);
             Form form = new Form();
             form.FormBorderStyle = FormBorderStyle.None;

@@ -273,7 +273,7 @@ namespace PrineLin.GeneralControls
             }
             else
             {
-                dlg.Height = (int)(_showMaxItemCount - 1) * (menu.ItemHeight + menu.Space) + menu.ItemHeight + 3;
+                dlg.Height = (_showMaxItemCount - 1) * (menu.ItemHeight + menu.Space) + menu.ItemHeight + 3;
             }
 
             // An empty list would otherwise produce 25-2+... = (0-1)*27+28 = 1 pixel, so the popup

@@ -412,8 +412,8 @@ namespace PrineLin.ImageBox
 
             // Truncation toward zero sends offsets between -1 and 0 to pixel 0, so points just
             // left or above the image read as its first row or column.
-            int x = (int)((decimal)PointToDrawnImage(p).X / widthRatio);
-            int y = (int)((decimal)PointToDrawnImage(p).Y / heightRatio);
+            int x = (int)(PointToDrawnImage(p).X / widthRatio);
+            int y = (int)(PointToDrawnImage(p).Y / heightRatio);
             return new Point(x, y);
         }
 
@@ -485,8 +485,8 @@ namespace PrineLin.ImageBox
             Size previousImageSize = _drawnImageSize;
 
             // Calculate the sacled size
-            decimal horizontalRatio = (decimal)_sourceImage.Width / (decimal)Width;
-            decimal verticalRatio = (decimal)_sourceImage.Height / (decimal)Height;
+            decimal horizontalRatio = (decimal)_sourceImage.Width / Width;
+            decimal verticalRatio = (decimal)_sourceImage.Height / Height;
             decimal scalingRatio = Math.Max(horizontalRatio, verticalRatio);
 
             // Fill divides by the larger ratio, so an image smaller than the control is scaled up:
@@ -531,8 +531,8 @@ namespace PrineLin.ImageBox
             // Fit only ever shrinks; an image already inside the control stays at 100%.
             if (_sourceImage.Width > Width || _sourceImage.Height > Height)
             {
-                decimal horizontalRatio = (decimal)_sourceImage.Width / (decimal)Width;
-                decimal verticalRatio = (decimal)_sourceImage.Height / (decimal)Height;
+                decimal horizontalRatio = (decimal)_sourceImage.Width / Width;
+                decimal verticalRatio = (decimal)_sourceImage.Height / Height;
                 scalingRatio = Math.Max(horizontalRatio, verticalRatio);
 
                 scaledImageSize = new Size((int)(_sourceImage.Width / scalingRatio), (int)(_sourceImage.Height / scalingRatio));

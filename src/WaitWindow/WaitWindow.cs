@@ -103,7 +103,7 @@ namespace PrineLin.WaitWindow
                 {
                     // Assumes the control is already placed on a form; a control with no form
                     // would fail when the handlers are attached.
-                    Form form = (Form)value.FindForm();
+                    Form form = value.FindForm();
                     _bindForm = form;
 
                     //Location or size of the parent form changes, synchronize the subwindow
