@@ -509,9 +509,8 @@ namespace PrineLin.DradeVio
             // Buttons are 25 by 25 at y 3, with right edges at Width-5, Width-35 and Width-65. For
             // Width 800 their X is 770, 740 and 710.
             rect_CloseBase = new Rectangle(Width - 25 - 5, 3, 25, 25);
-            // HTLEFT and HTBOTTOM act here only as pixel offsets of 10 and 15.
-            rect_MaxBase = new Rectangle(Width - 25 - 25 - HTLEFT, 3, 25, 25);
-            rect_MinBase = new Rectangle(Width - 25 - 25 - 25 - HTBOTTOM, 3, 25, 25);
+            rect_MaxBase = new Rectangle(Width - 25 - 25 - 10, 3, 25, 25);
+            rect_MinBase = new Rectangle(Width - 25 - 25 - 25 - 15, 3, 25, 25);
             // Padding is reapplied on every resize so it matches the current header and status
             // heights.
             Padding = new Padding(1, _headerHeight + 1, 1, _statusBarHeight);
@@ -572,7 +571,7 @@ namespace PrineLin.DradeVio
 
             // Triangle in the bottom-right 15-pixel corner, used as the grip hit area.
             GraphicsPath ResizeArea = new GraphicsPath();
-            ResizeArea.AddLines(new PointF[] { new PointF(Width - HTBOTTOM, Height), new PointF(Width, Height), new PointF(Width, Height - HTBOTTOM) });
+            ResizeArea.AddLines(new PointF[] { new PointF(Width - 15, Height), new PointF(Width, Height), new PointF(Width, Height - 15) });
             using Region ResizeRegion = new Region(ResizeArea);
             ResizeArea.Dispose();
             Region Close = new Region(rect_CloseBase);
@@ -649,7 +648,7 @@ namespace PrineLin.DradeVio
             if (WindowState != FormWindowState.Maximized && _showSizeBar)
             {
                 // The square test screens out most points before the triangle test.
-                if (e.X > Width - HTBOTTOM && e.Y > Height - HTBOTTOM)
+                if (e.X > Width - 15 && e.Y > Height - 15)
                 {
                     if (ResizeRegion != null && ResizeRegion.IsVisible(e.X, e.Y))
                     {
@@ -658,12 +657,10 @@ namespace PrineLin.DradeVio
                             Cursor = Cursors.SizeNWSE;
                         }
                         // Capture is released so the system can take the mouse for its size loop.
-                        // 0x112 is WM_SYSCOMMAND, and SC_SIZE | 8 sizes from the bottom-right
-                        // corner.
                         if (e.Button == MouseButtons.Left && e.Button == MouseButtons.Left)
                         {
                             APIHelper.ReleaseCapture();
-                            APIHelper.SendMessage(Handle, 0x112, 0xF000 | 0x8, 0);
+                            APIHelper.SendMessage(Handle, APIHelper.WM_SYSCOMMAND, APIHelper.WMSZ_BOTTOMRIGHT, 0);
                         }
                     }
                     else
@@ -803,7 +800,7 @@ namespace PrineLin.DradeVio
             {
                 // The icon fills the header height minus 10 pixels, which is why left-aligned text
                 // starts at x = _headerHeight.
-                e.Graphics.DrawIcon(Icon, new Rectangle(5, 5, _headerHeight - HTLEFT, _headerHeight - HTLEFT));
+                e.Graphics.DrawIcon(Icon, new Rectangle(5, 5, _headerHeight - 10, _headerHeight - 10));
             }
 
             //绘制自定义图片

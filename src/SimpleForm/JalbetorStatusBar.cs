@@ -150,7 +150,7 @@ namespace PrineLin.SimpleForm
                                 APIHelper.ReleaseCapture();
                                 // Sends SC_SIZE with the bottom-right code to the parent form, so
                                 // dragging the grip resizes the whole window.
-                                APIHelper.SendMessage(mainDialog.Handle, 0x112, 0xF008, 0);
+                                APIHelper.SendMessage(mainDialog.Handle, APIHelper.WM_SYSCOMMAND, APIHelper.WMSZ_BOTTOMRIGHT, 0);
                             }
                         }
 

@@ -385,10 +385,8 @@ namespace PrineLin.SingleSkinForm
                         // The capture is released first so the system can take over the mouse for
                         // the resize loop.
                         APIHelper.ReleaseCapture();
-                        // WM_SYSCOMMAND with SC_SIZE plus an edge code starts a native resize: 1
-                        // left, 2 right, 3 top, 4 top-left, 5 top-right, 6 bottom, 7 bottom-left,
-                        // 8 bottom-right.
-                        APIHelper.SendMessage(Handle, 0x112, 0xF001, 0);
+                        // WM_SYSCOMMAND with an edge or corner code starts a native resize.
+                        APIHelper.SendMessage(Handle, APIHelper.WM_SYSCOMMAND, APIHelper.WMSZ_LEFT, 0);
                     }
                 }
                 //rightbottom
@@ -398,7 +396,7 @@ namespace PrineLin.SingleSkinForm
                     if (e.Button == MouseButtons.Left)
                     {
                         APIHelper.ReleaseCapture();
-                        APIHelper.SendMessage(Handle, 0x112, 0xF008, 0);
+                        APIHelper.SendMessage(Handle, APIHelper.WM_SYSCOMMAND, APIHelper.WMSZ_BOTTOMRIGHT, 0);
                     }
                 }
                 //right
@@ -408,7 +406,7 @@ namespace PrineLin.SingleSkinForm
                     if (e.Button == MouseButtons.Left)
                     {
                         APIHelper.ReleaseCapture();
-                        APIHelper.SendMessage(Handle, 0x112, 0xF002, 0);
+                        APIHelper.SendMessage(Handle, APIHelper.WM_SYSCOMMAND, APIHelper.WMSZ_RIGHT, 0);
                     }
 
                 }
@@ -419,7 +417,7 @@ namespace PrineLin.SingleSkinForm
                     if (e.Button == MouseButtons.Left)
                     {
                         APIHelper.ReleaseCapture();
-                        APIHelper.SendMessage(Handle, 0x112, 0xF003, 0);
+                        APIHelper.SendMessage(Handle, APIHelper.WM_SYSCOMMAND, APIHelper.WMSZ_TOP, 0);
                     }
                 }
                 //bottom
@@ -429,7 +427,7 @@ namespace PrineLin.SingleSkinForm
                     if (e.Button == MouseButtons.Left)
                     {
                         APIHelper.ReleaseCapture();
-                        APIHelper.SendMessage(Handle, 0x112, 0xF006, 0);
+                        APIHelper.SendMessage(Handle, APIHelper.WM_SYSCOMMAND, APIHelper.WMSZ_BOTTOM, 0);
                     }
                 }
 
@@ -440,7 +438,7 @@ namespace PrineLin.SingleSkinForm
                     if (e.Button == MouseButtons.Left)
                     {
                         APIHelper.ReleaseCapture();
-                        APIHelper.SendMessage(Handle, 0x112, 0xF004, 0);
+                        APIHelper.SendMessage(Handle, APIHelper.WM_SYSCOMMAND, APIHelper.WMSZ_TOPLEFT, 0);
                     }
                 }
                 //leftbottom
@@ -450,7 +448,7 @@ namespace PrineLin.SingleSkinForm
                     if (e.Button == MouseButtons.Left)
                     {
                         APIHelper.ReleaseCapture();
-                        APIHelper.SendMessage(Handle, 0x112, 0xF007, 0);
+                        APIHelper.SendMessage(Handle, APIHelper.WM_SYSCOMMAND, APIHelper.WMSZ_BOTTOMLEFT, 0);
                     }
                 }
                 //righttop
@@ -460,7 +458,7 @@ namespace PrineLin.SingleSkinForm
                     if (e.Button == MouseButtons.Left)
                     {
                         APIHelper.ReleaseCapture();
-                        APIHelper.SendMessage(Handle, 0x112, 0xF005, 0);
+                        APIHelper.SendMessage(Handle, APIHelper.WM_SYSCOMMAND, APIHelper.WMSZ_TOPRIGHT, 0);
                     }
                 }
                 else

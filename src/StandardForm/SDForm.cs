@@ -616,11 +616,10 @@ namespace PrineLin.StandardForm
                                 {
                                     APIHelper.ReleaseCapture();
 
-                                    // Sends WM_SYSCOMMAND (0x112) with SC_SIZE plus the
-                                    // bottom-right direction (0xF008). ReleaseCapture must come
-                                    // first, otherwise the form keeps the mouse capture and
-                                    // Windows cannot start its sizing loop.
-                                    APIHelper.SendMessage(Handle, 0x112, 0xF008, 0);
+                                    // Sends WM_SYSCOMMAND with the bottom-right sizing code.
+                                    // ReleaseCapture must come first, otherwise the form keeps
+                                    // the mouse capture and Windows cannot start its sizing loop.
+                                    APIHelper.SendMessage(Handle, APIHelper.WM_SYSCOMMAND, APIHelper.WMSZ_BOTTOMRIGHT, 0);
                                 }
 
                                 // The return skips the cursor reset below so the SizeNWSE cursor
@@ -868,18 +867,17 @@ namespace PrineLin.StandardForm
                         //判断点击坐标
                         if (point.Y <= 5)
                         {
-                            // WM_NCHITTEST result HTTOPLEFT (13); the HT* constants at the bottom
-                            // of the class hold these same values. Returning a hit-test code makes
-                            // Windows run its own resize loop for that edge or corner.
-                            m.Result = (IntPtr)13;
+                            // Returning a hit-test code makes Windows run its own resize loop
+                            // for that edge or corner.
+                            m.Result = (IntPtr)HTTOPLEFT;
                         }
                         else if (point.Y >= ClientSize.Height - 5)
                         {
-                            m.Result = (IntPtr)16;
+                            m.Result = (IntPtr)HTBOTTOMLEFT;
                         }
                         else
                         {
-                            m.Result = (IntPtr)10;
+                            m.Result = (IntPtr)HTLEFT;
                         }
                     }
                     else if (point.X >= ClientSize.Width - 5)
@@ -887,29 +885,29 @@ namespace PrineLin.StandardForm
                         //判断点击坐标
                         if (point.Y <= 5)
                         {
-                            m.Result = (IntPtr)14;
+                            m.Result = (IntPtr)HTTOPRIGHT;
                         }
                         else if (point.Y >= ClientSize.Height - 5)
                         {
-                            m.Result = (IntPtr)17;
+                            m.Result = (IntPtr)HTBOTTOMRIGHT;
                         }
                         else
                         {
-                            m.Result = (IntPtr)11;
+                            m.Result = (IntPtr)HTRIGHT;
                         }
                     }
                     else
                     {
-                        // Between the left and right bands only the top (12) and bottom (15) edges
+                        // Between the left and right bands only the top and bottom edges
                         // are reported. A point in the middle keeps whatever the base window
                         // procedure returned.
                         if (point.Y <= 5)
                         {
-                            m.Result = (IntPtr)12;
+                            m.Result = (IntPtr)HTTOP;
                         }
                         else if (point.Y >= ClientSize.Height - 5)
                         {
-                            m.Result = (IntPtr)15;
+                            m.Result = (IntPtr)HTBOTTOM;
                         }
                     }
                 }
