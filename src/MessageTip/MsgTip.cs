@@ -14,8 +14,8 @@ namespace PrineLin.MessageTip
 
         /// <param name="text">提示文字</param>
         /// <param name="style">配色，null为默认</param>
-        /// <param name="n">停留毫秒数，-1为默认</param>
-        public static void Show(string text, TipStyle style, int n)
+        /// <param name="time">停留毫秒数，-1为默认</param>
+        public static void Show(string text, TipStyle style, int time)
         {
             style = style ?? new TipStyle();
             _tip?.Dispose();
@@ -24,7 +24,7 @@ namespace PrineLin.MessageTip
             tip.Controls.Add(label);
             tip.Size = label.PreferredSize;
             tip.Location = Cursor.Position + new Size(12, 16);
-            var timer = new Timer { Interval = n < 0 ? DefaultTime : n };
+            var timer = new Timer { Interval = time < 0 ? DefaultTime : time };
             timer.Tick += (s, e) => { timer.Dispose(); tip.Dispose(); };
             _tip = tip;
             tip.Show();

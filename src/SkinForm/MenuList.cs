@@ -71,7 +71,7 @@ namespace PrineLin.SkinForm
             int offset = _vBar.Visible ? _vBar.Value : 0;
             int width = Width - (_vBar.Visible ? _vBar.Width : 0);
             using (var format = new StringFormat { LineAlignment = StringAlignment.Center })
-            using (var text = new SolidBrush(ForeColor))
+            using (var textBrush = new SolidBrush(ForeColor))
             {
                 format.Alignment = _textAlign == Enums.TextAligns.Left ? StringAlignment.Near : _textAlign == Enums.TextAligns.Center ? StringAlignment.Center : StringAlignment.Far;
                 for (int i = 0; i < _items.Count; i++)
@@ -79,7 +79,7 @@ namespace PrineLin.SkinForm
                     var rect = new Rectangle(0, i * Step - offset, width, _itemHeight);
                     if (rect.Bottom < 0 || rect.Y > Height) continue;
                     G.FillRoundRect(rect, i == _hoverIndex ? _hoverColor : _normalColor, _radius);
-                    G.DrawString(_items[i].Text, Font, text, new Rectangle(rect.X + 4, rect.Y, rect.Width - 8, rect.Height), format);
+                    G.DrawString(_items[i].Text, Font, textBrush, new Rectangle(rect.X + 4, rect.Y, rect.Width - 8, rect.Height), format);
                 }
             }
         }

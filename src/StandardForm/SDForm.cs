@@ -701,7 +701,7 @@ namespace PrineLin.StandardForm
             // Antialiasing is off while the control glyphs are drawn so the thin 2-3 pixel lines
             // stay sharp. It is switched back on for the grip dots.
             e.Graphics.SmoothingMode = SmoothingMode.Default;//禁用抗锯齿，以达到较好的效果
-            using (Pen control = new Pen(_controlButtonColor, 2))
+            using (Pen controlPen = new Pen(_controlButtonColor, 2))
             {
                 //绘制关闭按钮的叉
                 if (_controlBox)
@@ -711,41 +711,41 @@ namespace PrineLin.StandardForm
                 if (_maximizeBox)
                 {
                     //根据状态绘制框
-                    control.Color = _mouseHover == 1 ? _controlButtonHoverColor : _controlButtonColor;
+                    controlPen.Color = _mouseHover == 1 ? _controlButtonHoverColor : _controlButtonColor;
                     Rectangle maximizerect = new Rectangle(Width - _headerHeight * 2, 0, _headerHeight, _headerHeight);
                     if (WindowState == FormWindowState.Normal)
                     {
                         // The inner third of the cell. For a 30-pixel cell this is the square
                         // x+10, y+10, 10x10.
                         Rectangle imageRect = new Rectangle(maximizerect.X + maximizerect.Width / 3, maximizerect.Y + maximizerect.Height / 3, maximizerect.Width - 2 * maximizerect.Width / 3, maximizerect.Height - 2 * maximizerect.Height / 3);
-                        e.Graphics.DrawRectangle(control, imageRect);
+                        e.Graphics.DrawRectangle(controlPen, imageRect);
                     }
                     else
                     {
                         // The restore icon is two overlapping quarter-size squares. The front one
                         // is filled with EdgeColor first, which hides the part of the back square
                         // it covers.
-                        e.Graphics.DrawRectangle(control, new Rectangle(maximizerect.X + (maximizerect.Width / 2 - 1), maximizerect.Y + (maximizerect.Height / 4 + 2), maximizerect.Width / 4, maximizerect.Height / 4));
+                        e.Graphics.DrawRectangle(controlPen, new Rectangle(maximizerect.X + (maximizerect.Width / 2 - 1), maximizerect.Y + (maximizerect.Height / 4 + 2), maximizerect.Width / 4, maximizerect.Height / 4));
                         //画最大化
                         using (SolidBrush sb = new SolidBrush(_edgeColor))
                         {
                             e.Graphics.FillRectangle(sb, new Rectangle((int)(maximizerect.X + maximizerect.Width / 3.5 + 1), maximizerect.Y + maximizerect.Height / 2 - 1, maximizerect.Width / 4, maximizerect.Height / 4));
                         }
-                        e.Graphics.DrawRectangle(control, new Rectangle((int)(maximizerect.X + maximizerect.Width / 3.5 + 1), maximizerect.Y + maximizerect.Height / 2 - 1, maximizerect.Width / 4, maximizerect.Height / 4));
+                        e.Graphics.DrawRectangle(controlPen, new Rectangle((int)(maximizerect.X + maximizerect.Width / 3.5 + 1), maximizerect.Y + maximizerect.Height / 2 - 1, maximizerect.Width / 4, maximizerect.Height / 4));
                     }
                 }
                 if (_minimizeBox)
                 {
                     //根据状态绘制最小化
-                    control.Color = _mouseHover == 2 ? _controlButtonHoverColor : _controlButtonColor;
+                    controlPen.Color = _mouseHover == 2 ? _controlButtonHoverColor : _controlButtonColor;
                     // Setting Width here also affects anything drawn later with this pen; the
                     // minimize glyph is the last use.
-                    control.Width = 3;
+                    controlPen.Width = 3;
                     Rectangle minRect = new Rectangle(Width - _headerHeight * 3, 0, _headerHeight, _headerHeight);
                     Rectangle imageRect = new Rectangle(minRect.X + minRect.Width / 3, minRect.Y + minRect.Height / 3, minRect.Width - 2 * minRect.Width / 3, minRect.Height - 2 * minRect.Height / 3);
                     // The dash sits 3 pixels above the bottom of the inner-third box and extends 2
                     // pixels past it on each side.
-                    e.Graphics.DrawLine(control, imageRect.X - 2, imageRect.Y + imageRect.Height - 3, imageRect.X + imageRect.Width + 2, imageRect.Height + imageRect.Y - 3);
+                    e.Graphics.DrawLine(controlPen, imageRect.X - 2, imageRect.Y + imageRect.Height - 3, imageRect.X + imageRect.Width + 2, imageRect.Height + imageRect.Y - 3);
                 }
             }
             e.Graphics.SmoothingMode = SmoothingMode.HighQuality;//开启抗锯齿,要不边沿不平滑

@@ -52,16 +52,16 @@ namespace PrineLin.DradeVio.KoalaView
             LayoutItems();
             using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
             using (var fill = new SolidBrush(Color.DimGray))
-            using (var text = new SolidBrush(ForeColor))
+            using (var textBrush = new SolidBrush(ForeColor))
             using (var plus = new Font(Font.FontFamily, 28))
             {
                 foreach (KoalaInfo item in _items)
                 {
                     G.FillRectangle(fill, item.Rect);
                     if (item.ItemType == KoalaInfo.ItemTypes.Create)
-                        G.DrawString("+", plus, text, item.Rect, format);
+                        G.DrawString("+", plus, textBrush, item.Rect, format);
                     else
-                        G.DrawString(item.Title, Font, text, item.Rect, format);
+                        G.DrawString(item.Title, Font, textBrush, item.Rect, format);
                     if (item.Selected)
                         using (var pen = new Pen(Color.DodgerBlue, 3))
                             G.DrawRectangle(pen, item.Rect.X + 1, item.Rect.Y + 1, item.Rect.Width - 3, item.Rect.Height - 3);
