@@ -427,10 +427,10 @@ new Point(rect.X,rect.Y+rect.Height-1)
                             G.DrawString(item.Text, Font, sb, new Point(item.Rect.X+item.Rect.Width/2-(int)(item.Rect.Height+textSize.Width)/2+item.Rect.Height,item.Rect.Height/2-(int)textSize.Height/2));
                         }
                         if (!item.Enabled)
-                            using (GraphicsPath path4 = CreatePath(_items[i].Rect))
+                            using (GraphicsPath path = CreatePath(_items[i].Rect))
                             {
                                 sb.Color = Color.FromArgb(50, Color.DimGray);
-                                G.FillPath(sb, path4);
+                                G.FillPath(sb, path);
                             }
 
                     }
