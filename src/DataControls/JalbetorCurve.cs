@@ -321,12 +321,8 @@ namespace PrineLin.DataControls
                     }
                 }
             }
-            // Copies the converted points into an array in list order for DrawCurve.
-            Point[] ps = new Point[tPoints.Count];
-            for (int i = 0; i < tPoints.Count; i++)
-            {
-                ps[i] = tPoints[i];
-            }
+            // The converted points in list order, as DrawCurve takes them.
+            Point[] ps = tPoints.ToArray();
             // DrawCurve draws a cardinal spline through every point and needs at least two points.
             if ((ps != null) && (ps.Length > 0) && tPoints.Count > 1)
             {
